@@ -1,0 +1,23 @@
+using UnityEngine;
+
+/// <summary>
+/// Mirrors the arrow on X as the first NUI element animates: scale runs from -1 to 1 when off and
+/// from 1 to -1 otherwise.
+/// </summary>
+public class NUI_in_out_arrow : MonoBehaviour 
+{
+	void Update () 
+	{
+		var P = _S.NUI.NUI_GO.transform.GetChild(0).GetComponent<NUI_elements>();
+
+		var cof = P.phase;
+
+		if (P.status == NUI_elements._element_status.off)
+			transform.localScale = new Vector3(2*anji.Berp03(cof) - 1, 1,1);
+		else 
+			transform.localScale = new Vector3(1-2*anji.Berp01(cof), 1,1);
+
+
+
+	}
+}

@@ -1,0 +1,25 @@
+using UnityEngine;
+using UnityEngine.Advertisements;
+
+public class UnityAdsInitializer : MonoBehaviour
+{
+    [SerializeField]
+    public bool testMode;
+    [SerializeField]
+    private string androidGameId = "YOUR_ANDROID_GAME_ID";
+    [SerializeField]
+    private string iosGameId = "YOUR_IOS_GAME_ID";
+
+    private void Start()
+    {
+
+        // Only the Android ID is used on every platform.
+        string gameId = androidGameId;
+
+        // Initialization happens only once, and only on platforms that support ads.
+        if (Advertisement.isSupported && !Advertisement.isInitialized)
+        {
+            Advertisement.Initialize(gameId, testMode);
+        }
+    }
+}
