@@ -13,9 +13,9 @@ public class NUI_in_out_arrow : MonoBehaviour
 		var cof = P.phase;
 
 		if (P.status == NUI_elements._element_status.off)
-			transform.localScale = new Vector3(2*anji.Berp03(cof) - 1, 1,1);
+			transform.localScale = new Vector3(2*quavevan.Berp03(cof) - 1, 1,1);
 		else 
-			transform.localScale = new Vector3(1-2*anji.Berp01(cof), 1,1);
+			transform.localScale = new Vector3(1-2*quavevan.Berp01(cof), 1,1);
 
 
 

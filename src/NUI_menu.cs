@@ -40,8 +40,8 @@ public class NUI_menu : MonoBehaviour
  [HideInInspector]
  public float slomo_timer;
 
-  float time_scale=1;
-  float time_scaleGO=1;
+  public float time_scale=1;
+  public float time_scaleGO=1;
 
   float go_cur_skin_ang=-100;
   float go_cur_skin_ang_go=220;
@@ -555,7 +555,7 @@ public class NUI_menu : MonoBehaviour
    _S.NUI.close_elements(_S.NUI.elements.ene_lifes);
 
    _S.PL.cur_stat.skulls++;    
-   _S.LVLS.next_mission();
+   _S.LVLS.next_mission(false);
    _S.PL.flight_checkpoint_timer=0.5f;
    _S.PL.check_checkpoint_type=player._CPtype.flight;
    _S.PL.set_upgrades();
@@ -1155,15 +1155,15 @@ _S.NUI.clear_plane_girl();
     P.help.train_gaz_help=false;
     P.help.kiwi_first_fuel_empty=false;
     P.help.first_ice_drift=false;
-    P.score_lvl=anji.cod(1);
-    P.crown_count=anji.cod(0);
-    P.total_score=anji.cod(0);
-    P.current_score=anji.cod(0);
-    P.max_score=anji.cod(0);
-    P.current_zone=anji.cod(1);
-    P.current_zone_part=anji.cod(1);
-    P.checkpoint_zone=anji.cod(1);
-    P.checkpoint_zone_part=anji.cod(1);
+    P.score_lvl=quavevan.cod(1);
+    P.crown_count=quavevan.cod(0);
+    P.total_score=quavevan.cod(0);
+    P.current_score=quavevan.cod(0);
+    P.max_score=quavevan.cod(0);
+    P.current_zone=quavevan.cod(1);
+    P.current_zone_part=quavevan.cod(1);
+    P.checkpoint_zone=quavevan.cod(1);
+    P.checkpoint_zone_part=quavevan.cod(1);
 
     P.temp_hotkeys=false;
     P.temp_infinity_lifes=false;

@@ -188,7 +188,7 @@ public class NUI_shop : MonoBehaviour {
             {
                 MR.material.SetFloat("_Outline", 0.018f);
                 // надпись купить
-                if (skin.crowns <= anji.decod(_S.PL.crown_count))
+                if (skin.crowns <= quavevan.decod(_S.PL.crown_count))
                 {
                     if (!crown_lock.gameObject.active)
                     {
@@ -202,7 +202,7 @@ public class NUI_shop : MonoBehaviour {
                 }
                 else
                 {
-                    crown_lock_crown.transform.GetChild(0).GetComponent<Text>().text = anji.decod(_S.PL.crown_count) + "/" + skin.crowns;
+                    crown_lock_crown.transform.GetChild(0).GetComponent<Text>().text = quavevan.decod(_S.PL.crown_count) + "/" + skin.crowns;
                     if (!crown_lock_crown.gameObject.active)
                     {
                         crown_lock_crown.gameObject.active = true;

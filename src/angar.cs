@@ -96,7 +96,7 @@ public class angar : MonoBehaviour {
 						_S.PL.Hero_bike.auto_drift=true;
 						_S.PL.Hero_bike.god=true;
 					}
-					HB.transform.position=Vector3.Lerp(HB.transform.position,new Vector3(HB.transform.position.x, HB.transform.position.y, transform.position.z),Time.deltaTime*anji.Hermite(0f,5f,learp_A));
+					HB.transform.position=Vector3.Lerp(HB.transform.position,new Vector3(HB.transform.position.x, HB.transform.position.y, transform.position.z),Time.deltaTime*quavevan.Hermite(0f,5f,learp_A));
 					if(learp_A>0.8f){
 						_S.PL.Hero_bike.cur_movement_angle=Mathf.Lerp(_S.PL.Hero_bike.cur_movement_angle,0,Time.deltaTime*15);
 					}

@@ -49,7 +49,7 @@ public class bike_collider : MonoBehaviour
                 // Each smashed wall raises speed_UP by 1, capped at 2, and resets cur_speed_UP.
                 B.cur_speed_UP = 0f; B.speed_UP = Mathf.Clamp(B.speed_UP + 1f, 0f, 2f);
                 
-                if (anji.bbiker(BB) == _S.PL.Hero)
+                if (quavevan.bbiker(BB) == _S.PL.Hero)
                 {
                     if (_S.LVLS) { if (_S.LVLS.current_mission) { if (_S.LVLS.current_mission.GetComponent<mt06_bonus>())
                     {
@@ -63,7 +63,7 @@ public class bike_collider : MonoBehaviour
 
                         }
                     } } 
-                        anji.add_cur_score("break_wall");
+                        quavevan.add_cur_score("break_wall");
                     
                 }
 
@@ -81,7 +81,7 @@ public class bike_collider : MonoBehaviour
             {
                 // Without parentheses, && binds tighter than ||, so any bike in a god cooldown
                 // also takes this branch and is never crashed.
-                if (_S.PL.Hero && anji.bbike(_S.PL.Hero) == transform.parent.parent.gameObject && _S.PL.hero_lifes.Count > 0 || B.god_culldown > 0f)
+                if (_S.PL.Hero && quavevan.bbike(_S.PL.Hero) == transform.parent.parent.gameObject && _S.PL.hero_lifes.Count > 0 || B.god_culldown > 0f)
                 {
                     if (B.god_culldown <=0f)
                     {

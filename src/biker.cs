@@ -298,9 +298,9 @@ public class biker : MonoBehaviour
         // component has posed the bones.
         control_ride_bike();
 
-        // Head scale follows the level's head size through anji.Berp between 1 and 3. This runs in
+        // Head scale follows the level's head size through quavevan.Berp between 1 and 3. This runs in
         // LateUpdate so it overrides the animation pose each frame.
-        float size_mult = anji.Berp(1, 3, _S.LVLS.cur_head_size);
+        float size_mult = quavevan.Berp(1, 3, _S.LVLS.cur_head_size);
         prt.head.transform.localScale = new Vector3(size_mult, size_mult, size_mult);
 
         control_shadow();
@@ -337,7 +337,7 @@ public class biker : MonoBehaviour
                             if (_S.PL.Hero_bike.god_culldown < 1)
                                 _S.PL.Hero_bike.god_culldown = 1;
                             transform.position = new Vector3(-100, 0, 0);
-                            anji.add_cur_score("crushed_combat");
+                            quavevan.add_cur_score("crushed_combat");
 
                             if (phus_ball)
                                 phus_ball.active = false;
@@ -545,7 +545,7 @@ public class biker : MonoBehaviour
 						duel.cur_life--;
 						_S.POOL.add_minus_heart(duel.opponent.transform.position);
 						duel.combat_hit_culldown = 1f;
-						GameObject ene_next = anji.bbike(duel.opponent);
+						GameObject ene_next = quavevan.bbike(duel.opponent);
 						bike ene_next_bike = ene_next.GetComponent<bike>();
 						ene_next_bike.speed_UP = 0.5f;
 						ene_next_bike.cur_speed_UP = 1;
@@ -560,9 +560,9 @@ public class biker : MonoBehaviour
 								, (ene_next.transform.position.y - transform.position.y) * 0.25f
 								, ene_next.transform.position.z - transform.position.z).normalized * 2 + ene_next_bike.bike_velocity * 0.9f);
 							_S.PL.switch_biker_AI(ene_next, false);
-							anji.add_cur_score("kill_combat");
+							quavevan.add_cur_score("kill_combat");
 						}else{
-							anji.add_cur_score("hit_combat");					
+							quavevan.add_cur_score("hit_combat");					
 						}
                     }
                     else
@@ -989,7 +989,7 @@ public class biker : MonoBehaviour
     {
 		if (phus_ball)
             Destroy(phus_ball);
-		anji.AnimationCleanup (gameObject);
+		quavevan.AnimationCleanup (gameObject);
         print("Script was destroyed");
     }
 }

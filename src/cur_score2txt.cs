@@ -16,7 +16,7 @@ public class cur_score2txt : MonoBehaviour {
         int cScore = _S.PL.current_score;
 		if (old_score!=cScore)
         {
-            T.text = anji.decod(cScore).ToString();
+            T.text = quavevan.decod(cScore).ToString();
             El.press_this();
         }
         old_score = cScore;

@@ -1248,7 +1248,7 @@ public class levels : MonoBehaviour {
             }
 
             //********************************препятствия 
-            if (cur_GN.ground_type == ground_new.GR_type.normal || cur_GN.ground_type == ground_new.GR_type.air) {
+            if (cur_GN.ground_type == ground_new.GR_type.standart || cur_GN.ground_type == ground_new.GR_type.air) {
                 if (Load_List_step == 6 || Load_List_fast) {
                     //тестовый ПЕРИОД
                     if (quavevan.decod(_S.PL.current_zone_part) == 1) {

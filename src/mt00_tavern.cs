@@ -438,9 +438,9 @@ public class mt00_tavern : MonoBehaviour {
 			GameObject opp_skin = null;
 			
 			// Uses the first skin the player does not own. If all are owned, opp_skin stays null.
-			foreach (player._skin hero in _S.PL.skins_SHOP) {
-				if (!hero.status) {
-					opp_skin=hero.GO;
+			foreach (player._skin hero_s in _S.PL.skins_SHOP) {
+				if (!hero_s.status) {
+					opp_skin=hero_s.GO;
 					break;
 				}
 			}

@@ -168,7 +168,7 @@ public class mt05_hostage : MonoBehaviour
 					das.Add("kiwi_mt05_take_girl");
 					_S.NUI.call_plane_girl(das, NUI_menu._plane_girl_mode.online_short, NUI_kiwi._Atype.smile);
 					
-					anji.add_cur_score("saved_hostage");
+					quavevan.add_cur_score("saved_hostage");
 
 					_S.PL.Hero_bike.god_culldown = 1;
 					_S.PL.Hero_bike.culldown_color = Color.white;

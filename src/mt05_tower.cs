@@ -145,7 +145,7 @@ public class mt05_tower : MonoBehaviour
 						bomb bb = opponent_bomb.GetComponent<bomb>();
 						bb.BOMBtype = bomb._Btype.deployed;
 						
-						Vector3 way = anji.way_train_tower_bomb(_S.PL.Hero.transform.position.x + 5 + Random.Range(1, 2f));
+						Vector3 way = quavevan.way_train_tower_bomb(_S.PL.Hero.transform.position.x + 5 + Random.Range(1, 2f));
 						
 						_S.AU.play_rnd(_S.AU.FX.throwing);
 						

@@ -70,7 +70,7 @@ public class mt06_bonus : MonoBehaviour
                  if(_S.PL.Hero_bike.speed_UP > 0f)
                 {
                     _S.NUI.elements.indicators[0].press_this();
-                    anji.add_cur_score("bonus_win");
+                    quavevan.add_cur_score("bonus_win");
                     win_timer = 2f;
 
                      List<string> CPS = new List<string>();

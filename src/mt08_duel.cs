@@ -59,9 +59,9 @@ public class mt08_duel : MonoBehaviour
             if (!_S.PL.help.main_game) { LVL = 0; }
             last_megabomb = false;
 
-            max_life = anji.decod(_S.PL.current_zone_part);
+            max_life = quavevan.decod(_S.PL.current_zone_part);
             // The rival's lives are the decoded zone part, capped at the decoded zone value.
-            if(max_life > anji.decod(_S.PL.current_zone)) { max_life = anji.decod(_S.PL.current_zone); }
+            if(max_life > quavevan.decod(_S.PL.current_zone)) { max_life = quavevan.decod(_S.PL.current_zone); }
 
             // Difficulty grows with the level: level 6 gives 4 bombs and a drop speed of 1.3; the
             // caps are 8 bombs and a speed of 1.6.
@@ -135,13 +135,13 @@ public class mt08_duel : MonoBehaviour
                 // and moving him along the track path.
                 if (opponent_bikeT.position.x - AHEAD > _S.cam_root.transform.position.x)
                 {
-                    Vector3 way = anji.way_V3_by_X(_S.cam_root.transform.position.x + AHEAD);
+                    Vector3 way = quavevan.way_V3_by_X(_S.cam_root.transform.position.x + AHEAD);
                     opponent_bikeT.transform.position = new Vector3(way.x, opponent_bikeT.transform.position.y, way.z);
                 }
 
                 if (opponent_bikeT.position.x + AHEAD < _S.cam_root.transform.position.x)
                 {
-                    Vector3 way = anji.way_V3_by_X(_S.cam_root.transform.position.x - AHEAD);
+                    Vector3 way = quavevan.way_V3_by_X(_S.cam_root.transform.position.x - AHEAD);
                     opponent_bikeT.transform.position = new Vector3(way.x, opponent_bikeT.transform.position.y, way.z);
                 }
             }
@@ -236,7 +236,7 @@ public class mt08_duel : MonoBehaviour
                     if (cur_bomb_count <= max_bomb_count * 0.5f & cur_bomb_count + 1 >= max_bomb_count * 0.5f
                         && _S.PL.Hero_biker.enable_gun && !_S.POOL.S_place.gameObject.active && opp_bike_S.movement_enable)
                     {
-                        Vector3 relate = anji.way_V3_by_X(_S.PL.HeroBikeT.position.x + 8f);
+                        Vector3 relate = quavevan.way_V3_by_X(_S.PL.HeroBikeT.position.x + 8f);
                         _S.POOL.add_S_place(relate, opponent.transform);
                     }
 
@@ -247,7 +247,7 @@ public class mt08_duel : MonoBehaviour
                         // mark the next drop place.
                         cur_bomb_count = max_bomb_count;
                         bomb_wait_phase = 1f;
-                        Vector3 relate = anji.way_V3_by_X(_S.PL.Hero.transform.position.x + 12f);
+                        Vector3 relate = quavevan.way_V3_by_X(_S.PL.Hero.transform.position.x + 12f);
                         if (_S.PL.help.mt08_warning) { _S.POOL.add_bomb_drop_place(relate, 0f); }
                         else { _S.PL.help.mt08_warning = true; }
                     }

@@ -53,19 +53,19 @@ public class mt10_flight : MonoBehaviour {
         }
 		// Zone index wraps into 0..14, so the queue lookup assumes zone_queue holds at least 15
 		// entries.
-		int zone_def=(int)Mathf.Repeat((float)anji.get_zone_N(),15);
+		int zone_def=(int)Mathf.Repeat((float)quavevan.get_zone_N(),15);
 		// With more than two missions queued, the target zone is taken one step back in the queue
 		// instead.
 		if (_S.LVLS.missions_order.Count>2) {
-			zone_def=(int)Mathf.Repeat((float)(anji.get_zone_N()-1),15);
+			zone_def=(int)Mathf.Repeat((float)(quavevan.get_zone_N()-1),15);
 		}
 
 		zone_to=_S.LVLS.zone_queue[zone_def];
 		mis_type=_mis_type.trick;
-		if (anji.decod(_S.PL.current_zone_part)==2 ) {
+		if (quavevan.decod(_S.PL.current_zone_part)==2 ) {
 			mis_type=_mis_type.boss;
 		}
-		if (anji.decod(_S.PL.current_zone_part)==3 && _S.LVLS.flight_bonus_mission) {
+		if (quavevan.decod(_S.PL.current_zone_part)==3 && _S.LVLS.flight_bonus_mission) {
 			mis_type=_mis_type.bonus;
 		}
         // Coming from the tavern into a flight start in the main game, the takeoff piece is
@@ -234,7 +234,7 @@ public class mt10_flight : MonoBehaviour {
                 if (t0<=3 && boss_crash>=3 || _S.POOL.ene_plane.transform.position.z<-7 || _S.POOL.ene_plane.transform.position.z> 7) {
 
 					_S.PL.cur_stat.skulls++;
-					anji.add_cur_score("kill_plane");
+					quavevan.add_cur_score("kill_plane");
 					_S.AU.play(_S.AU.SPECIAL.take_airbox);
 
                     boss_crash=4;
@@ -526,7 +526,7 @@ public class mt10_flight : MonoBehaviour {
 
         // The flight checkpoint is set once per mission, only in zone part 2, only after passing
         // the takeoff point and only when the run did not already start from flight.
-        if (anji.decod(_S.PL.current_zone_part)==2 && _S.PL.HeroBikeT && !_S.PL.Hero_bike.crashed() && !take_off_check_point) {
+        if (quavevan.decod(_S.PL.current_zone_part)==2 && _S.PL.HeroBikeT && !_S.PL.Hero_bike.crashed() && !take_off_check_point) {
             if (_S.PL.HeroBikeT.position.x>take_off_x) {
                 if (!_S.LVLS.start_from_flight) {
                     take_off_check_point=true;
@@ -596,7 +596,7 @@ public class mt10_flight : MonoBehaviour {
                                     } else {
                                         add_girls.Add("kiwi_mt10_save");
                                         _S.NUI.call_plane_girl(add_girls,NUI_menu._plane_girl_mode.online_midle,NUI_kiwi._Atype.smile);
-                                        anji.add_cur_score("flight_bonus_save_all");
+                                        quavevan.add_cur_score("flight_bonus_save_all");
                                         _S.AU.play(_S.AU.PLANE.take_all_girls);
                                     }
                                 }

@@ -182,11 +182,11 @@ public class my_camera : MonoBehaviour
 			if (cof<0) cof = -1;
 			else cof = 1;
 		}
-		camera_ang1 += cof * 90 * anji.L_cof(0.1f);
+		camera_ang1 += cof * 90 * quavevan.L_cof(0.1f);
 
 		// A second smoothing stage eases camera_ang2 toward camera_ang1 so turns start and stop
 		// softly.
-		camera_ang2 += (camera_ang1 - camera_ang2) * anji.L_cof(0.1f);
+		camera_ang2 += (camera_ang1 - camera_ang2) * quavevan.L_cof(0.1f);
 		transform.eulerAngles = new Vector3(0, camera_ang2, transform.eulerAngles.z);
 
 		if (look_at == _look_at.Hero) 

@@ -33,7 +33,7 @@ public class photocam : MonoBehaviour {
 
   public Camera cam;
 
-  bool have_photo;
+  public bool have_photo;
 
   // Use this for initialization
   void Start () {

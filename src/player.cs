@@ -146,7 +146,7 @@ public class player : MonoBehaviour
 
 					// The crown requirement must be met before score is compared. If the next skin
 					// needs more crowns, no unlock happens however high the score is.
-					if (sk.crowns <= anji.decod(_S.PL.crown_count))
+					if (sk.crowns <= quavevan.decod(_S.PL.crown_count))
 					{
 						look_for_next = true;
 					}
@@ -157,7 +157,7 @@ public class player : MonoBehaviour
 			{
 				// Heroism is the decoded current run score plus the decoded total. Example:
 				// current 120 and total 400 give 520, which meets a skin needing 500.
-				float heroism = anji.decod(_S.PL.current_score) + anji.decod(_S.PL.total_score);
+				float heroism = quavevan.decod(_S.PL.current_score) + quavevan.decod(_S.PL.total_score);
 
 				if (heroism >= heroism_need)
 				{
@@ -239,14 +239,14 @@ public class player : MonoBehaviour
 		}
 		skins_SHOP = shop_temp;
 		//!!!!эти строки должны быть в начале!!!
-		score_lvl = anji.cod(score_lvl);
-		total_score = anji.cod(total_score);
-		current_score = anji.cod(current_score);
-		checkpoint_zone = anji.cod(checkpoint_zone);
-		checkpoint_zone_part = anji.cod(checkpoint_zone_part);
-		crown_count = anji.cod(crown_count);
-		current_score = anji.cod(current_score);
-		max_score = anji.cod(max_score);
+		score_lvl = quavevan.cod(score_lvl);
+		total_score = quavevan.cod(total_score);
+		current_score = quavevan.cod(current_score);
+		checkpoint_zone = quavevan.cod(checkpoint_zone);
+		checkpoint_zone_part = quavevan.cod(checkpoint_zone_part);
+		crown_count = quavevan.cod(crown_count);
+		current_score = quavevan.cod(current_score);
+		max_score = quavevan.cod(max_score);
 	}
 
 	public void repeat_education()
@@ -340,11 +340,11 @@ public class player : MonoBehaviour
 	public void set_sets()
 	{
 		// Toggle icons show on and off by flipping 0 or 180 degrees around Y, driven by bool2int.
-		_S.NUI.elements.credits[0].transform.GetChild(0).transform.localEulerAngles = new Vector3(0, anji.bool2int(enable_sound) * 180, 0);
-		_S.NUI.elements.credits[1].transform.GetChild(0).transform.localEulerAngles = new Vector3(0, anji.bool2int(enable_music) * 180, 0);
-		_S.NUI.elements.pause[0].transform.GetChild(0).transform.localEulerAngles = new Vector3(0, anji.bool2int(enable_sound) * 180, 0);
-		_S.NUI.elements.pause[1].transform.GetChild(0).transform.localEulerAngles = new Vector3(0, anji.bool2int(enable_music) * 180, 0);
-		_S.NUI.elements.credits[11].transform.GetChild(0).transform.localEulerAngles = new Vector3(0, anji.bool2int(auto_rotation) * 180, 0);
+		_S.NUI.elements.credits[0].transform.GetChild(0).transform.localEulerAngles = new Vector3(0, quavevan.bool2int(enable_sound) * 180, 0);
+		_S.NUI.elements.credits[1].transform.GetChild(0).transform.localEulerAngles = new Vector3(0, quavevan.bool2int(enable_music) * 180, 0);
+		_S.NUI.elements.pause[0].transform.GetChild(0).transform.localEulerAngles = new Vector3(0, quavevan.bool2int(enable_sound) * 180, 0);
+		_S.NUI.elements.pause[1].transform.GetChild(0).transform.localEulerAngles = new Vector3(0, quavevan.bool2int(enable_music) * 180, 0);
+		_S.NUI.elements.credits[11].transform.GetChild(0).transform.localEulerAngles = new Vector3(0, quavevan.bool2int(auto_rotation) * 180, 0);
 		foreach (gr_pointers_turn_ground gpt in _S.POOL.gr_turn)
 		{
 			if (auto_rotation == true)
@@ -356,7 +356,7 @@ public class player : MonoBehaviour
 				gpt.wall.tag = "crash_fall";
 			}
 		}
-		_S.NUI.elements.credits[13].transform.GetChild(0).transform.localEulerAngles = new Vector3(0, anji.bool2int(full_resolution) * 180, 0);
+		_S.NUI.elements.credits[13].transform.GetChild(0).transform.localEulerAngles = new Vector3(0, quavevan.bool2int(full_resolution) * 180, 0);
 		if (full_resolution == true)
 		{
 			// Only the width is compared, to avoid calling SetResolution every time settings are
@@ -390,11 +390,11 @@ public class player : MonoBehaviour
 
 	public int get_lvl_general()
 	{
-		if (anji.decod(_S.PL.crown_count) < _S.PL.crown_UPG.Length - 1)
+		if (quavevan.decod(_S.PL.crown_count) < _S.PL.crown_UPG.Length - 1)
 		{
 			// The + 1 is applied before decoding, to the encoded value, so the result depends on
-			// how anji.cod encodes. Sibling methods below use the same form.
-			return anji.decod(_S.PL.crown_count + 1);
+			// how quavevan.cod encodes. Sibling methods below use the same form.
+			return quavevan.decod(_S.PL.crown_count + 1);
 		}
 		else
 		{
@@ -404,14 +404,14 @@ public class player : MonoBehaviour
 
 	public int get_lvl_duel()
 	{
-		return anji.get_zone_N();
+		return quavevan.get_zone_N();
 	}
 
 	public int get_lvl_plane()
 	{
-		if (anji.decod(_S.PL.crown_count) < _S.PL.crown_UPG.Length - 1)
+		if (quavevan.decod(_S.PL.crown_count) < _S.PL.crown_UPG.Length - 1)
 		{
-			return anji.decod(_S.PL.crown_count + 1);
+			return quavevan.decod(_S.PL.crown_count + 1);
 		}
 		else
 		{
@@ -421,9 +421,9 @@ public class player : MonoBehaviour
 
 	public int get_lvl_train()
 	{
-		if (anji.decod(_S.PL.crown_count) < _S.PL.crown_UPG.Length - 1)
+		if (quavevan.decod(_S.PL.crown_count) < _S.PL.crown_UPG.Length - 1)
 		{
-			return anji.decod(_S.PL.crown_count + 1);
+			return quavevan.decod(_S.PL.crown_count + 1);
 		}
 		else
 		{
@@ -601,7 +601,7 @@ public class player : MonoBehaviour
 				// the remaining cooldown switches it on and off.
 				if (Hero_bike.god_culldown < 1)
 				{
-					if (anji.Sin((Hero_bike.god_culldown) * 1000 * 2) < 0)
+					if (quavevan.Sin((Hero_bike.god_culldown) * 1000 * 2) < 0)
 					{
 						Hero_shield.active = false;
 					}
@@ -835,7 +835,7 @@ public class player : MonoBehaviour
 									{
 										// && binds tighter than ||, so the score > 24 condition
 										// applies only to the flight mission.
-										if (_S.LVLS.current_mission.GetComponent<mt05_train>() || _S.LVLS.current_mission.GetComponent<mt10_flight>()&&anji.decod(current_score) > 24 || _S.LVLS.current_mission.GetComponent<mt09_general_skeleton>() || anji.decod(current_score) > (float)anji.decod(max_score) * 0.75f || (upgrades.cur_megabomb && _S.PL.Hero_biker.enable_gun) || anji.decod(current_score) > 250)
+										if (_S.LVLS.current_mission.GetComponent<mt05_train>() || _S.LVLS.current_mission.GetComponent<mt10_flight>()&&quavevan.decod(current_score) > 24 || _S.LVLS.current_mission.GetComponent<mt09_general_skeleton>() || quavevan.decod(current_score) > (float)quavevan.decod(max_score) * 0.75f || (upgrades.cur_megabomb && _S.PL.Hero_biker.enable_gun) || quavevan.decod(current_score) > 250)
 										{
 											_S.POOL.add_life(_S.cam_root_s.extralife_root.position + new Vector3(0, 0, 100));
 											extra_life = true;
@@ -999,7 +999,7 @@ public class player : MonoBehaviour
 					{
 						// AI riders steer toward the track point 2.5 units ahead, plus any speed
 						// boost, and use a ±0.25 dead zone on z so they do not flip-flop.
-						Vector3 w_point = anji.way_V3_by_X(well.GO.transform.position.x + 2.5f + b.cur_speed_UP);
+						Vector3 w_point = quavevan.way_V3_by_X(well.GO.transform.position.x + 2.5f + b.cur_speed_UP);
 						float last_MA = b.movement_angle;
 						if (w_point.z - 0.25f > well.GO.transform.position.z)
 						{
@@ -1083,10 +1083,10 @@ public class player : MonoBehaviour
 			_S.NUI.open_game();
 		}
 		// Run counters are stored encoded, like the score fields, so zero is written as cod(0).
-		cur_stat.stars = anji.cod(0);
-		cur_stat.skulls = anji.cod(0);
-		cur_stat.bad = anji.cod(0);
-		cur_stat.good = anji.cod(0);
+		cur_stat.stars = quavevan.cod(0);
+		cur_stat.skulls = quavevan.cod(0);
+		cur_stat.bad = quavevan.cod(0);
+		cur_stat.good = quavevan.cod(0);
 		_S.LVLS.first_GR = true;
 		if (_S.LVLS.start_from_race == true && _S.PL.help.main_game == true)
 		{
@@ -1100,7 +1100,7 @@ public class player : MonoBehaviour
 		start_zone = checkpoint_zone;
 		start_zone_part = checkpoint_zone_part;
 
-		current_score = anji.cod(0);
+		current_score = quavevan.cod(0);
 
 		if (!_S.PL.upgrades.roulette)
 		{
@@ -1325,7 +1325,7 @@ public class player : MonoBehaviour
 				cam_x = xg + 7;
 			}
 			no_missions = true;
-			init_pos = anji.way_V3_by_X(cam_x + 2);
+			init_pos = quavevan.way_V3_by_X(cam_x + 2);
 			//sword
 			Vector3 spos = _S.POOL.general.sword.transform.position;
 			if (spos.y < 50)
@@ -1378,7 +1378,7 @@ public class player : MonoBehaviour
 			}
 			if (!no_turns_found)
 			{
-				init_pos = anji.way_V3_by_X(cam_x + 2);
+				init_pos = quavevan.way_V3_by_X(cam_x + 2);
 			}
 		}
 		if (_S.LVLS.current_mission && !no_missions)
@@ -1388,7 +1388,7 @@ public class player : MonoBehaviour
 			{
 				if (cam_x > mr.last_ground_X - 4)
 				{
-					init_pos = anji.way_V3_by_X(mr.last_ground_X - 4);
+					init_pos = quavevan.way_V3_by_X(mr.last_ground_X - 4);
 					no_missions = true;
 				}
 			}
@@ -1400,13 +1400,13 @@ public class player : MonoBehaviour
 			mt03_trick mT = _S.LVLS.last_mission.GetComponent<mt03_trick>();
 			if (mT.save_x > 1f && init_pos.x < mT.save_x)
 			{
-				init_pos = anji.way_V3_by_X(mT.save_x);
+				init_pos = quavevan.way_V3_by_X(mT.save_x);
 				no_missions = true;
 			}
 		}
 		// The z of the track 2 units ahead is used to start heading toward the path. If the spawn
 		// is above it, the rider starts at 45 degrees.
-		float init_pos_Zmax = anji.way_V3_by_X(init_pos.x + 2).z;
+		float init_pos_Zmax = quavevan.way_V3_by_X(init_pos.x + 2).z;
 		//restart
 		b.gameObject.active = true;
 		if (b.Ttype == bike._Ttype.air)

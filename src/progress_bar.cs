@@ -106,7 +106,7 @@ public class progress_bar : MonoBehaviour {
 				new_score = _S.PL.total_score.decod();
 			}
 			{//current_score
-				_S.PL.current_score = anji.cod(0);
+				_S.PL.current_score = quavevan.cod(0);
 			}
 			{//visual
 				lerp_score = old_score;
@@ -184,7 +184,7 @@ public class progress_bar : MonoBehaviour {
 				lerp_score = max_score;
 				{//score_lvl.dec()
 					_S.PL.score_lvl ++;
-					_S.PL.total_score = anji.cod(0);
+					_S.PL.total_score = quavevan.cod(0);
 					_S.SL.save_score_lvl();
 				}
 				lvlUP_pause_F = 0.01f;

@@ -78,7 +78,7 @@ public class walls_crash : MonoBehaviour
             refl_pos = transform.GetChild(1).position;
         }
 
-        transform.localScale = new Vector3(5f, anji.Sinerp(0.01f, 1f, crash) * 5.25f, 5f);
+        transform.localScale = new Vector3(5f, quavevan.Sinerp(0.01f, 1f, crash) * 5.25f, 5f);
 
         // Holds the second child in place while the parent scale changes, so it does not follow
         // the shrink.
