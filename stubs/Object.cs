@@ -18,8 +18,12 @@ namespace UnityEngine {
 			return Cloner.Instantiate(original, position, rotation);
 		}
 
+		// An array of the requested element type, as Unity returns (so "as T[]" works).
 		public static Object[] FindObjectsOfType(Type type) {
-			return Found(type).ToArray();
+			Object[] found = Found(type).ToArray();
+			Object[] typed = (Object[])Array.CreateInstance(type, found.Length);
+			Array.Copy(found, typed, found.Length);
+			return typed;
 		}
 
 		public static T[] FindObjectsOfType<T>() where T : Object {
