@@ -76,7 +76,7 @@ public static class make {
 
 	public static Animation animation(GameObject g, params string[] clips) {
 		Animation a = g.AddComponent<Animation>();
-		foreach (string c in clips) a.AddClip(c, 1f, c.StartsWith("on_bike") || c == "run" || c == "stand");
+		foreach (string c in clips) a.AddClip(c, 1f, c == "stand" || c == "on_bike" || c == "on_bike_stay" || c == "run");
 		return a;
 	}
 

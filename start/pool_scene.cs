@@ -11,12 +11,8 @@ public static class pool_scene {
 		pool p = go.AddComponent<pool>();
 
 		// level strips: ground and water, moved along x by the pool
-		GameObject ground = make.child(go, "road");
+		GameObject ground = make.mesh(go, "ground", "ground").gameObject;
 		ground.transform.localEulerAngles = new Vector3(90, 0, 0);
-		ground.transform.localScale = new Vector3(55, 12, 1);
-		BoxCollider gc = ground.AddComponent<BoxCollider>();
-		gc.center = new Vector3(0, 0, 0.05f);
-		gc.size = new Vector3(1, 1, 0.1f);
 		p.ground = ground.transform;
 		GameObject root = make.child(go, "ground_root");
 		root.AddComponent<MeshRenderer>().sharedMaterial = make.material("ground");
@@ -87,11 +83,34 @@ public static class pool_scene {
 		p.flight_mission_angar = angar.AddComponent<angar>();
 		p.flight_mission_angar.Arrow = make.child(angar, "arrow").transform;
 		p.flight_mission_angar.reflect = make.child(angar, "reflect").transform;
+		p.flight_mission_angar.flags = new GameObject[] { make.child(angar, "flag0"), make.child(angar, "flag1") };
+		p.flight_mission_angar.Socks = new angar._Socks[3];
+		GameObject sock = angar;
+		for (int i = 0; i < 3; i++) {
+			sock = make.child(sock, "sock" + i);
+			p.flight_mission_angar.Socks[i] = new angar._Socks();
+			p.flight_mission_angar.Socks[i].go = sock;
+		}
 		p.lava_mission_lavaGO = make.inactive(go, "lava_mission");
 		p.race_start_line = make.inactive(go, "race_start_line");
 		GameObject tribune = make.inactive(go, "tribune");
 		p.tribune = tribune;
 		p.mt_tribune = tribune.AddComponent<mt04_tribune>();
+
+		// the turn points laid by build_turn_ground (switched off until then)
+		p.gr_turn = new gr_pointers_turn_ground[2];
+		for (int i = 0; i < 2; i++) {
+			GameObject turn = make.inactive(go, "turn_point" + i);
+			gr_pointers_turn_ground gt = turn.AddComponent<gr_pointers_turn_ground>();
+			gt.arrow = make.child(turn, "arrow").transform;
+			gt.autoline = make.child(turn, "autoline").transform;
+			gt.berp = make.curve(0, 1);
+			gt.berp2 = make.curve(0, 1);
+			gt.MR_turn_ground = make.mesh(turn, "turn_ground", "turn_road");
+			gt.wall = make.child(turn, "wall");
+			gt.wall.AddComponent<BoxCollider>().isTrigger = true;
+			p.gr_turn[i] = gt;
+		}
 
 		// the tutorial's grave scene
 		p.help_HR_grave = make.inactive(go, "help_HR_grave");
@@ -128,7 +147,157 @@ public static class pool_scene {
 		GameObject block = make.inactive(ui, "temp_block_screen", true);
 		block.AddComponent<temp_block_screen>();
 		p.temp_block_screen = block;
+
+		prefabs(p.prefabs);
 		return p;
+	}
+
+	// What the pool hands out, each with the game component its callers expect.
+	static void prefabs(pool._prefabs f) {
+		GameObject bang = Host.Prefab("bang");
+		bang b = bang.AddComponent<bang>();
+		b.waterB = make.child(bang, "water_bang");
+		f.bang = bang;
+		GameObject decor = Host.Prefab("bang_decor");
+		bang d = decor.AddComponent<bang>();
+		d.decor = true;
+		d.waterB = make.child(decor, "water_bang");
+		f.bang_decor = decor;
+		f.hit_obstacle = effect("hit_obstacle");
+		f.minus_heart = effect("minus_heart");
+		f.hearts = effect("hearts");
+		f.fire_sphere = effect("fire_sphere");
+		f.burning = effect("burning");
+		f.skeleton_bones = effect("skeleton_bones");
+		f.plane_shot_trail = effect("plane_shot_trail");
+		f.falling_woman = effect("falling_woman");
+		GameObject holes = effect("bullet_holes");
+		holes.AddComponent<train_bullet_hole>().parts = new ParticleSystem[] { make.add<ParticleSystem>(holes, "hole") };
+		f.bullet_holes = holes;
+
+		GameObject splash = Host.Prefab("splash");
+		splash sp = splash.AddComponent<splash>();
+		sp.PRTS = new ParticleSystem[] { make.add<ParticleSystem>(splash, "drops") };
+		sp.SPL_root = make.child(splash, "splash_root");
+		sp.SPL = new GameObject[] { make.child(sp.SPL_root, "splash_mesh") };
+		sp.SPL[0].AddComponent<SkinnedMeshRenderer>();
+		sp.ANIM = make.animation(splash, "Take 001");
+		f.splash = splash;
+
+		GameObject shadow = Host.Prefab("plane_shadow");
+		make.mesh(shadow, "shadow", "plane_shadow");
+		shadow.AddComponent<plane_shadow>();
+		f.plane_shadow = shadow;
+
+		GameObject meteor = Host.Prefab("meteor");
+		meteor m = meteor.AddComponent<meteor>();
+		m.PS = meteor.AddComponent<ParticleSystem>();
+		f.meteor = meteor;
+
+		GameObject coin = Host.Prefab("coin");
+		coin c = coin.AddComponent<coin>();
+		c.MeshR = make.mesh(coin, "skull", "coin");
+		c.target = make.child(coin, "target");
+		c.target.tag = "ene_target";
+		c.parts = make.child(coin, "parts");
+		coin.AddComponent<npc_life>();
+		f.coin = coin;
+
+		GameObject bomb = Host.Prefab("bomb");
+		bomb bo = bomb.AddComponent<bomb>();
+		bo.MR = make.mesh(bomb, "mesh", "bomb");
+		bo.TR = make.add<TrailRenderer>(bomb, "trail");
+		bo.megabang = make.child(bomb, "megabang");
+		f.bomb = bomb;
+
+		GameObject place = Host.Prefab("bomb_drop_place");
+		place.AddComponent<bomb_drop_place>().ico = make.child(place, "ico").transform;
+		f.bomb_drop_place = place;
+
+		GameObject boost = Host.Prefab("short_boost");
+		speed_up su = boost.AddComponent<speed_up>();
+		su.Mat = make.mesh(boost, "pad", "speed_up");
+		su.speed_up_prts = make.child(boost, "up");
+		su.speed_down_prts = make.child(boost, "down");
+		f.short_boost = boost;
+
+		GameObject pad = Host.Prefab("long_boost");
+		speed_up_long sl = pad.AddComponent<speed_up_long>();
+		sl.speed_up_prts = make.child(pad, "up");
+		sl.speed_down_prts = make.child(pad, "down");
+		sl.CHS = new Transform[3];
+		for (int i = 0; i < 3; i++) sl.CHS[i] = make.mesh(pad, "chevron" + i, "speed_up").transform;
+		f.long_boost = pad;
+
+		// a wall: named "wall" and tagged "crash" for the bike; child 0 its debris, child 1 its reflection
+		GameObject wall = Host.Prefab("wall");
+		wall.tag = "crash";
+		make.add<ParticleSystem>(wall, "debris");
+		make.mesh(wall, "reflection", "reflect").transform.localPosition = new Vector3(0, -0.2f, 0);
+		MeshCollider wc = wall.AddComponent<MeshCollider>();
+		wc.center = new Vector3(0, 0.1f, 0);
+		wc.size = new Vector3(0.12f, 0.2f, 0.12f);
+		wall.AddComponent<MeshRenderer>().sharedMaterial = make.material("walls");
+		wall.AddComponent<walls_crash>();
+		f.wall = wall;
+
+		GameObject ramp = Host.Prefab("tramplin_x150");
+		ramp.AddComponent<BoxCollider>().size = new Vector3(3, 0.5f, 2);
+		f.tramplin_x150 = ramp;
+
+		GameObject npc = Host.Prefab("npc_scared");
+		npc_scared ns = npc.AddComponent<npc_scared>();
+		ns.mesh = make.child(npc, "mesh").transform;
+		ns.RenderM = ns.mesh.gameObject.AddComponent<MeshRenderer>();
+		ns.shadow = make.child(npc, "shadow");
+		make.child(npc, "target").tag = "human_target";
+		npc.AddComponent<npc_life>();
+		f.npc_scared = npc;
+
+		GameObject flag = Host.Prefab("miss_point");
+		miss_point_flag mp = flag.AddComponent<miss_point_flag>();
+		mp.point_transform = make.child(flag, "point").transform;
+		make.child(flag, "flag");
+		mp.YH = make.curve(0, 1);
+		f.miss_point = flag;
+
+		GameObject arrow = Host.Prefab("help_arrow");
+		NUI_help_arrow ha = arrow.AddComponent<NUI_help_arrow>();
+		ha.root = make.child(arrow, "root").transform;
+		ha.arrow = make.child(ha.root.gameObject, "arrow").transform;
+		ha.glow = make.child(ha.root.gameObject, "glow").transform;
+		f.help_arrow = arrow;
+
+		GameObject chute = Host.Prefab("parasuit");
+		parasuit pa = chute.AddComponent<parasuit>();
+		pa.cupol = make.child(chute, "cupol").AddComponent<SkinnedMeshRenderer>();
+		pa.root = new GameObject[] { make.child(chute, "root0"), make.child(chute, "root1"), make.child(chute, "root2") };
+		f.parasuit = chute;
+
+		GameObject score = Host.Prefab("addscore");
+		NUI_add_score ad = score.AddComponent<NUI_add_score>();
+		ad.RT = score.AddComponent<RectTransform>();
+		make.text(score, "text");
+		f.addscore = score;
+
+		// a road piece: a unit collider whose top is at its origin, named "road" for the bike
+		GameObject road = Host.Prefab("road");
+		BoxCollider rc = road.AddComponent<BoxCollider>();
+		rc.center = new Vector3(0, -0.5f, 0);
+		f.road = road;
+
+		GameObject border = Host.Prefab("border");
+		border.AddComponent<MeshFilter>();
+		border.AddComponent<MeshRenderer>().sharedMaterial = make.material("border");
+		f.border = border;
+	}
+
+	// A short effect that switches itself off after a second.
+	static GameObject effect(string name) {
+		GameObject g = Host.Prefab(name);
+		g.AddComponent<ParticleSystem>();
+		g.AddComponent<auto_GOoff>();
+		return g;
 	}
 
 	static air_box_2 airbox(GameObject parent, string name, air_box_2._content content) {

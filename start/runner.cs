@@ -107,7 +107,7 @@ public static class runner {
 		}
 		if (_S.PL && _S.PL.HeroBikeT) {
 			Vector3 p = _S.PL.HeroBikeT.position;
-			s.Append("hero bike at x=" + p.x.ToString("0.00") + " z=" + p.z.ToString("0.00") + "\n");
+			s.Append("hero bike at x=" + p.x.ToString("0.00") + " y=" + p.y.ToString("0.00") + " z=" + p.z.ToString("0.00") + "\n");
 		}
 		return s.ToString();
 	}

@@ -133,7 +133,6 @@ public static class scene {
 		pl.temp_infinity_gun = false;
 		pl.temp_infinity_shield = false;
 		pl.temp_x10_score = false;
-		pl.temp_start_decod = false;
 		pl.enable_sound = true;
 		pl.enable_music = true;
 		pl.rate.rate_wait_max = 15;
@@ -142,7 +141,7 @@ public static class scene {
 		make.child(arrow, "arrow_mesh").AddComponent<SkinnedMeshRenderer>();
 		make.child(arrow, "arrow_head");
 		pl.boom_arrow = arrow;
-		pl.shot_target = make.child(go, "shot_target");
+		pl.shot_target = make.inactive(go, "shot_target");
 		pl.plane_landing = make.curve(0, 1);
 		GameObject crown_root = make.child(go, "crowns");
 		pl.crown_UPG = new player._crown_UPG[crowns.Length];
@@ -357,6 +356,7 @@ public static class scene {
 		GameObject body = make.child(g, "bike_body");
 		MeshRenderer mesh = make.mesh(body, "mesh", name);
 		GameObject hit = make.child(front, "collider");
+		hit.layer = 2;
 		BoxCollider hc = hit.AddComponent<BoxCollider>();
 		hc.isTrigger = true;
 		hc.size = new Vector3(0.3f, 0.5f, 0.3f);
@@ -487,7 +487,7 @@ public static class scene {
 		e.game[0] = make.element(game, "pause");
 		make.button(e.game[0].gameObject, "pause_game", m.pause_game);
 		e.game[1] = make.element(game, "score");
-		e.game[1].gameObject.AddComponent<Text>();
+		e.game[1].gameObject.AddComponent<Text>().text = "0";
 		e.game[1].gameObject.AddComponent<cur_score2txt>();
 		e.game[2] = make.element(game, "race");
 		make.button(e.game[2].gameObject, "open_pause_confirm", m.open_pause_confirm);
@@ -561,12 +561,17 @@ public static class scene {
 		make.button(e.life[1].gameObject, "get_extralife", s._ADS.get_extralife);
 		make.button(e.life[2].gameObject, "no_extra_life", pl.no_extra_life);
 
+		// the results screen: dead[1] (switched off until open_dead_screen) holds the zone map and the
+		// progress bar; dead[2] is the "tap to continue", dead[3] the new rival's preview
 		GameObject dead = make.child(ui, "dead", true);
 		e.dead = new NUI_elements[8];
-		string[] dead_names = { "title", "results", "new_skin", "zone", "score", "crowns", "rate", "progress_ad" };
+		string[] dead_names = { "title", "results", "continue", "new_rival", "score", "crowns", "rate", "progress_ad" };
 		for (int i = 0; i < 8; i++) e.dead[i] = make.element(dead, dead_names[i]);
+		e.dead[1].gameObject.SetActive(false);
 		make.button(e.dead[1].gameObject, "press_this", pl.press_this);
+		make.child(e.dead[3].gameObject, "preview", true);
 		make.button(e.dead[7].gameObject, "get_progress", s._ADS.get_progress);
+		results(s, e.dead[1]);
 
 		GameObject crown = make.child(ui, "crown_screen", true);
 		e.crown_screen = new NUI_elements[] { make.element(crown, "panel"), make.label_element(crown, "crowns"),
@@ -624,11 +629,11 @@ public static class scene {
 		e.shop = new NUI_elements[] { make.element(shop, "panel"), make.element(shop, "back") };
 		make.button(e.shop[1].gameObject, "close_shop", m.close_shop);
 		ns.content = make.child(shop, "content", true).transform;
-		GameObject skins_list = make.child(shop, "skins", true);
+		GameObject skins_list = make.child(e.shop[0].gameObject, "skins", true);
 		ns.shop_skins = make.child(skins_list, "shop_skins", true).transform;
 		ns._SR = skins_list.AddComponent<ScrollRect>();
 		ns._SR.content = (RectTransform)ns.shop_skins;
-		GameObject preview = make.child(shop, "preview", true);
+		GameObject preview = make.child(e.shop[0].gameObject, "preview", true);
 		ns._SR_controller = make.child(preview, "controller", true).transform;
 		ns._PREV_SR = preview.AddComponent<ScrollRect>();
 		ns._PREV_SR.content = (RectTransform)ns._SR_controller;
@@ -646,14 +651,20 @@ public static class scene {
 		e.lvl_upgrades = new NUI_elements[0];
 		e.lvl_progress = new NUI_elements[0];
 
-		// the zone map of the results screen (switched off until the results)
-		GameObject zp = make.inactive(ui, "zone_progressor", true);
-		zone_progressor z = zp.AddComponent<zone_progressor>();
+	}
+
+	static void results(_S s, NUI_elements results) {
+		GameObject r = results.gameObject;
+		NUI_dead_screen ds = r.AddComponent<NUI_dead_screen>();
+		// the zone map (zone_progressor starts switched off)
+		NUI_elements map = make.element(r, "zone_progressor");
+		map.gameObject.SetActive(false);
+		zone_progressor z = map.gameObject.AddComponent<zone_progressor>();
 		s._ZP = z;
-		z.this_NUIE = e.dead[3];
-		z.pb_NUIE = e.dead[4];
-		z.slider = make.child(zp, "slider", true).transform;
-		z.line = make.child(zp, "line", true).transform;
+		ds.zone_progressor = map;
+		z.this_NUIE = map;
+		z.slider = make.child(map.gameObject, "slider", true).transform;
+		z.line = make.child(map.gameObject, "line", true).transform;
 		z.point = make.child(z.line.gameObject, "point", true).transform;
 		z.smooth = make.curve(0, 1);
 		z.point_loop = make.curve(0, 1);
@@ -670,6 +681,24 @@ public static class scene {
 			z.zone_text[i].transform.localPosition = new Vector3(0, -i * 140f, 0);
 			z.zone_text[i].gameObject.AddComponent<Shadow>();
 		}
+		// the progress bar of the run's score toward the next rider
+		NUI_elements bar = make.element(r, "progress_bar");
+		z.pb_NUIE = bar;
+		progress_bar pb = bar.gameObject.AddComponent<progress_bar>();
+		pb.PARENT = bar;
+		pb.NUIds = ds;
+		pb.MR = make.mesh(bar.gameObject, "bar", "progress");
+		pb.MR_mask = make.mesh(bar.gameObject, "mask", "progress_mask");
+		pb.counter = make.text(bar.gameObject, "counter");
+		pb.lerp_curve = make.curve(0, 1);
+		pb.progress_scale_curve = make.curve(1, 1);
+		ds.progress_lbl = make.element(r, "progress_lbl");
+		ds.nopopup = make.element(r, "nopopup");
+		ds.crown_lbl = make.element(r, "crown_lbl");
+		ds.b_life_lbl = make.element(r, "start_with_life");
+		ds.b_race_lbl = make.element(r, "start_from_race");
+		ds.wheel_lbl = make.element(r, "wheel_of_fortune");
+		s._ADS.PB = pb;
 	}
 
 	static void photocam(photocam pc, GameObject ui) {

@@ -1,0 +1,69 @@
+// Tests for start/: the game started through its own scenes and input commands.
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+public class start_tests {
+	// A fresh start with its own data folder; seed writes saved data before the game starts.
+	static void begin(Action seed = null) {
+		Environment.SetEnvironmentVariable("GAME_DATA", Path.Combine(Path.GetTempPath(), "start_tests_" + Guid.NewGuid().ToString("N")));
+		Host.Reset();
+		if (seed != null) seed();
+		runner.start();
+	}
+
+	static string run(string commands) {
+		StringWriter output = new StringWriter();
+		runner.run(new StringReader(commands.Replace(';', '\n')), output);
+		return output.ToString();
+	}
+
+	// Saved data of a finished tutorial, with one crown spent on the second upgrade.
+	static void finished_tutorial() {
+		foreach (string key in new[] { "first_start_ignor_load", "language", "main_start", "main_game", "first_education_finished",
+			"crown_screen", "mt01_first", "mt01_drift", "mt08_first_bdp", "mt08_warning", "mt09_first_start", "mt10_first",
+			"airbox", "king", "king_foot", "speed_up", "01upd_gun", "02upg_megabomb", "enable_sound", "enable_music", "hellrider" })
+			PlayerPrefs.SetInt(key, 1);
+		PlayerPrefs.SetInt("crown_count", 1);
+		PlayerPrefs.SetInt("max_score", 350);
+		PlayerPrefs.SetInt("checkpoint_zone", 1);
+		PlayerPrefs.SetInt("checkpoint_zone_part", 2);
+		PlayerPrefs.SetString("current_skin", "hellrider");
+	}
+
+	[Fact]
+	public void start_first_start_reaches_the_language_screen() {
+		begin();
+		string screen = run("wait 185;show");
+		Assert.Contains("lang/list: \"English\" \"Русский\"", screen);
+		Assert.Contains("lang/accept: [close_shop]", screen);
+		screen = run("press close_shop;wait 300;show");
+		Assert.Contains("main_start/tap_to_wake", screen);
+		Assert.Empty(Host.errors);
+	}
+
+	[Fact]
+	public void start_returning_start_reaches_the_main_menu_with_its_labels() {
+		begin(finished_tutorial);
+		string screen = run("wait 215;show");
+		Assert.Contains("main/play: [leave_tavern]", screen);
+		Assert.Contains("main/crowns: \"1\"", screen);
+		Assert.Contains("main/zone: \"1-2\"", screen);
+		Assert.Contains("main/best_score: \"350\"", screen);
+		Assert.Empty(Host.errors);
+	}
+
+	[Fact]
+	public void start_play_starts_a_ride_in_which_the_hero_moves_forward() {
+		begin(finished_tutorial);
+		string screen = run("wait 215;press leave_tavern;wait 10");
+		Assert.Contains("game/score: \"0\"", screen);
+		float x = _S.PL.HeroBikeT.position.x;
+		run("wait 30");
+		Assert.True(_S.PL.HeroBikeT.position.x > x + 1);
+		quavevan.add_cur_score("skull_coin");
+		Assert.Contains("game/score: \"1\"", run("wait 1;show"));
+		Assert.Empty(Host.errors);
+	}
+}
