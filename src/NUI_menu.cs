@@ -968,7 +968,7 @@ _S.NUI.clear_plane_girl();
  /// </summary>
  public void journal_next()
  {
-  if (elements.how2play[7].status== NUI_elements._element_status.off)
+  if (elements.how2play[7].status== NUI_elements._element_status.on)
   {
    open_airbox();
    elements.how2play[6].press=0;
@@ -981,7 +981,7 @@ _S.NUI.clear_plane_girl();
 
  public void journal_prew()
  {
-  if (elements.how2play[6].status== NUI_elements._element_status.off)
+  if (elements.how2play[6].status== NUI_elements._element_status.on)
   {
    open_credits();
    elements.how2play[7].press=0;

@@ -16,9 +16,10 @@ public class mt03_trick : MonoBehaviour {
 
 	internal float save_x;
 	/// <summary>
-	/// Ends of the built trick pieces the rider has not passed yet.
+	/// Ends of the built trick pieces the rider has not passed yet, and their ramps.
 	/// </summary>
 	List<float> trick_end = new List<float>();
+	List<GameObject> ramps = new List<GameObject>();
 
 	void Start ()
 	{
@@ -43,17 +44,20 @@ public class mt03_trick : MonoBehaviour {
 		// The piece spans ground_build_x-15 to ground_build_x: a boost for the run-up, then the
 		// ramp, both on the way.
 		_S.POOL.add_short_boost(quavevan.way_V3_by_X(_S.LVLS.ground_build_x-13));
-		_S.POOL.add_tramplin_x150(quavevan.way_V3_by_X(_S.LVLS.ground_build_x-9), 0);
+		ramps.Add(_S.POOL.add_tramplin_x150(quavevan.way_V3_by_X(_S.LVLS.ground_build_x-9), 0));
 		trick_end.Add(_S.LVLS.ground_build_x);
 	}
 
 	void Update ()
 	{
-		// Past the end of a trick piece the rider comes back there after a crash.
+		// Past the end of a trick piece the rider comes back there after a crash, and its ramp,
+		// now out of sight, goes back to the pool.
 		if (trick_end.Count > 0 && _S.PL.HeroBikeT && _S.PL.HeroBikeT.position.x > trick_end[0])
 		{
 			save_x = trick_end[0];
 			trick_end.RemoveAt(0);
+			ramps[0].SetActive(false);
+			ramps.RemoveAt(0);
 		}
 
 		if ( _S.LVLS.ground_build_x-_S.LVLS.ground_update_offset < _S.cam_root.transform.position.x & _S.LVLS.Load_List.Count==0)
@@ -65,8 +69,18 @@ public class mt03_trick : MonoBehaviour {
 			}
 			else
 			{
+				// From now on a crash before the end of the trick ground respawns after it.
+				if (trick_end.Count > 0) save_x = trick_end[trick_end.Count-1];
 				_S.LVLS.next_mission(false);
 			}
+		}
+	}
+
+	void OnDestroy ()
+	{
+		foreach (GameObject ramp in ramps)
+		{
+			if (ramp) ramp.SetActive(false);
 		}
 	}
 }

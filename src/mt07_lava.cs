@@ -23,8 +23,8 @@ public class mt07_lava : MonoBehaviour {
 	/// <summary>
 	/// How far behind the rider the lava breaks out, and how fast it closes that gap.
 	/// </summary>
-	float delta_start = 12;
-	float approach = 0.5f;
+	float delta_start = 10;
+	float approach = 1;
 	float crawl = 2;
 	/// <summary>
 	/// Distance of the lava front behind the rider.
@@ -110,7 +110,8 @@ public class mt07_lava : MonoBehaviour {
 
 		if (!lava_run)
 		{
-			if (X_start > 1 && hero_x > X_start)
+			// It breaks out once the rider passes X_start on the ground (not while he drops in).
+			if (X_start > 1 && hero_x > X_start && _S.PL.Hero_bike.on_land)
 			{
 				lava_run = true;
 				lava.position = new Vector3(hero_x - delta, 0, 0);
@@ -123,8 +124,8 @@ public class mt07_lava : MonoBehaviour {
 
 		if (hold_affect > 0)
 		{
-			// A bomb behind the front holds the lava where it is for two seconds.
-			hold_affect = Mathf.Clamp01(hold_affect - Time.deltaTime * 0.5f);
+			// A bomb behind the front holds the lava where it is for a second.
+			hold_affect = Mathf.Clamp01(hold_affect - Time.deltaTime);
 		}
 		else
 		{

@@ -25,7 +25,7 @@ public class npc_scared : MonoBehaviour {
 	/// <summary>
 	/// Slower than the rider (level speed 7), so the rider catches up with the chase.
 	/// </summary>
-	float speed = 3.5f;
+	float speed = 2.5f;
 	float hop;
 
 	void Update ()
@@ -69,6 +69,12 @@ public class npc_scared : MonoBehaviour {
 			// The next point is one unit further along the way in the run direction.
 			walk_point = quavevan.way_V3_by_X(transform.position.x + dir);
 			transform.position += (new Vector3(walk_point.x, transform.position.y, walk_point.z) - transform.position).normalized * speed * Time.deltaTime;
+
+			// The chasers close in behind the fugitive, one after another.
+			for (int i = 0; i < persecutors.Count; i++)
+			{
+				persecutors[i].GetComponent<npc_skeleton>().walk_point = quavevan.way_V3_by_X(transform.position.x - dir * (0.8f + 0.8f * i));
+			}
 		}
 
 		// Running hops are small, glad ones high.

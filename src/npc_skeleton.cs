@@ -22,9 +22,9 @@ public class npc_skeleton : MonoBehaviour {
 	internal Vector3 walk_point;
 
 	/// <summary>
-	/// Runs as fast as the fugitive, so the line of chasers keeps behind it.
+	/// Faster than the fugitive, so the chasers catch up with it.
 	/// </summary>
-	float speed = 3.5f;
+	float speed = 4;
 
 	void Update ()
 	{
@@ -39,11 +39,12 @@ public class npc_skeleton : MonoBehaviour {
 		{
 			if (behavior == _behavior.overtake)
 			{
-				float dir = 1;
-				if (move == _move.backward) dir = -1;
-				// The next point is one unit further along the way in the run direction.
-				walk_point = quavevan.way_V3_by_X(transform.position.x + dir);
-				transform.position += (new Vector3(walk_point.x, transform.position.y, walk_point.z) - transform.position).normalized * speed * Time.deltaTime;
+				// The fugitive moves walk_point, the chaser's place right behind it.
+				Vector3 to = new Vector3(walk_point.x - transform.position.x, 0, walk_point.z - transform.position.z);
+				if (to.magnitude > 0.05f)
+				{
+					transform.position += to.normalized * Mathf.Min(speed * Time.deltaTime, to.magnitude);
+				}
 			}
 			skelet.transform.eulerAngles = new Vector3(0, _S.cam_root.transform.eulerAngles.y, 0);
 

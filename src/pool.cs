@@ -17,9 +17,6 @@ public class pool : MonoBehaviour {
 	public enum _border_type { open, rocks, close, coast, help_start }
 
 	/// <summary>
-	/// One air box template per content kind, handed to get_airbox.
-	/// </summary>
-	/// <summary>
 	/// The prefab of each kind the pool hands out. Copies are made under the pool (walls under walls,
 	/// parachutes under parasuits_root, score pop-ups under addscore_pool) and handed out again once
 	/// they have switched themselves off.
@@ -67,6 +64,9 @@ public class pool : MonoBehaviour {
 		public GameObject border;
 	}
 
+	/// <summary>
+	/// One air box template per content kind, handed to get_airbox.
+	/// </summary>
 	[System.Serializable]
 	public class _airbox
 	{
@@ -488,12 +488,14 @@ public class pool : MonoBehaviour {
 	/// <summary>
 	/// Ground for the piece that ends at the build edge: the strips follow the edge, and a road
 	/// piece as wide as the road will be on it (unless the piece has no ground or the zone is a
-	/// river). Road left behind the camera is taken back.
+	/// river). Road, walls and borders left behind the camera are taken back.
 	/// </summary>
 	public void ground_UPD()
 	{
 		levels L = _S.LVLS;
 		take_back(prefabs.road, GW * 0.5f + 15);
+		take_back(prefabs.wall, 15);
+		take_back(prefabs.border, 15);
 		move_strips(L.ground_build_x);
 		if (L.cur_GN.ground_enable)
 		{
@@ -503,12 +505,11 @@ public class pool : MonoBehaviour {
 
 	/// <summary>
 	/// Walls between walls_from and walls_to of the new piece, more the harder the level; each keeps
-	/// clear of the way. Layer 1 is the second, denser pass. Walls left behind are taken back.
+	/// clear of the way. Layer 1 is the second, denser pass.
 	/// </summary>
 	public void walls_UPD(int layer)
 	{
 		levels L = _S.LVLS;
-		take_back(prefabs.wall, 15);
 		float from = L.ground_build_x + L.walls_from;
 		float to = L.ground_build_x + L.walls_to;
 		int count = L.wall_hardness;
@@ -525,7 +526,6 @@ public class pool : MonoBehaviour {
 	/// </summary>
 	public void border_decal_UPD()
 	{
-		take_back(prefabs.border, 15);
 		add_borders(_S.LVLS.ground_build_x, _S.LVLS.water_border_new);
 	}
 

@@ -97,6 +97,21 @@ public static class pool_scene {
 		p.tribune = tribune;
 		p.mt_tribune = tribune.AddComponent<mt04_tribune>();
 
+		// the five chasers of the fugitives mission, set up by the mission
+		p.skeleton = new npc_skeleton[5];
+		for (int i = 0; i < 5; i++) {
+			GameObject sk = make.inactive(go, "skeleton" + i);
+			npc_skeleton ns = sk.AddComponent<npc_skeleton>();
+			ns.skelet = make.child(sk, "skelet");
+			ns.renderM = ns.skelet.AddComponent<SkinnedMeshRenderer>();
+			ns.death = make.inactive(sk, "death");
+			ns.ene_target = make.child(sk, "target");
+			ns.ene_target.tag = "ene_target";
+			ns.shadow = make.child(sk, "shadow");
+			sk.AddComponent<npc_life>();
+			p.skeleton[i] = ns;
+		}
+
 		// the turn points laid by build_turn_ground (switched off until then)
 		p.gr_turn = new gr_pointers_turn_ground[2];
 		for (int i = 0; i < 2; i++) {
@@ -106,9 +121,17 @@ public static class pool_scene {
 			gt.autoline = make.child(turn, "autoline").transform;
 			gt.berp = make.curve(0, 1);
 			gt.berp2 = make.curve(0, 1);
-			gt.MR_turn_ground = make.mesh(turn, "turn_ground", "turn_road");
-			gt.wall = make.child(turn, "wall");
-			gt.wall.AddComponent<BoxCollider>().isTrigger = true;
+			// the corner's own ground, named "road" for the bike: the rider is still on it right after the turn
+			gt.MR_turn_ground = make.mesh(turn, "road", "turn_road");
+			BoxCollider tgc = gt.MR_turn_ground.gameObject.AddComponent<BoxCollider>();
+			tgc.center = new Vector3(0, -0.5f, 0);
+			tgc.size = new Vector3(12, 1, 12);
+			// the dead end across the road ahead of the point, turned aside with it when the turn is taken
+			gt.wall = make.child(turn, "wall", new Vector3(6, 0, 0));
+			BoxCollider twc = gt.wall.AddComponent<BoxCollider>();
+			twc.isTrigger = true;
+			twc.center = new Vector3(0, 0.5f, 0);
+			twc.size = new Vector3(0.5f, 1, 12);
 			p.gr_turn[i] = gt;
 		}
 
@@ -154,15 +177,11 @@ public static class pool_scene {
 
 	// What the pool hands out, each with the game component its callers expect.
 	static void prefabs(pool._prefabs f) {
-		GameObject bang = Host.Prefab("bang");
+		GameObject bang = prefab("bang");
 		bang b = bang.AddComponent<bang>();
 		b.waterB = make.child(bang, "water_bang");
 		f.bang = bang;
-		GameObject decor = Host.Prefab("bang_decor");
-		bang d = decor.AddComponent<bang>();
-		d.decor = true;
-		d.waterB = make.child(decor, "water_bang");
-		f.bang_decor = decor;
+		f.bang_decor = effect("bang_decor");
 		f.hit_obstacle = effect("hit_obstacle");
 		f.minus_heart = effect("minus_heart");
 		f.hearts = effect("hearts");
@@ -175,7 +194,7 @@ public static class pool_scene {
 		holes.AddComponent<train_bullet_hole>().parts = new ParticleSystem[] { make.add<ParticleSystem>(holes, "hole") };
 		f.bullet_holes = holes;
 
-		GameObject splash = Host.Prefab("splash");
+		GameObject splash = prefab("splash");
 		splash sp = splash.AddComponent<splash>();
 		sp.PRTS = new ParticleSystem[] { make.add<ParticleSystem>(splash, "drops") };
 		sp.SPL_root = make.child(splash, "splash_root");
@@ -184,17 +203,21 @@ public static class pool_scene {
 		sp.ANIM = make.animation(splash, "Take 001");
 		f.splash = splash;
 
-		GameObject shadow = Host.Prefab("plane_shadow");
+		GameObject shadow = prefab("plane_shadow");
 		make.mesh(shadow, "shadow", "plane_shadow");
 		shadow.AddComponent<plane_shadow>();
 		f.plane_shadow = shadow;
 
-		GameObject meteor = Host.Prefab("meteor");
+		GameObject meteor = prefab("meteor");
 		meteor m = meteor.AddComponent<meteor>();
-		m.PS = meteor.AddComponent<ParticleSystem>();
+		// the falling stones: high above, falling at 5 a second so they reach the ground 0.75 s
+		// before their 5 s life ends
+		GameObject stones = make.child(meteor, "stones", new Vector3(0, 21.25f, 0));
+		stones.transform.localEulerAngles = new Vector3(90, 0, 0);
+		m.PS = stones.AddComponent<ParticleSystem>();
 		f.meteor = meteor;
 
-		GameObject coin = Host.Prefab("coin");
+		GameObject coin = prefab("coin");
 		coin c = coin.AddComponent<coin>();
 		c.MeshR = make.mesh(coin, "skull", "coin");
 		c.target = make.child(coin, "target");
@@ -203,25 +226,25 @@ public static class pool_scene {
 		coin.AddComponent<npc_life>();
 		f.coin = coin;
 
-		GameObject bomb = Host.Prefab("bomb");
+		GameObject bomb = prefab("bomb");
 		bomb bo = bomb.AddComponent<bomb>();
 		bo.MR = make.mesh(bomb, "mesh", "bomb");
 		bo.TR = make.add<TrailRenderer>(bomb, "trail");
 		bo.megabang = make.child(bomb, "megabang");
 		f.bomb = bomb;
 
-		GameObject place = Host.Prefab("bomb_drop_place");
+		GameObject place = prefab("bomb_drop_place");
 		place.AddComponent<bomb_drop_place>().ico = make.child(place, "ico").transform;
 		f.bomb_drop_place = place;
 
-		GameObject boost = Host.Prefab("short_boost");
+		GameObject boost = prefab("short_boost");
 		speed_up su = boost.AddComponent<speed_up>();
 		su.Mat = make.mesh(boost, "pad", "speed_up");
 		su.speed_up_prts = make.child(boost, "up");
 		su.speed_down_prts = make.child(boost, "down");
 		f.short_boost = boost;
 
-		GameObject pad = Host.Prefab("long_boost");
+		GameObject pad = prefab("long_boost");
 		speed_up_long sl = pad.AddComponent<speed_up_long>();
 		sl.speed_up_prts = make.child(pad, "up");
 		sl.speed_down_prts = make.child(pad, "down");
@@ -230,7 +253,7 @@ public static class pool_scene {
 		f.long_boost = pad;
 
 		// a wall: named "wall" and tagged "crash" for the bike; child 0 its debris, child 1 its reflection
-		GameObject wall = Host.Prefab("wall");
+		GameObject wall = prefab("wall");
 		wall.tag = "crash";
 		make.add<ParticleSystem>(wall, "debris");
 		make.mesh(wall, "reflection", "reflect").transform.localPosition = new Vector3(0, -0.2f, 0);
@@ -238,14 +261,15 @@ public static class pool_scene {
 		wc.center = new Vector3(0, 0.1f, 0);
 		wc.size = new Vector3(0.12f, 0.2f, 0.12f);
 		wall.AddComponent<MeshRenderer>().sharedMaterial = make.material("walls");
-		wall.AddComponent<walls_crash>();
+		// off until something hits the wall
+		wall.AddComponent<walls_crash>().enabled = false;
 		f.wall = wall;
 
-		GameObject ramp = Host.Prefab("tramplin_x150");
+		GameObject ramp = prefab("tramplin_x150");
 		ramp.AddComponent<BoxCollider>().size = new Vector3(3, 0.5f, 2);
 		f.tramplin_x150 = ramp;
 
-		GameObject npc = Host.Prefab("npc_scared");
+		GameObject npc = prefab("npc_scared");
 		npc_scared ns = npc.AddComponent<npc_scared>();
 		ns.mesh = make.child(npc, "mesh").transform;
 		ns.RenderM = ns.mesh.gameObject.AddComponent<MeshRenderer>();
@@ -254,47 +278,54 @@ public static class pool_scene {
 		npc.AddComponent<npc_life>();
 		f.npc_scared = npc;
 
-		GameObject flag = Host.Prefab("miss_point");
+		GameObject flag = prefab("miss_point");
 		miss_point_flag mp = flag.AddComponent<miss_point_flag>();
 		mp.point_transform = make.child(flag, "point").transform;
 		make.child(flag, "flag");
 		mp.YH = make.curve(0, 1);
 		f.miss_point = flag;
 
-		GameObject arrow = Host.Prefab("help_arrow");
+		GameObject arrow = prefab("help_arrow");
 		NUI_help_arrow ha = arrow.AddComponent<NUI_help_arrow>();
 		ha.root = make.child(arrow, "root").transform;
 		ha.arrow = make.child(ha.root.gameObject, "arrow").transform;
 		ha.glow = make.child(ha.root.gameObject, "glow").transform;
 		f.help_arrow = arrow;
 
-		GameObject chute = Host.Prefab("parasuit");
+		GameObject chute = prefab("parasuit");
 		parasuit pa = chute.AddComponent<parasuit>();
 		pa.cupol = make.child(chute, "cupol").AddComponent<SkinnedMeshRenderer>();
 		pa.root = new GameObject[] { make.child(chute, "root0"), make.child(chute, "root1"), make.child(chute, "root2") };
 		f.parasuit = chute;
 
-		GameObject score = Host.Prefab("addscore");
+		GameObject score = prefab("addscore");
 		NUI_add_score ad = score.AddComponent<NUI_add_score>();
 		ad.RT = score.AddComponent<RectTransform>();
 		make.text(score, "text");
 		f.addscore = score;
 
 		// a road piece: a unit collider whose top is at its origin, named "road" for the bike
-		GameObject road = Host.Prefab("road");
+		GameObject road = prefab("road");
 		BoxCollider rc = road.AddComponent<BoxCollider>();
 		rc.center = new Vector3(0, -0.5f, 0);
 		f.road = road;
 
-		GameObject border = Host.Prefab("border");
+		GameObject border = prefab("border");
 		border.AddComponent<MeshFilter>();
 		border.AddComponent<MeshRenderer>().sharedMaterial = make.material("border");
 		f.border = border;
 	}
 
+	// A prefab, kept switched off so its copies wait to be set up before their scripts start.
+	static GameObject prefab(string name) {
+		GameObject g = Host.Prefab(name);
+		g.SetActive(false);
+		return g;
+	}
+
 	// A short effect that switches itself off after a second.
 	static GameObject effect(string name) {
-		GameObject g = Host.Prefab(name);
+		GameObject g = prefab(name);
 		g.AddComponent<ParticleSystem>();
 		g.AddComponent<auto_GOoff>();
 		return g;

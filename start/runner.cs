@@ -99,6 +99,12 @@ public static class runner {
 		StringBuilder s = new StringBuilder("-- screen --\n");
 		GameObject ui = GameObject.Find("Canvas/NUI_Go");
 		if (ui) foreach (Transform t in ui.transform) list(t, s);
+		// the photo card is no element: listed while it shows, with its buttons
+		if (_S.PC && _S.PC.P.show) {
+			List<string> card = new List<string>();
+			contents(_S.PC.P.photoT.parent, card, true);
+			s.Append("photo card" + (_S.PC.P.opened ? " (open)" : "") + ": " + string.Join(" ", card) + "\n");
+		}
 		if (_S.LVLS) {
 			string mission = "none";
 			foreach (Transform m in _S.LVLS._missions.transform)
@@ -112,7 +118,9 @@ public static class runner {
 		return s.ToString();
 	}
 
-	static void list(Transform t, StringBuilder s) {
+	// Elements with their contents; outside any element, texts and the 3D models put on the screen
+	// while playing (such as the shop's preview) on their own lines.
+	static void list(Transform t, StringBuilder s, bool in_element = false) {
 		if (!t.gameObject.activeInHierarchy) return;
 		NUI_elements e = t.GetComponent<NUI_elements>();
 		if (e && e.status == NUI_elements._element_status.on) {
@@ -121,14 +129,30 @@ public static class runner {
 			s.Append(path(t) + (parts.Count > 0 ? ": " + string.Join(" ", parts) : "") + "\n");
 		}
 		if (e && e.status != NUI_elements._element_status.on) return;
-		foreach (Transform c in t) list(c, s);
+		if (!e && !in_element) {
+			Text text = t.GetComponent<Text>();
+			if (text && text.text != "") s.Append(path(t) + ": " + label(text) + "\n");
+			if (t.GetComponent<MeshRenderer>() && t.name.EndsWith("(Clone)")) s.Append(path(t).Replace("(Clone)", "") + " (model)\n");
+		}
+		foreach (Transform c in t) list(c, s, in_element || e);
+	}
+
+	// A text as shown: quoted, on one line, with its colour when not white.
+	static string label(Text text) {
+		Color c = text.color;
+		string colour = c.r == 1 && c.g == 1 && c.b == 1 && c.a == 1 ? "" : "(#" + hex(c) + ")";
+		return "\"" + text.text.Replace("\n", " ") + "\"" + colour;
+	}
+
+	static string hex(Color c) {
+		return ((int)Math.Round(c.r * 255)).ToString("X2") + ((int)Math.Round(c.g * 255)).ToString("X2") + ((int)Math.Round(c.b * 255)).ToString("X2") + ((int)Math.Round(c.a * 255)).ToString("X2");
 	}
 
 	// Texts and buttons of an element, without those of elements inside it.
 	static void contents(Transform t, List<string> parts, bool top) {
 		if (!t.gameObject.activeInHierarchy || !top && t.GetComponent<NUI_elements>()) return;
 		Text text = t.GetComponent<Text>();
-		if (text && text.text != "") parts.Add("\"" + text.text + "\"");
+		if (text && text.text != "") parts.Add(label(text));
 		else if (t.GetComponent<Button>()) parts.Add("[" + t.name + "]");
 		foreach (Transform c in t) contents(c, parts, false);
 	}

@@ -52,6 +52,9 @@ public static class scene {
 		GameObject gas = root("_gas_system");
 		s._GS = gas.AddComponent<gas_system>();
 		s._GS.PR = gas.AddComponent<Purchaser>();
+		// the store's catalogue, as its inspector held it (the rewards were wired there, not in code)
+		s._GS.PR.products = new Purchaser._products_id[] { product("gas_refill", UnityEngine.Purchasing.ProductType.Consumable),
+			product("gas_unlimited", UnityEngine.Purchasing.ProductType.NonConsumable) };
 		s._IC = root("_instance_content").AddComponent<instance_content>();
 		s._ZL = root("_zone_lable").AddComponent<zone_lable>();
 		s._HS = root("_hardness_sets").AddComponent<hardness_sets>();
@@ -59,7 +62,8 @@ public static class scene {
 		s._ADS = ads.AddComponent<my_UnityAds>();
 		ads.AddComponent<UnityAdsInitializer>();
 		s._LB = root("_leaderboards").AddComponent<Leaderboards>();
-		root("_fps").AddComponent<set_fps>();
+		s._LB.leaderboardID_android = "best_score";
+		set_fps fps = root("_fps").AddComponent<set_fps>();
 		GameObject missions = root("_missions");
 		GameObject water = root("water_prts");
 
@@ -72,14 +76,26 @@ public static class scene {
 		localization(s._LOC);
 		player(s._PL);
 		menu(s, ui);
+		debug(s._NUI, ui, fps);
 		levels(s._LVLS, missions, water, ui);
 		photocam(s._PC, ui);
 		zone_lable(s._ZL, ui);
+		missions_scene.build(s);
 
 		foreach (GameObject g in roots) g.SetActive(true);
 	}
 
 	// ---- managers
+
+	static Purchaser._products_id product(string name, UnityEngine.Purchasing.ProductType type) {
+		Purchaser._products_id p = new Purchaser._products_id();
+		p.name = name;
+		p.ID = "com.hellrider2." + name;
+		p.P_type = type;
+		p.OnSuccess = new UnityEngine.Events.UnityEvent();
+		p.OnFail = new UnityEngine.Events.UnityEvent();
+		return p;
+	}
 
 	static _audio audio(GameObject go) {
 		_audio a = go.AddComponent<_audio>();
@@ -135,6 +151,8 @@ public static class scene {
 		pl.temp_x10_score = false;
 		pl.enable_sound = true;
 		pl.enable_music = true;
+		// the pause page's debug entry: GAME_DEBUG=true, as a development build set it in the inspector
+		pl.temp_pause_debug = Environment.GetEnvironmentVariable("GAME_DEBUG") == "true";
 		pl.rate.rate_wait_max = 15;
 		pl.Hero_shield = make.child(go, "Hero_shield");
 		GameObject arrow = make.child(go, "boom_arrow");
@@ -427,32 +445,7 @@ public static class scene {
 		skin.AddComponent<Button>().onClick.AddListener(sel.select_this);
 		ic.UI.skin_name = skin;
 
-		string[] parts = { "b_ground", "b_water", "part_cabin", "part_prison", "part_tower", "part_gaz", "part_container" };
-		GameObject[] train = new GameObject[parts.Length];
-		for (int i = 0; i < parts.Length; i++) train[i] = Host.Prefab(parts[i]);
-		train[0].AddComponent<mt05_base>();
-		train[1].AddComponent<mt05_base>();
-		mt05_cabin cabin = train[2].AddComponent<mt05_cabin>();
-		cabin.covsh = make.child(train[2], "covsh");
-		cabin.shields = make.child(train[2], "shields");
-		cabin.covsh_dirt_mesh = make.mesh(cabin.covsh, "dirt", "dirt");
-		cabin.smoke = new ParticleSystem[3];
-		cabin.fire = new ParticleSystem[3];
-		for (int i = 0; i < 3; i++) {
-			cabin.smoke[i] = make.add<ParticleSystem>(train[2], "smoke" + i);
-			cabin.fire[i] = make.add<ParticleSystem>(train[2], "fire" + i);
-		}
-		cabin.eye_l = make.child(train[2], "eye_l");
-		cabin.eye_r = make.child(train[2], "eye_r");
-		train[4].AddComponent<mt05_tower>();
-		train[5].AddComponent<mt05_gaz>();
-		ic.train.b_ground = train[0];
-		ic.train.b_water = train[1];
-		ic.train.c_cabin = train[2];
-		ic.train.c_prizon = train[3];
-		ic.train.c_tower = train[4];
-		ic.train.c_gaz = train[5];
-		ic.train.c_container = train[6];
+		// the train cars: missions_scene
 	}
 
 	// ---- UI
@@ -471,6 +464,12 @@ public static class scene {
 		e.main[0] = make.element(main, "play");
 		make.button(e.main[0].gameObject, "leave_tavern", pl.leave_tavern);
 		e.main[1] = make.element(main, "gas");
+		// the gas system's store (its page is not in the project): a buy button for each product, and restore
+		foreach (Purchaser._products_id p in s._GS.PR.products) {
+			string n = p.name;
+			make.button(e.main[1].gameObject, "Purchase_" + n, () => s._GS.PR.Purchase(n));
+		}
+		make.button(e.main[1].gameObject, "RestorePurchases", s._GS.PR.RestorePurchases);
 		e.main[2] = make.element(main, "shop");
 		make.button(e.main[2].gameObject, "open_shop", m.open_shop);
 		e.main[3] = make.label_element(main, "zone");
@@ -517,7 +516,7 @@ public static class scene {
 
 		GameObject credits = make.child(ui, "credits", true);
 		e.credits = new NUI_elements[14];
-		string[] credit_names = { "sound", "music", "back", "language", "clear_saves", "leaderboards", "more_games", "twitter",
+		string[] credit_names = { "sound", "music", "back", "language", "clear_saves", "leaderboards", "restore", "twitter",
 			"title", "authors", "version", "auto_rotation", "logo", "full_resolution" };
 		for (int i = 0; i < 14; i++)
 			e.credits[i] = i == 0 || i == 1 || i == 11 || i == 13 ? make.toggle_element(credits, credit_names[i]) : make.element(credits, credit_names[i]);
@@ -527,22 +526,30 @@ public static class scene {
 		make.button(e.credits[3].gameObject, "open_lang", m.open_lang);
 		make.button(e.credits[4].gameObject, "open_clear_all_saves", m.open_clear_all_saves);
 		make.button(e.credits[5].gameObject, "open_leaderboards", s._LB.open_leaderboards);
+		make.button(e.credits[5].gameObject, "login_out", s._LB.login_out);
 		make.button(e.credits[11].gameObject, "change_autorotation", pl.change_autorotation);
+		make.text(e.credits[13].gameObject, "fps");
 		make.button(e.credits[13].gameObject, "change_full_resolution", pl.change_full_resolution);
-		links links = e.credits[6].gameObject.AddComponent<links>();
-		make.button(e.credits[6].gameObject, "open_more_games", links.open_more_games);
+		// the links: the studio's page from its logo, its Twitter from the bird
+		links links = credits.AddComponent<links>();
+		links.quavevan_games_playmarket = "market://search?q=pub:quavevan";
+		links.quavevan_games_twitter = "https://twitter.com/quavevan";
+		make.button(e.credits[12].gameObject, "open_more_games", links.open_more_games);
 		make.button(e.credits[7].gameObject, "open_twitter", links.open_twitter);
+		make.button(e.credits[8].gameObject, "journal_next", m.journal_next);
 		pl.game_version_text = make.text(e.credits[10].gameObject, "text");
 
 		GameObject saves = make.child(ui, "clear_all_saves", true);
 		e.clear_all_saves = new NUI_elements[] { make.element(saves, "yes"), make.element(saves, "no") };
 		make.button(e.clear_all_saves[0].gameObject, "clear_all_saves", m.clear_all_saves);
-		make.button(e.clear_all_saves[1].gameObject, "open_credits", m.open_credits);
+		// "no": back to the settings, taking down the held question
+		make.button(e.clear_all_saves[1].gameObject, "open_credits", m.open_credits).onClick.AddListener(m.clear_plane_girl);
 
 		GameObject journal = make.child(ui, "how2play", true);
 		e.how2play = new NUI_elements[8];
 		for (int i = 0; i < 6; i++) e.how2play[i] = make.element(journal, "page" + i);
 		make.button(e.how2play[0].gameObject, "auto_open_menu", m.auto_open_menu);
+		make.button(e.how2play[1].gameObject, "repeat_education", pl.repeat_education);
 		e.how2play[6] = make.element(journal, "prev");
 		make.button(e.how2play[6].gameObject, "journal_prew", m.journal_prew);
 		e.how2play[7] = make.element(journal, "next");
@@ -550,6 +557,8 @@ public static class scene {
 		GameObject box = make.child(ui, "airbox", true);
 		e.airbox = new NUI_elements[] { make.element(box, "page"), make.element(box, "back") };
 		make.button(e.airbox[1].gameObject, "auto_open_menu", m.auto_open_menu);
+		make.button(e.airbox[0].gameObject, "journal_prew", m.journal_prew);
+		make.button(e.airbox[0].gameObject, "journal_next", m.journal_next);
 
 		GameObject exit = make.child(ui, "exit_game", true);
 		e.exit_game = new NUI_elements[] { make.element(exit, "panel"), make.element(exit, "yes"), make.element(exit, "no") };
@@ -568,6 +577,7 @@ public static class scene {
 		string[] dead_names = { "title", "results", "continue", "new_rival", "score", "crowns", "rate", "progress_ad" };
 		for (int i = 0; i < 8; i++) e.dead[i] = make.element(dead, dead_names[i]);
 		e.dead[1].gameObject.SetActive(false);
+		e.dead[1].status = NUI_elements._element_status.off;
 		make.button(e.dead[1].gameObject, "press_this", pl.press_this);
 		make.child(e.dead[3].gameObject, "preview", true);
 		make.button(e.dead[7].gameObject, "get_progress", s._ADS.get_progress);
@@ -646,11 +656,48 @@ public static class scene {
 		GameObject help = make.element(shop, "help").gameObject;
 		make.button(help, "plane_girl_skin_help", m.plane_girl_skin_help);
 
-		e.wheel_of_fortune = new NUI_elements[0];
+		// the wheel of fortune at the run start (switched off until opened): the wheel and its TAP cue
+		GameObject wheel = make.child(ui, "wheel_of_fortune", true);
+		NUI_elements drum = make.element(wheel, "wheel");
+		drum.gameObject.SetActive(false);
+		NUI_elements tap = make.element(wheel, "tap");
+		NUI_wheel_of_fortune w = drum.gameObject.AddComponent<NUI_wheel_of_fortune>();
+		w.NEL = drum;
+		w.TAP = tap;
+		w.root = make.child(drum.gameObject, "root").transform;
+		w.baraban = make.child(w.root.gameObject, "baraban").transform;
+		w.counter = make.child(w.root.gameObject, "counter").transform;
+		w.MR = make.mesh(w.root.gameObject, "glow", "wheel_glow");
+		w.shotPRT = make.child(drum.gameObject, "shot_prts");
+		w.StartCur = make.curve(0, 1);
+		w.EndCur = make.curve(0, 1);
+		e.wheel_of_fortune = new NUI_elements[] { drum, tap };
 		e.bar = new NUI_elements[0];
 		e.lvl_upgrades = new NUI_elements[0];
 		e.lvl_progress = new NUI_elements[0];
 
+	}
+
+	// The debug panel behind the pause page's debug entry, and the frame counter it shows and hides.
+	static void debug(NUI_menu m, GameObject ui, set_fps fps) {
+		NUI_elements panel = make.element(ui, "debug_panel");
+		_debug d = panel.gameObject.AddComponent<_debug>();
+		make.button(m.elements.pause[8].gameObject, "debug", () => m.open_elements(new[] { panel }));
+		make.button(panel.gameObject, "pause_game", m.pause_game);
+		d.god_mode = make.text(panel.gameObject, "god_mode");
+		d.gun_mode = make.text(panel.gameObject, "gun_mode");
+		d.gas_system = make.text(panel.gameObject, "gas_system");
+		foreach (UnityEngine.Events.UnityAction a in new UnityEngine.Events.UnityAction[] {
+			d.set_1_x, d.set_2_x, d.set_3_x, d.set_4_x, d.set_5_x, d.set_x_1, d.set_x_2, d.set_x_3,
+			d.start_from_start, d.start_from_middle, d.start_from_end, d.start_from_go,
+			d.clear_saves, d.add_current_score_1000, d.lock_all_upgrades, d.unlock_all_upgrades,
+			d.lock_all_riders, d.unlock_all_riders, d.cur_0_crowns, d.add_1_crown,
+			d.switch_god_mode, d.switch_gun_mode, d.switch_gas_system, d.add_life, d.shield_on, d.fin_education,
+			d.fps_visible, d.low_Resolution, d.hi_Resolution })
+			make.button(panel.gameObject, a.Method.Name, a);
+		fps.T = make.text(ui, "fps");
+		d.fps_GO = fps.T.gameObject;
+		d.fps_GO.SetActive(false);
 	}
 
 	static void results(_S s, NUI_elements results) {

@@ -52,6 +52,7 @@ namespace UnityEngine {
 			quitRequested = false;
 			OnLoadLevel = null;
 			Time.Reset();
+			Screen.Reset();
 			Input.Reset();
 			PlayerPrefs.Reload();
 			Random.InitState(Random.DefaultSeed);

@@ -15,6 +15,12 @@ namespace UnityEngine
 	{
 		static Resolution current = new Resolution { width = 1920, height = 1080 };
 
+		// Host-side, not Unity API: the screen back to its size at start (Host.Reset).
+		internal static void Reset()
+		{
+			current = new Resolution { width = 1920, height = 1080 };
+		}
+
 		public static int width { get { return current.width; } }
 
 		public static int height { get { return current.height; } }
