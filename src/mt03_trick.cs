@@ -11,9 +11,6 @@ public class mt03_trick : MonoBehaviour {
 	public GameObject[] GR_land;
 	public int ground_count = 3;
 
-	public enum _start_angle{deg0, deg90, deg180, deg270, random}
-	public _start_angle start_cam_angle = _start_angle.random;
-
 	internal float save_x;
 	/// <summary>
 	/// Ends of the built trick pieces the rider has not passed yet, and their ramps.
@@ -26,13 +23,7 @@ public class mt03_trick : MonoBehaviour {
 		if (!_S.LVLS.last_mission)
 		{
 			_S.LVLS.clear_levels();
-
-			float check_angle = Random.Range(0,4)*90.0f;
-			if (start_cam_angle != _start_angle.random)
-			{
-				check_angle = int.Parse(start_cam_angle.ToString().Replace("deg",string.Empty));
-			}
-			_S.cam_root_s.cam_2_angle(check_angle);
+			_S.cam_root_s.cam_2_angle(Random.Range(0,4)*90.0f);
 		}
 	}
 

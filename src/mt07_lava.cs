@@ -17,9 +17,6 @@ public class mt07_lava : MonoBehaviour {
 
 	public AudioSource ASLavaLoop;
 
-	public enum _start_angle{deg0, deg90, deg180, deg270, random}
-	public _start_angle start_cam_angle = _start_angle.random;
-
 	/// <summary>
 	/// How far behind the rider the lava breaks out, and how fast it closes that gap.
 	/// </summary>
@@ -31,19 +28,14 @@ public class mt07_lava : MonoBehaviour {
 	/// </summary>
 	float delta;
 	bool lava_run;
+	bool bomb_piece;
 
 	void Start ()
 	{
 		if (!_S.LVLS.last_mission)
 		{
 			_S.LVLS.clear_levels();
-
-			float check_angle = Random.Range(0,4)*90.0f;
-			if (start_cam_angle != _start_angle.random)
-			{
-				check_angle = int.Parse(start_cam_angle.ToString().Replace("deg",string.Empty));
-			}
-			_S.cam_root_s.cam_2_angle(check_angle);
+			_S.cam_root_s.cam_2_angle(Random.Range(0,4)*90.0f);
 		}
 		lava_timer_cur = lava_timer;
 		reset_delta();
@@ -64,9 +56,11 @@ public class mt07_lava : MonoBehaviour {
 		}
 		else
 		{
-			// A bomb to throw back at the lava, and a boost to get away from it.
-			_S.POOL.add_bomb_drop_place(quavevan.way_V3_by_X(_S.LVLS.ground_build_x - 7.5f), 180);
-			_S.POOL.add_short_boost(quavevan.way_V3_by_X(_S.LVLS.ground_build_x - 2));
+			// Every other piece a bomb to throw back at the lava, the others a boost to get away
+			// from it.
+			bomb_piece = !bomb_piece;
+			if (bomb_piece) _S.POOL.add_bomb_drop_place(quavevan.way_V3_by_X(_S.LVLS.ground_build_x - 7.5f), 180);
+			else _S.POOL.add_short_boost(quavevan.way_V3_by_X(_S.LVLS.ground_build_x - 7.5f));
 		}
 	}
 
@@ -121,6 +115,8 @@ public class mt07_lava : MonoBehaviour {
 			}
 			return;
 		}
+		// A rider down is left to the respawn, which resets the chase.
+		if (_S.PL.Hero_bike.crashed()) return;
 
 		if (hold_affect > 0)
 		{
@@ -139,7 +135,7 @@ public class mt07_lava : MonoBehaviour {
 		ASLavaLoop.volume = to_hero_depth;
 
 		// The front reaches the rider: he burns.
-		if (delta < 0.5f && !_S.PL.Hero_bike.crashed() && !_S.PL.Hero_bike.god && _S.PL.Hero_bike.god_culldown <= 0)
+		if (delta < 0.5f && !_S.PL.Hero_bike.god && _S.PL.Hero_bike.god_culldown <= 0)
 		{
 			_S.PL.Hero_biker.burning = 1;
 			_S.AU.play(_S.AU.LAVA.fall_in_lava);

@@ -38,8 +38,8 @@ public class my_UnityAds : MonoBehaviour {
 				options_.resultCallback = get_extralife_ShowResult;
 				Advertisement.Show(null, options_);
 			} else{
-				_S.NUI.call_plane_girl_str("kiwi_ads_not_ready",NUI_menu._plane_girl_mode.online_hold, NUI_kiwi._Atype.ooy);
 				_S.PL.no_extra_life();
+				_S.NUI.call_plane_girl_str("kiwi_ads_not_ready",NUI_menu._plane_girl_mode.online_hold, NUI_kiwi._Atype.ooy);
 			}
 		}
 	}

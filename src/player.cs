@@ -1233,8 +1233,8 @@ public class player : MonoBehaviour
 					if (hero_lifes.Count > 0)
 					{
 						// The heart is grown to the offered size (scale above 2). A tap revives
-						// only while neither the dead screen nor the life screen is open.
-						if (hero_lifes[0].transform.GetChild(0).transform.localScale.x > 2 && _S.NUI.elements.dead[1].status == NUI_elements._element_status.off && _S.NUI.elements.life[0].status == NUI_elements._element_status.off)
+						// only while the life screen is open and the dead screen is not.
+						if (hero_lifes[0].transform.GetChild(0).transform.localScale.x > 2 && _S.NUI.elements.dead[1].status == NUI_elements._element_status.off && _S.NUI.elements.life[0].status == NUI_elements._element_status.on)
 						{
 							_S.NUI.time_scale = 1f;
 							_S.AU.play_speed(_S.AU.SPECIAL.take_airbox, 1.5f);

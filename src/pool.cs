@@ -551,7 +551,7 @@ public class pool : MonoBehaviour {
 			{
 				gt.transform.position = new Vector3(_S.LVLS.ground_build_x - 10, 0, 0);
 				gt.transform.eulerAngles = Vector3.zero;
-				gt.angle = dir * 90;
+				gt.angle = -dir * 90;
 				if (_S.PL.auto_rotation)
 				{
 					gt.wall.tag = "crash";

@@ -41,7 +41,13 @@ public static class pool_scene {
 		p.fire_speedUP = fire.AddComponent<fire_speed_up>();
 		p.fire_speedUP.SMR = new SkinnedMeshRenderer[] { fire.transform.GetChild(0).GetComponent<SkinnedMeshRenderer>() };
 		p.fire_speedUP.PS = make.add<ParticleSystem>(fire, "sparks");
-		p.shield_restart = make.inactive(go, "shield_restart");
+		// the shield flying back to the rider after a crash in its last second: child 0 its glow
+		GameObject restart = make.inactive(go, "shield_restart");
+		make.mesh(restart, "glow", "shield_restart");
+		shield_restart_trail srt = restart.AddComponent<shield_restart_trail>();
+		srt.TrailT = make.add<TrailRenderer>(restart, "trail").transform;
+		srt.lerp = make.curve(0, 1);
+		p.shield_restart = restart;
 
 		// hearts: pool, container, hearts; each switches itself off in its Start
 		GameObject hearts = make.child(go, "hearts");

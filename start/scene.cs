@@ -100,8 +100,9 @@ public static class scene {
 	static _audio audio(GameObject go) {
 		_audio a = go.AddComponent<_audio>();
 		a.MUSIC.musicSource = make.add<AudioSource>(go, "music");
-		a.MUSIC.all_music = new AudioClip[5];
-		for (int i = 0; i < 5; i++) a.MUSIC.all_music[i] = new AudioClip("music_" + i, 90f);
+		// 0-4 the tavern and ride tunes, 5 the race's
+		a.MUSIC.all_music = new AudioClip[6];
+		for (int i = 0; i < 6; i++) a.MUSIC.all_music[i] = new AudioClip("music_" + i, 90f);
 		a.BIKE.drift_loop = make.add<AudioSource>(go, "drift_loop");
 		a.princess_song = new int[] { 0, 2, 4, 5, 7 };
 		// every sound of every group: a blank clip named after its field
@@ -291,6 +292,7 @@ public static class scene {
 		m8.GR_land_start = gr_nowalls;
 		m8.GR_land_walls = gr_land;
 		m8.GR_land_no_walls = gr_nowalls;
+		m8.opponent_skin = rider("duel_rival");
 
 		GameObject general = Host.Prefab("mt09_general_skeleton");
 		mt09_general_skeleton m9 = general.AddComponent<mt09_general_skeleton>();
@@ -398,6 +400,10 @@ public static class scene {
 		if (type == bike._Ttype.air) {
 			b.plane_guns = new GameObject[] { make.child(body, "gun_l"), make.child(body, "gun_r") };
 			b.wing_trails = new GameObject[] { make.child(body, "wing_l"), make.child(body, "wing_r") };
+			// the landing gear, folded out as the plane lands
+			b.wheels = new bike._wheels[] { new bike._wheels(), new bike._wheels() };
+			b.wheels[0].GO = make.child(body, "wheel_l");
+			b.wheels[1].GO = make.child(body, "wheel_r");
 		}
 		return g;
 	}
@@ -603,8 +609,10 @@ public static class scene {
 		e.take_crown = new NUI_elements[] { make.element(take, "crown"), make.element(take, "label"), make.element(take, "tap") };
 		e.indicators = new NUI_elements[] { make.label_element(ui, "walls_indicator") };
 		GameObject lifes = make.child(ui, "ene_lifes", true);
-		e.ene_lifes = new NUI_elements[3];
-		for (int i = 0; i < 3; i++) e.ene_lifes[i] = make.element(lifes, "life" + i);
+		// the rival's lives: 0 the bar, 1-3 a heart each
+		e.ene_lifes = new NUI_elements[4];
+		e.ene_lifes[0] = make.element(lifes, "bar");
+		for (int i = 1; i < 4; i++) e.ene_lifes[i] = make.element(lifes, "life" + i);
 
 		// the guide: her face (plane_girl[0]) and her message (plane_girl[1])
 		GameObject girl = make.child(ui, "plane_girl", true);
@@ -648,7 +656,7 @@ public static class scene {
 		ns._PREV_SR = preview.AddComponent<ScrollRect>();
 		ns._PREV_SR.content = (RectTransform)ns._SR_controller;
 		ns.accept_btn = make.element(shop, "accept");
-		make.button(ns.accept_btn.gameObject, "select_this", ns.select_this);
+		make.button(ns.accept_btn.gameObject, "select_this", ns.select_this).onClick.AddListener(m.close_shop);
 		ns.back_btn = e.shop[1];
 		ns.crown_lock = make.element(shop, "crown_lock");
 		make.button(ns.crown_lock.gameObject, "plane_girl_skin_crown_help", m.plane_girl_skin_crown_help);

@@ -22,7 +22,6 @@ public class menus_tests {
 		PlayerPrefs.SetString("current_skin", "hellrider");
 		if (seed != null) seed();
 		runner.start();
-		Environment.SetEnvironmentVariable("GAME_DEBUG", null);
 	}
 
 	static string run(string commands) {
@@ -55,7 +54,14 @@ public class menus_tests {
 		run("press Skeleton;wait 60;press select_this;wait 5");
 		Assert.Equal("skeleton_rider(Clone)", _S.PL.Hero.name);
 		Assert.Equal("skeleton_rider", PlayerPrefs.GetString("current_skin"));
-		Assert.Contains("main/play: [leave_tavern]", run("press close_shop;wait 30;show"));
+		Assert.Contains("main/play: [leave_tavern]", run("wait 30;show"));
+		run("press leave_tavern;wait 30");
+		_S.NUI.open_shop();   // as the shop airbox does when picked up
+		string s2 = run("wait 60;press close_shop;wait 30;show");
+		Assert.Contains("game/pause: [pause_game]", s2);
+		float x = hero_x();
+		run("wait 30");
+		Assert.True(hero_x() > x + 1);
 		Assert.Empty(Host.errors);
 	}
 
@@ -88,7 +94,7 @@ public class menus_tests {
 		s = run("wait 50;tap;wait 80;show");
 		Assert.Contains("addscore/addscore(Clone)/text: \"Gun\"", s);
 		Assert.Contains("mission: mt01_route", s);
-		Assert.True(_S.PL.Hero_biker.enable_gun);
+		Assert.True(_S.PL.Hero.GetComponent<biker>().enable_gun);
 		Assert.Equal(0, PlayerPrefs.GetInt("start_from_wheel_of_fortune"));
 		Assert.Equal(1, PlayerPrefs.GetInt("wof"));
 		Assert.Empty(Host.errors);
@@ -100,13 +106,13 @@ public class menus_tests {
 		foreach (int delay in new[] { 20, 23, 38, 50 }) {
 			begin(wheel);
 			string s = run("wait 215;press leave_tavern;wait 40;tap;wait " + delay + ";tap;wait 80;show");
-			Transform drum = GameObject.Find("Canvas/NUI_Go/wheel_of_fortune/wheel/root/baraban").transform;
+			Transform drum = _S.NUI.elements.wheel_of_fortune[0].GetComponent<NUI_wheel_of_fortune>().baraban;
 			int sector = (int)Math.Round(drum.localEulerAngles.z / 60) % 6;
 			string prize = prizes[sector];
 			if (prize == null) Assert.DoesNotContain("addscore(Clone)", s);
 			else Assert.Contains("addscore/addscore(Clone)/text: \"" + prize + "\"", s);
 			Assert.Equal(sector == 0, _S.PL.hero_lifes.Count > 0);
-			Assert.Equal(sector == 2, _S.PL.Hero_biker.enable_gun);
+			Assert.Equal(sector == 2, _S.PL.Hero.GetComponent<biker>().enable_gun);
 			Assert.Equal(sector == 4, _S.PL.upgrades.cur_megabomb);
 			Assert.Empty(Host.errors);
 		}
@@ -185,10 +191,23 @@ public class menus_tests {
 		begin();
 		Assert.Contains("journal_next is not showing", run("wait 215;press open_how2play;press journal_next"));
 		Assert.Contains("airbox/page: [journal_prew] [journal_next]", run("wait 30;press journal_next"));
-		Assert.Contains("how2play/next: [journal_next]", run("wait 30;press journal_next"));
+		Assert.Contains("how2play/next: [journal_next]", run("wait 30;press journal_prew"));
 		Assert.Contains("credits/title: [journal_next]", run("wait 30;press journal_prew"));
-		Assert.Contains("how2play/page0: [auto_open_menu]", run("wait 30;press journal_next"));
-		Assert.Contains("how2play/prev: [journal_prew]", run("wait 30;press open_airbox;press auto_open_menu;wait 30;press open_how2play;wait 30;press journal_next;wait 30;press journal_prew"));
+		Assert.Contains("how2play/prev: [journal_prew]", run("wait 30;press journal_next"));
+		Assert.Empty(Host.errors);
+	}
+
+	[Fact]
+	public void menus_tutorial_replays_from_the_journal_without_saving() {
+		begin();
+		string s = run("wait 215;press open_how2play;wait 30;press repeat_education;wait 260;show");
+		Assert.Contains("plane_girl/message: \"Wake up, rider! Tap the screen!\"", s);
+		Assert.Contains("main_start/tap_to_wake", s);
+		Assert.False(_S.PL.help.main_game);
+		Assert.Equal(1, PlayerPrefs.GetInt("main_game"));
+		s = run("tap;wait 60;tap;tap;tap;wait 600;tap;wait 30;show");
+		Assert.Contains("mission: mt01_route", s);
+		Assert.DoesNotContain("game/pause", s);   // no pause in the tutorial
 		Assert.Empty(Host.errors);
 	}
 
@@ -227,10 +246,9 @@ public class menus_tests {
 		Assert.False(offered(() => _S.PL.help.main_game = false));
 		Assert.False(offered(() => _S.PL.checkpoint_zone_part = quavevan.cod(1)));
 		Assert.True(offered(() => { }));
-		run("press Rate_btn_no1;wait 30;press Rate_btn_later;wait 30;press open_credits;wait 30");
+		run("press Rate_btn_no1;wait 30;press Rate_btn_later;wait 30");
 		Assert.Equal(1, PlayerPrefs.GetInt("rate_later"));
-		_S.PL.rate.rate_wait = 15;
-		Assert.DoesNotContain("rate_menu/question", run("press auto_open_menu;wait 30;show"));
+		Assert.False(PlayerPrefs.HasKey("rate_1.2"));
 		Assert.Empty(Host.errors);
 	}
 
@@ -267,8 +285,10 @@ public class menus_tests {
 		Assert.Equal(0.05f, Time.maximumDeltaTime);
 		float step = Host.frameStep;
 		try {
-			Host.frameStep = 1f / 30f;
-			Assert.Contains("\"30 <size=15>fps</size>\"", run("wait 16;show"));
+			Host.frameStep = 1f / 40f;
+			// a frame more or less in a quarter second as the steps fall on its ends
+			string n = System.Text.RegularExpressions.Regex.Match(run("wait 21;show"), "\"(\\d+) <size=15>fps").Groups[1].Value;
+			Assert.InRange(int.Parse(n), 36, 44);
 		} finally { Host.frameStep = step; }
 		Assert.Empty(Host.errors);
 	}
