@@ -178,7 +178,6 @@ public class bomb_drop_place : MonoBehaviour
 					Bomb.GetComponent<bomb> ().bang(); // Взрыв
 					if (_S.PL.hero_lifes.Count > 0) {
 						_S.PL.destroy_life();
-                        _S.PL.hero_lifes.RemoveAt(0);
 						// Brief invulnerability after losing a life, so the same blast can't take
 						// a second one.
 						_S.PL.Hero_bike.god_culldown = 1f;

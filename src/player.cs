@@ -1189,7 +1189,7 @@ public class player : MonoBehaviour
 			if (!boom_arrow.active && !shot_target.gameObject.active)
 			{
 				//if hero crashed!!
-				if (Hero_biker.biker_do == biker._biker_do.crash)
+				if (Hero_biker.biker_do == biker._biker_do.crash && !Hero_bike.crashed())
 				{
 					Hero_biker.biker_do = biker._biker_do.ride_bike;
 				}

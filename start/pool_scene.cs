@@ -101,6 +101,8 @@ public static class pool_scene {
 		p.race_start_line = make.inactive(go, "race_start_line");
 		GameObject tribune = make.inactive(go, "tribune");
 		p.tribune = tribune;
+		// the crowd beside the road: its children, who jump while it cheers
+		for (int i = 0; i < 8; i++) make.mesh(tribune, "supporter", "supporter").transform.localPosition = new Vector3(-3.5f + i, 0.5f, 7);
 		p.mt_tribune = tribune.AddComponent<mt04_tribune>();
 
 		// the five chasers of the fugitives mission, set up by the mission

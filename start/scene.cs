@@ -81,6 +81,7 @@ public static class scene {
 		photocam(s._PC, ui);
 		zone_lable(s._ZL, ui);
 		missions_scene.build(s);
+		bosses_scene.build(s);
 
 		foreach (GameObject g in roots) g.SetActive(true);
 	}
@@ -272,6 +273,9 @@ public static class scene {
 		m4.GR_land = new GameObject[] { gr_land, gr_nowalls };
 		m4.GR_land_fin = gr_nowalls;
 		m4.flag = make.child(race, "flag");
+		// ten pieces, so the shield drop of AfterLoad falls halfway (with the default three it falls
+		// on the finish line)
+		m4.ground_count = 10;
 
 		GameObject train = Host.Prefab("mt05_train");
 		mt05_train m5 = train.AddComponent<mt05_train>();
@@ -398,7 +402,8 @@ public static class scene {
 			}
 		}
 		if (type == bike._Ttype.air) {
-			b.plane_guns = new GameObject[] { make.child(body, "gun_l"), make.child(body, "gun_r") };
+			// a gun under each wing, half a unit to the side
+			b.plane_guns = new GameObject[] { make.child(body, "gun_l", new Vector3(0, 0, 0.5f)), make.child(body, "gun_r", new Vector3(0, 0, -0.5f)) };
 			b.wing_trails = new GameObject[] { make.child(body, "wing_l"), make.child(body, "wing_r") };
 			// the landing gear, folded out as the plane lands
 			b.wheels = new bike._wheels[] { new bike._wheels(), new bike._wheels() };
