@@ -43,6 +43,10 @@ public class pool : MonoBehaviour {
 		/// Meteors and the kiwi rockets of the tavern, told apart by meteor.bang_decor.
 		/// </summary>
 		public GameObject meteor;
+		/// <summary>
+		/// An oil slick: one still particle, which makes bikes near it unstable while it lives.
+		/// </summary>
+		public GameObject oil;
 		public GameObject falling_woman;
 		public GameObject coin;
 		public GameObject bomb;
@@ -160,6 +164,12 @@ public class pool : MonoBehaviour {
 	/// moves the path by the same step.
 	/// </summary>
 	float old_build_x;
+
+	/// <summary>
+	/// The pieces' oil_speed (slicks a piece, like meteor_speed a rate) added up; each whole one
+	/// is a slick.
+	/// </summary>
+	float oil_phase;
 
 
 	// ---- effects and pickups ----
@@ -488,7 +498,8 @@ public class pool : MonoBehaviour {
 	/// <summary>
 	/// Ground for the piece that ends at the build edge: the strips follow the edge, and a road
 	/// piece as wide as the road will be on it (unless the piece has no ground or the zone is a
-	/// river). Road, walls and borders left behind the camera are taken back.
+	/// river). Road, walls and borders left behind the camera are taken back. Each time the pieces'
+	/// oil_speed adds up to one, an oil slick lies off the way where the piece begins.
 	/// </summary>
 	public void ground_UPD()
 	{
@@ -500,6 +511,12 @@ public class pool : MonoBehaviour {
 		if (L.cur_GN.ground_enable)
 		{
 			add_road(L.ground_build_x, Mathf.Max(L.water_border_new, L.set_water_border));
+		}
+		oil_phase += L.cur_GN.oil_speed;
+		if (oil_phase >= 1)
+		{
+			oil_phase -= 1;
+			show(take(prefabs.oil, transform), quavevan.way_offroad_V3_by_X(L.ground_build_x - GW)).GetComponent<oils>().PS.Emit(1);
 		}
 	}
 

@@ -25,7 +25,20 @@ public static class pool_scene {
 		p.wave_border_R = make.child(make.child(p.waves.gameObject, "wave_border_R_root"), "wave_border_R").transform;
 		p.water_back = make.mesh(go, "water_back", "water_back").gameObject;
 		p.gbx_mission_ruller = make.child(go, "gbx_mission_ruller").transform;
-		p.LAVA = new Transform[] { make.mesh(go, "lava_L", "lava").transform, make.mesh(go, "lava_R", "lava").transform };
+		// the lava (the ice in the ice zone), named "lava" for the bike: one sheet each side from the
+		// middle of the road to its border (the strip's z scale is the border / 6), under mirrored
+		// parents on the ground strip whose local z is up, so levels' lava height -5 puts its top at
+		// road height (just above the road's) and -25 sinks it
+		p.LAVA = new Transform[2];
+		for (int i = 0; i < 2; i++) {
+			GameObject side = make.child(root, i == 0 ? "lava_L" : "lava_R", new Vector3(0, 5, 0));
+			side.transform.localEulerAngles = new Vector3(-90, i * 180, 0);
+			MeshRenderer lava = make.mesh(side, "lava", "lava");
+			BoxCollider lc = lava.gameObject.AddComponent<BoxCollider>();
+			lc.center = new Vector3(0, -1.61f, -0.49f);
+			lc.size = new Vector3(55, 6, 1);
+			p.LAVA[i] = lava.transform;
+		}
 		p.skyL = make.child(go, "skyL");
 		p.skyR = make.child(go, "skyR");
 		p.walls = make.child(go, "walls").transform;
@@ -219,11 +232,20 @@ public static class pool_scene {
 		GameObject meteor = prefab("meteor");
 		meteor m = meteor.AddComponent<meteor>();
 		// the falling stones: high above, falling at 5 a second so they reach the ground 0.75 s
-		// before their 5 s life ends
-		GameObject stones = make.child(meteor, "stones", new Vector3(0, 21.25f, 0));
+		// before their 3 s life ends, as they strike (2 s on: where the rider thrown ahead of by
+		// 1.8 s of level speed is by then; the intro's rockets at its 6.75 s shake)
+		GameObject stones = make.child(meteor, "stones", new Vector3(0, 11.25f, 0));
 		stones.transform.localEulerAngles = new Vector3(90, 0, 0);
 		m.PS = stones.AddComponent<ParticleSystem>();
+		m.PS.startLifetime = 3;
 		f.meteor = meteor;
+
+		// an oil slick: its particle lies still on the road
+		GameObject oil = prefab("oils");
+		oils o = oil.AddComponent<oils>();
+		o.PS = oil.AddComponent<ParticleSystem>();
+		o.PS.startSpeed = 0;
+		f.oil = oil;
 
 		GameObject coin = prefab("coin");
 		coin c = coin.AddComponent<coin>();

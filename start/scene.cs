@@ -232,7 +232,8 @@ public static class scene {
 			t.wall_obstacle_color = ground[i] * 0.5f;
 			t.fog_color = new Color(1, 1, 1, 0.5f);
 			t.centr_color = new Color(1, 1, 1, 0.2f);
-			t.lava = i == 4;
+			// hell's lava; in the ice zone the same sheets are its ice
+			t.lava = i == 1 || i == 4;
 			lv.zone_theme[i] = t;
 		}
 		// zones 1 to 5, three parts each
@@ -241,6 +242,8 @@ public static class scene {
 
 		GameObject gr_start = ground_piece("gr_start", ground_new.GR_type.standart, false);
 		GameObject gr_land = ground_piece("gr_land", ground_new.GR_type.standart, true);
+		// every fourth of these pieces brings an oil slick
+		gr_land.GetComponent<ground_new>().oil_speed = 0.25f;
 		GameObject gr_nowalls = ground_piece("gr_land_nowalls", ground_new.GR_type.standart, false);
 		GameObject gr_turn_L = ground_piece("gr_turn_left", ground_new.GR_type.turn, false);
 		gr_turn_L.GetComponent<ground_new>().turn_type = ground_new.turn_to.left;

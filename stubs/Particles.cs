@@ -1,16 +1,19 @@
 // Stand-in for the Unity engine (UnityEngine): ParticleSystem, ParticleSystem.Particle.
 // Plain replacement so the game's scripts build and run without Unity: nothing is drawn, but the system keeps a
 // list of live particles. While emission is on it adds emissionRate particles a second at the object's position,
-// moving along its forward axis at startSpeed; each lives startLifetime (5) seconds of game time (Time.time).
+// moving along its forward axis at startSpeed; each lives startLifetime (5, or as the scene's inspector set it)
+// seconds of game time (Time.time).
 using System;
 using System.Collections.Generic;
+
+[assembly: System.Runtime.CompilerServices.InternalsVisibleTo("start")]
 
 namespace UnityEngine
 {
 	public sealed class ParticleSystem : Component
 	{
 		const int maxParticles = 1000;
-		const float startLifetime = 5f;
+		internal float startLifetime = 5f;
 
 		List<Particle> particles = new List<Particle>();
 		// Fraction of a particle owed by emission, carried to the next update.

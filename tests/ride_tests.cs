@@ -365,11 +365,11 @@ public class ride_tests {
 		ride(200);
 		Assert.Equal(0, culldown());
 		// meteors after the blink take one more: three across the road where the rider will be as they
-		// land, 4 s on
+		// land, 2 s on
 		float x = _S.PL.HeroBikeT.position.x;
 		ride(60);
 		float speed = _S.PL.HeroBikeT.position.x - x;
-		Vector3 fall = quavevan.way_V3_by_X(_S.PL.HeroBikeT.position.x + speed * 4);
+		Vector3 fall = quavevan.way_V3_by_X(_S.PL.HeroBikeT.position.x + speed * 2);
 		for (int k = -1; k <= 1; k++) _S.POOL.add_meteor(fall + new Vector3(0, 0, k * 1.5f));
 		ride(300);
 		Assert.Single(_S.PL.hero_lifes);
@@ -400,6 +400,39 @@ public class ride_tests {
 		ride(2 * 60);
 		Assert.Equal(1, rider.prt.head.transform.localScale.x, 2);
 		Assert.False(hero().crashed());
+		Assert.Empty(Host.errors);
+	}
+
+	[Fact]
+	public void ride_oil_and_ice_make_the_bike_slide() {
+		// oil: every route piece gets a slick beside the way where it begins; the rider steers onto one
+		begin();
+		foreach (GameObject piece in _S.LVLS.basic_missions[0].GetComponent<mt01_route>().GR_land) piece.GetComponent<ground_new>().oil_speed = 1;
+		run("press leave_tavern");
+		routes_only();
+		oils slick = null;
+		for (int i = 0; i < 600 && !slick; i++) {
+			ride(1);
+			slick = Array.Find(_S.POOL.GetComponentsInChildren<oils>(), o => o.transform.position.x > hero().transform.position.x + 6);
+		}
+		Assert.NotNull(slick);
+		for (int i = 0; i < 300 && hero().instability == 0; i++) {
+			bike b = hero();
+			float z = b.transform.position.z;
+			if ((z < slick.transform.position.z - 0.4f && b.movement_angle > 0) || (z > slick.transform.position.z + 0.4f && b.movement_angle < 0)) run("tap");
+			else Host.Step();
+		}
+		Assert.True(hero().instability > 0);
+		Assert.Contains("helix", run("wait 5;show"));
+
+		// ice: in the ice zone (saved checkpoint 2-1) riding does not slide, a long held drift does
+		begin(() => PlayerPrefs.SetInt("checkpoint_zone", 2));
+		run("press leave_tavern");
+		ride(60);
+		Assert.Equal(0, hero().instability);
+		run("hold 40");
+		Assert.True(hero().instability > 0);
+		Assert.Contains("helix", run("show"));
 		Assert.Empty(Host.errors);
 	}
 }
