@@ -492,8 +492,10 @@ public class levels : MonoBehaviour {
 
             }
         }
-        // Right after a turn mission no extra turns are inserted, so turns are not chained.
-        if (current_mission && current_mission.GetComponent<mt_turn>()) {
+        // Right after a turn mission no extra turns are inserted, so turns are not chained; but a
+        // train after a queued turn taken from 90 or 270 would start at 0 or 180 (where it has
+        // no cars yet and never gets its cabin to 180), so its turn is kept.
+        if (current_mission && current_mission.GetComponent<mt_turn>() && !(missions_order.Count > 0 && missions_order[0].GetComponent<mt05_train>())) {
             temp_missions = new List<GameObject>();
         }
         // Airbox counters are not counted down for turn missions or for the first mission after

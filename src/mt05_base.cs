@@ -25,8 +25,10 @@ public class mt05_base : MonoBehaviour {
 		else
 		{
 			// The head eases to speed_need, so the halving on a hit and the 2.5 floor last a while.
+			// speed is in the bike's units (5.5 + the gap to the hero), and a bike covers 0.9 of
+			// its speed forward (bike.cs), so the head held at the hero's pace keeps the gap zero.
 			speed = Mathf.Lerp(speed, speed_need, Time.deltaTime * 2);
-			transform.position += new Vector3(speed * Time.deltaTime, 0, 0);
+			transform.position += new Vector3(speed * 0.9f * Time.deltaTime, 0, 0);
 		}
 		// The car slides into its lane; the train reads |z_coord - z| < 0.5 as settled.
 		transform.position = new Vector3(transform.position.x, transform.position.y, Mathf.Lerp(transform.position.z, z_coord, Time.deltaTime * 2));

@@ -1,7 +1,8 @@
 // Tests for issue 7: the lava chase, a trick section, the train with its cars and gas tank, and the
 // fugitive with its chasers, each ridden in start/'s scene from the tavern to the next mission by a
 // simple rider: it taps to follow the way (or a target ahead: a chaser, a bomb drop place, the
-// train's ramp) and, holding a bomb, throws it at the train car it rides by or back at the lava.
+// train's ramp), keeps off the way where a tower's bomb comes down and, holding a bomb, throws it
+// at the train car it rides by or back at the lava.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -97,6 +98,12 @@ public class missions_tests {
 				target = t.transform.position.z;
 			}
 		}
+		// the towers' bombs come down on the way a few units ahead: keep 2.2 off it, on the side with room
+		foreach (bomb bb in UnityEngine.Object.FindObjectsOfType<bomb>()) {
+			Vector3 d = (Vector3)get(bb, "direct");
+			if ((bool)get(bb, "droped") && bb.BOMBtype == bomb._Btype.deployed && d.x - p.x > -1.5f && d.x - p.x < 10 && Mathf.Abs(target - d.z) < 2)
+				target = d.z + (p.z > d.z && d.z < 0.5f || d.z < -0.5f ? 2.2f : -2.2f);
+		}
 		float dz = p.z - last_z;
 		last_z = p.z;
 		bool away = p.z < target - 0.4f && dz < -0.001f || p.z > target + 0.4f && dz > 0.001f;
@@ -181,20 +188,16 @@ public class missions_tests {
 
 	[Fact]
 	public void missions_train_cars_follow_in_their_lane_and_the_bombed_cabin_ends_the_train() {
-		// a train set in the inspector: cabin, gas tank, tower and prison; the cabin without its bucket
-		// (covsh), whose attack would first turn the track
-		start("mt05_train", p => {
-			mt05_train t = p.GetComponent<mt05_train>();
-			t.generate_by_lvl = false;
-			t.covsh = false;
-			t.Build_Train = new List<GameObject> { _S.IC.train.c_cabin, _S.IC.train.c_gaz, _S.IC.train.c_tower, _S.IC.train.c_prizon };
-		});
-		_S.PL.temp_infinity_shield = true; // the debug cheat: tower bombs cost no life
+		// the train as the game builds it for a rider with one crown (train level 2): cabin with its
+		// bucket (covsh), prison, gas tank and tower; the bucket's attack first turns the track to 180
+		start("mt05_train", p => _S.PL.crown_count = quavevan.cod(1));
 		GameObject mission = current();
 		mt05_train train = mission.GetComponent<mt05_train>();
 		int cars = 0, apart = 0, settled = 0;
+		bool turned = false;
 		bool ended = ride(4000, () => {
 			if (current() != mission) return true;
+			if (_S.cam_root_s.camera_ang == 180) turned = true;
 			if (train.Train.Count == 4) {
 				cars = 4;
 				for (int i = 1; i < 4; i++) {
@@ -206,6 +209,8 @@ public class missions_tests {
 			return false;
 		});
 		Assert.True(ended, "the train did not end");
+		Assert.True((bool)get(train, "covsh"));
+		Assert.True(turned, "the bucket's attack did not turn the track to 180");
 		Assert.Equal(4, cars);
 		Assert.Equal(0, apart);
 		Assert.True(settled > 0, "the cars never settled in their lane");

@@ -43,7 +43,10 @@ public class saves_tests {
 	public void saves_settings_language_and_rider_changed_in_one_start_are_restored_in_the_next() {
 		string data = folder();
 		start(data, returning_with_settings);
-		run("wait 215;press open_credits;wait 60;press change_sound;press change_music;press change_autorotation;" +
+		run("wait 215;press open_credits;wait 60");
+		_S.PL.rate.rate_wait = 15;   // as race wins bring it
+		run("press auto_open_menu;wait 30;press Rate_btn_no1;wait 30;press Rate_btn_later;wait 30;" +
+			"press open_credits;wait 60;press change_sound;press change_music;press change_autorotation;" +
 			"press open_lang;wait 60;press Русский;wait 60;press close_shop;wait 60;press open_shop;wait 60;press Скелет;wait 60;press select_this");
 		start(data);
 		Assert.Contains("main/best_score: \"350\"", run("wait 215;show"));
@@ -51,6 +54,7 @@ public class saves_tests {
 		Assert.False(_S.PL.enable_music);
 		Assert.False(_S.PL.auto_rotation);
 		Assert.Equal("skeleton_rider", _S.PL.current_skin.name);
+		Assert.True(_S.PL.rate.later);
 		Assert.Contains("shop/panel: \"Адский гонщик\" \"Скелет\"", run("press open_shop;wait 60"));
 		Assert.Empty(Host.errors);
 	}

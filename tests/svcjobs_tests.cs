@@ -11,7 +11,7 @@ public class svcjobs_tests {
 	string data;
 
 	// A returning player (tutorial done, zone 1-2) with a best score of 3 and 748 points toward the next level.
-	void begin() {
+	void begin(Action more = null) {
 		data = Path.Combine(Path.GetTempPath(), "svcjobs_tests_" + Guid.NewGuid().ToString("N"));
 		Environment.SetEnvironmentVariable("GAME_DATA", data);
 		Host.Reset();
@@ -25,6 +25,7 @@ public class svcjobs_tests {
 		PlayerPrefs.SetInt("checkpoint_zone", 1);
 		PlayerPrefs.SetInt("checkpoint_zone_part", 2);
 		PlayerPrefs.SetString("current_skin", "hellrider");
+		if (more != null) more();
 		runner.start();
 		run("wait 215");
 	}
@@ -124,6 +125,32 @@ public class svcjobs_tests {
 		string screen = run("press close_photo;wait 30;show");
 		Assert.Contains("photo card: [open_photo]", screen);
 		Assert.DoesNotContain("share_photo", screen);
+		Assert.Empty(Host.errors);
+	}
+
+	// The race from the tavern at 1-2, its rival crashed by the debug hotkey whenever he leads: the
+	// win's photo card pops up, and its wait (3 on the saved 13) brings the rating prompt on the
+	// menu that the new rider's shop leads to.
+	[Fact]
+	public void svcjobs_race_win_pops_its_photo_and_brings_the_rating_prompt() {
+		begin(() => {
+			PlayerPrefs.SetInt("start_from_race", 1);
+			PlayerPrefs.SetInt("rate_wait", 13);
+		});
+		run("press leave_tavern");
+		mt04_race race = UnityEngine.Object.FindObjectsOfType<mt04_race>()[0];
+		_S.PL.temp_hotkeys = true;
+		for (int f = 0; f < 3000 && _S.PL.controlable; f++) {
+			bike b = _S.PL.HeroBikeT.GetComponent<bike>();
+			if (!race.opp_bike_S.crashed() && race.opp_bike_S.transform.position.x > b.transform.position.x) Input.PressKey(KeyCode.Backspace);
+			float z = b.transform.position.z, to = quavevan.way_V3_by_X(b.transform.position.x + 2).z;
+			if ((z < to - 0.4f && b.movement_angle > 0) || (z > to + 0.4f && b.movement_angle < 0)) run("tap");
+			else Host.Step();
+		}
+		Assert.True(_S.LVLS.start_from_new_npc, "the race was lost");
+		Assert.Contains("photo card: [open_photo]", run("wait 30;show"));
+		Assert.DoesNotContain("rate_menu", run("wait 100;press press_this;wait 100;show"));
+		Assert.Contains("rate_menu/yes1: [Rate_btn_yes1]", run("press select_this;wait 30;show"));
 		Assert.Empty(Host.errors);
 	}
 }
