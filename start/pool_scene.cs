@@ -210,7 +210,8 @@ public static class pool_scene {
 		f.burning = effect("burning");
 		f.skeleton_bones = effect("skeleton_bones");
 		f.plane_shot_trail = effect("plane_shot_trail");
-		f.falling_woman = effect("falling_woman");
+		f.falling_woman = prefab("falling_woman");
+		f.falling_woman.AddComponent<falling_woman>();
 		GameObject holes = effect("bullet_holes");
 		holes.AddComponent<train_bullet_hole>().parts = new ParticleSystem[] { make.add<ParticleSystem>(holes, "hole") };
 		f.bullet_holes = holes;

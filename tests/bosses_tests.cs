@@ -173,7 +173,7 @@ public class bosses_tests {
 	}
 
 	[Fact]
-	public void bosses_general_walks_is_bombed_drops_the_crown_and_the_taken_crown_opens_the_crown_screen() {
+	public void bosses_general_walks_is_bombed_drops_the_crown_the_crown_screen_opens_and_the_bonus_flight_counts_women() {
 		// the duel's checkpoint: the second half of zone 1-3, the general third
 		start(1, 3, "start_from_middle");
 		reach("mt09_general_skeleton");
@@ -195,6 +195,14 @@ public class bosses_tests {
 		Assert.Equal(0, get<int>(general, "gen_cur_lifes"));
 		Assert.True(crown_screen, "the crown screen did not open");
 		Assert.Equal(1, PlayerPrefs.GetInt("crown_count"));
+		// after the general, the flight is the bonus: the women thrown from the plane are counted
+		reach("mt10");
+		run("wait 1");
+		mt10_flight flight = current().GetComponent<mt10_flight>();
+		Assert.Equal(mt10_flight._mis_type.bonus, flight.mis_type);
+		Assert.True(ride("mt10", 4000), "the bonus flight did not end");
+		Assert.True(flight.girl_dropped > 0);
+		Assert.InRange(flight.girl_saved, 1, flight.girl_dropped);
 		Assert.Empty(Host.errors);
 	}
 

@@ -54,7 +54,8 @@ public class pool_tests {
 	[Fact]
 	public void pool_hero_rides_the_first_zone_part_on_the_pools_ground() {
 		begin_ride();
-		// The first part as routes and turns: the scene's train and duel missions have no content yet.
+		// The first part as routes and turns: this rider, who only follows the way, crashes on the
+		// real order's train again and again (bosses_tests' rider rides the real order through).
 		GameObject route = _S.LVLS.basic_missions[0];
 		_S.LVLS.missions_order.RemoveRange(1, _S.LVLS.missions_order.Count - 1);
 		_S.LVLS.missions_order.AddRange(new GameObject[] { _S.LVLS.turn_missions[1], route, _S.LVLS.turn_missions[0] });

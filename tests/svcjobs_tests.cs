@@ -140,7 +140,7 @@ public class svcjobs_tests {
 		run("press leave_tavern");
 		mt04_race race = UnityEngine.Object.FindObjectsOfType<mt04_race>()[0];
 		_S.PL.temp_hotkeys = true;
-		for (int f = 0; f < 3000 && _S.PL.controlable; f++) {
+		for (int f = 0; f < 3000 && !_S.LVLS.start_from_new_npc; f++) {
 			bike b = _S.PL.HeroBikeT.GetComponent<bike>();
 			if (!race.opp_bike_S.crashed() && race.opp_bike_S.transform.position.x > b.transform.position.x) Input.PressKey(KeyCode.Backspace);
 			float z = b.transform.position.z, to = quavevan.way_V3_by_X(b.transform.position.x + 2).z;
