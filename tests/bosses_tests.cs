@@ -224,4 +224,30 @@ public class bosses_tests {
 		Assert.Equal(3, _S.PL.current_zone_part);
 		Assert.Empty(Host.errors);
 	}
+	[Fact]
+	public void bosses_tutorial_ends_in_its_flight_and_its_help_flags_are_saved() {
+		// a first start past the language screen and the route's lessons: the tutorial is route, duel,
+		// general and flight, and fin_education ends it in the flight
+		string data = Path.Combine(Path.GetTempPath(), "bosses_tests_" + Guid.NewGuid().ToString("N"));
+		Environment.SetEnvironmentVariable("GAME_DATA", data);
+		Host.Reset();
+		foreach (string key in new[] { "first_start_ignor_load", "language", "mt01_first", "mt01_drift", "hellrider" }) PlayerPrefs.SetInt(key, 1);
+		runner.start();
+		run("wait 215;press close_shop;wait 260;tap;wait 10;tap;wait 10;tap;wait 600;tap");
+		Assert.False(_S.PL.help.main_game);
+		for (int i = 0; i < 6000 && !_S.PL.help.main_game; i++) {
+			if (Time.timeScale == 0) tap(); else steer();
+			Host.Step();
+		}
+		Assert.True(_S.PL.help.main_game, "the tutorial did not end");
+		Assert.Empty(Host.errors);
+		player first = _S.PL;
+		Host.Reset();
+		runner.start();
+		run("wait 215");
+		Assert.NotSame(first, _S.PL);
+		Assert.True(_S.PL.help.main_game);
+		Assert.True(_S.PL.help.first_education_finished);
+		Assert.Empty(Host.errors);
+	}
 }
