@@ -10,6 +10,7 @@ using System.IO;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
+using static play;
 
 public class bosses_tests {
 	// A player past the tutorial at zone and part of the checkpoint, start_from the saved start
@@ -34,12 +35,6 @@ public class bosses_tests {
 		}
 		run("press close_btn;wait 60;press leave_tavern;wait 10;press pause_game;wait 30;press debug;wait 30;press switch_god_mode;press pause_game;wait 30;press unpause_game");
 		Assert.True(_S.PL.temp_infinity_lifes);
-	}
-
-	static string run(string commands) {
-		StringWriter output = new StringWriter();
-		runner.run(new StringReader(commands.Replace(';', '\n')), output);
-		return output.ToString();
 	}
 
 	static T get<T>(object o, string field) {

@@ -10,6 +10,7 @@ using System.IO;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
+using static play;
 
 public class campaign_tests {
 	static void begin(Action seed = null) {
@@ -17,12 +18,6 @@ public class campaign_tests {
 		Host.Reset();
 		if (seed != null) seed();
 		runner.start();
-	}
-
-	static string run(string commands) {
-		StringWriter output = new StringWriter();
-		runner.run(new StringReader(commands.Replace(';', '\n')), output);
-		return output.ToString();
 	}
 
 	// Saved data of a finished tutorial at zone 1-1 (the menu opens, no crown to spend), and more.

@@ -4,6 +4,7 @@ using System;
 using System.IO;
 using UnityEngine;
 using Xunit;
+using static play;
 
 public class menus_tests {
 	// A fresh start with its own data folder and the saved data of a finished tutorial, then what
@@ -22,12 +23,6 @@ public class menus_tests {
 		PlayerPrefs.SetString("current_skin", "hellrider");
 		if (seed != null) seed();
 		runner.start();
-	}
-
-	static string run(string commands) {
-		StringWriter output = new StringWriter();
-		runner.run(new StringReader(commands.Replace(';', '\n')), output);
-		return output.ToString();
 	}
 
 	// What the game prints to standard output (the stand-ins' OpenURL) while the commands run.

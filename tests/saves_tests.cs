@@ -4,6 +4,7 @@ using System;
 using System.IO;
 using UnityEngine;
 using Xunit;
+using static play;
 
 public class saves_tests {
 	// A start on the data folder of the test; seed writes saved data before the game starts.
@@ -15,12 +16,6 @@ public class saves_tests {
 	}
 
 	static string folder() { return Path.Combine(Path.GetTempPath(), "saves_tests_" + Guid.NewGuid().ToString("N")); }
-
-	static string run(string commands) {
-		StringWriter output = new StringWriter();
-		runner.run(new StringReader(commands.Replace(';', '\n')), output);
-		return output.ToString();
-	}
 
 	// Saved data of a player past the tutorial, owning the second rider, with one crown spent;
 	// settings only as far as the keys given.

@@ -3,6 +3,7 @@ using System;
 using System.IO;
 using UnityEngine;
 using Xunit;
+using static play;
 
 public class start_tests {
 	// A fresh start with its own data folder; seed writes saved data before the game starts.
@@ -11,12 +12,6 @@ public class start_tests {
 		Host.Reset();
 		if (seed != null) seed();
 		runner.start();
-	}
-
-	static string run(string commands) {
-		StringWriter output = new StringWriter();
-		runner.run(new StringReader(commands.Replace(';', '\n')), output);
-		return output.ToString();
 	}
 
 	// Saved data of a finished tutorial, with one crown spent on the second upgrade.

@@ -6,6 +6,7 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.Advertisements;
 using Xunit;
+using static play;
 
 public class svcjobs_tests {
 	string data;
@@ -28,12 +29,6 @@ public class svcjobs_tests {
 		if (more != null) more();
 		runner.start();
 		run("wait 215");
-	}
-
-	static string run(string commands) {
-		StringWriter output = new StringWriter();
-		runner.run(new StringReader(commands.Replace(';', '\n')), output);
-		return output.ToString();
 	}
 
 	// Leaves the tavern and steers with a tap every 25 frames; the rider then runs off the road.
