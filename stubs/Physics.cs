@@ -9,20 +9,9 @@ namespace UnityEngine
 {
 	public class Collider : Component
 	{
-		bool m_Enabled = true;
-		bool m_IsTrigger;
+		public bool enabled { get; set; } = true;
 
-		public bool enabled
-		{
-			get { return m_Enabled; }
-			set { m_Enabled = value; }
-		}
-
-		public bool isTrigger
-		{
-			get { return m_IsTrigger; }
-			set { m_IsTrigger = value; }
-		}
+		public bool isTrigger { get; set; }
 
 		// World-space axis-aligned bounds. A plain Collider is a unit cube around its transform.
 		internal virtual void GetWorldBounds(out Vector3 min, out Vector3 max)
@@ -105,35 +94,15 @@ namespace UnityEngine
 
 	public class Rigidbody : Component
 	{
-		Vector3 m_Velocity;
-		Vector3 m_AngularVelocity;
-		bool m_IsKinematic;
-		bool m_UseGravity = true;
 
-		public Vector3 velocity
-		{
-			get { return m_Velocity; }
-			set { m_Velocity = value; }
-		}
+		public Vector3 velocity { get; set; }
 
 		// Radians per second, world space.
-		public Vector3 angularVelocity
-		{
-			get { return m_AngularVelocity; }
-			set { m_AngularVelocity = value; }
-		}
+		public Vector3 angularVelocity { get; set; }
 
-		public bool isKinematic
-		{
-			get { return m_IsKinematic; }
-			set { m_IsKinematic = value; }
-		}
+		public bool isKinematic { get; set; }
 
-		public bool useGravity
-		{
-			get { return m_UseGravity; }
-			set { m_UseGravity = value; }
-		}
+		public bool useGravity { get; set; } = true;
 
 		public Vector3 position
 		{
@@ -150,28 +119,13 @@ namespace UnityEngine
 
 	public struct RaycastHit
 	{
-		Vector3 m_Point;
-		Vector3 m_Normal;
-		float m_Distance;
 		Collider m_Collider;
 
-		public Vector3 point
-		{
-			get { return m_Point; }
-			set { m_Point = value; }
-		}
+		public Vector3 point { get; set; }
 
-		public Vector3 normal
-		{
-			get { return m_Normal; }
-			set { m_Normal = value; }
-		}
+		public Vector3 normal { get; set; }
 
-		public float distance
-		{
-			get { return m_Distance; }
-			set { m_Distance = value; }
-		}
+		public float distance { get; set; }
 
 		public Collider collider
 		{
@@ -185,9 +139,9 @@ namespace UnityEngine
 
 		internal RaycastHit(Vector3 point, Vector3 normal, float distance, Collider collider)
 		{
-			m_Point = point;
-			m_Normal = normal;
-			m_Distance = distance;
+			this.point = point;
+			this.normal = normal;
+			this.distance = distance;
 			m_Collider = collider;
 		}
 	}
