@@ -91,7 +91,7 @@ public static class scene {
 	static Purchaser._products_id product(string name, UnityEngine.Purchasing.ProductType type) {
 		Purchaser._products_id p = new Purchaser._products_id();
 		p.name = name;
-		p.ID = "com.hellrider2." + name;
+		p.ID = name;
 		p.P_type = type;
 		p.OnSuccess = new UnityEngine.Events.UnityEvent();
 		p.OnFail = new UnityEngine.Events.UnityEvent();
@@ -143,7 +143,7 @@ public static class scene {
 	}
 
 	static readonly string[] crowns = { "01upd_gun", "02upg_megabomb", "03upd_lifeX2", "04upd_roulette", "05upd_shield_speedup", "06upd_lifeX3" };
-	static readonly string[] skins = { "hellrider", "skeleton_rider", "pirate", "viking", "samurai", "demon_king" };
+	static readonly string[] skins = { "rider", "skeleton_rider", "pirate", "viking", "samurai", "demon_king" };
 
 	static void player(player pl) {
 		GameObject go = pl.gameObject;
@@ -516,7 +516,6 @@ public static class scene {
 		e.pause[3] = make.element(pause, "home");
 		make.button(e.pause[3].gameObject, "open_pause_confirm", m.open_pause_confirm);
 		e.pause[4] = make.element(pause, "journal");
-		make.button(e.pause[4].gameObject, "open_how2play", m.open_how2play);
 		e.pause[5] = make.element(pause, "pause_title");
 		e.pause[6] = make.element(pause, "photo");
 		e.pause[7] = make.element(pause, "race");

@@ -226,7 +226,7 @@ public class bosses_tests {
 		string data = Path.Combine(Path.GetTempPath(), "bosses_tests_" + Guid.NewGuid().ToString("N"));
 		Environment.SetEnvironmentVariable("GAME_DATA", data);
 		Host.Reset();
-		foreach (string key in new[] { "first_start_ignor_load", "language", "mt01_first", "mt01_drift", "hellrider" }) PlayerPrefs.SetInt(key, 1);
+		foreach (string key in new[] { "first_start_ignor_load", "language", "mt01_first", "mt01_drift", "rider" }) PlayerPrefs.SetInt(key, 1);
 		runner.start();
 		run("wait 215;press close_shop;wait 260;tap;wait 10;tap;wait 10;tap;wait 600;tap");
 		Assert.False(_S.PL.help.main_game);

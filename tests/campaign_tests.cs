@@ -23,13 +23,7 @@ public class campaign_tests {
 	// Saved data of a finished tutorial at zone 1-1 (the menu opens, no crown to spend), and more.
 	static Action saved(params string[] more) {
 		return () => {
-			foreach (string key in new[] { "first_start_ignor_load", "language", "main_start", "main_game", "first_education_finished",
-				"crown_screen", "mt01_first", "mt01_drift", "mt08_first_bdp", "mt08_warning", "mt09_first_start", "mt10_first",
-				"airbox", "king", "king_foot", "speed_up", "01upd_gun", "02upg_megabomb", "hellrider" })
-				PlayerPrefs.SetInt(key, 1);
-			PlayerPrefs.SetInt("crown_count", 1);
-			PlayerPrefs.SetInt("checkpoint_zone", 1);
-			PlayerPrefs.SetInt("checkpoint_zone_part", 1);
+			finished_tutorial(1, false);
 			for (int i = 0; i < more.Length; i += 2) PlayerPrefs.SetInt(more[i], int.Parse(more[i + 1]));
 		};
 	}
@@ -349,7 +343,7 @@ public class campaign_tests {
 		Assert.True(_S.LVLS.start_from_new_npc, "the race was lost");
 		string screen = run("wait 130;press press_this;wait 100;show");
 		Assert.Contains("plane_girl/message: \"A new rider is available!\"", screen);
-		Assert.Contains("shop/panel: \"Hell Rider\"(#E55728FF) \"Skeleton\" \"Pirate\" \"Viking\"(#80808080)", screen);
+		Assert.Contains("shop/panel: \"Rider\"(#E55728FF) \"Skeleton\" \"Pirate\" \"Viking\"(#80808080)", screen);
 		Assert.Equal(1, PlayerPrefs.GetInt("skeleton_rider"));
 		Assert.Empty(Host.errors);
 	}

@@ -13,14 +13,7 @@ public class menus_tests {
 		Environment.SetEnvironmentVariable("GAME_DATA", Path.Combine(Path.GetTempPath(), "menus_tests_" + Guid.NewGuid().ToString("N")));
 		Environment.SetEnvironmentVariable("GAME_DEBUG", debug ? "true" : null);
 		Host.Reset();
-		foreach (string key in new[] { "first_start_ignor_load", "language", "main_start", "main_game", "first_education_finished",
-			"crown_screen", "mt01_first", "mt01_drift", "mt08_first_bdp", "mt08_warning", "mt09_first_start", "mt10_first",
-			"airbox", "king", "king_foot", "speed_up", "01upd_gun", "02upg_megabomb", "enable_sound", "enable_music", "hellrider" })
-			PlayerPrefs.SetInt(key, 1);
-		PlayerPrefs.SetInt("crown_count", 1);
-		PlayerPrefs.SetInt("checkpoint_zone", 1);
-		PlayerPrefs.SetInt("checkpoint_zone_part", 2);
-		PlayerPrefs.SetString("current_skin", "hellrider");
+		finished_tutorial(2);
 		if (seed != null) seed();
 		runner.start();
 	}
@@ -40,8 +33,8 @@ public class menus_tests {
 	public void menus_shop_accepts_an_owned_rider_and_not_a_locked_one() {
 		begin(() => PlayerPrefs.SetInt("skeleton_rider", 1));
 		string s = run("wait 215;press open_shop;wait 60;show");
-		Assert.Contains("shop/panel: \"Hell Rider\"(#E55728FF) \"Skeleton\" \"Pirate\"(#80808080) \"Viking\"(#80808080)", s);
-		Assert.Contains("shop/content/hellrider_preview (model)", s);
+		Assert.Contains("shop/panel: \"Rider\"(#E55728FF) \"Skeleton\" \"Pirate\"(#80808080) \"Viking\"(#80808080)", s);
+		Assert.Contains("shop/content/rider_preview (model)", s);
 		s = run("press Pirate;wait 60;show;press select_this");
 		Assert.Contains("shop/content/pirate_preview (model)", s);
 		Assert.Contains("shop/crown_lock_crown: \"1/2\"", s);
@@ -154,6 +147,7 @@ public class menus_tests {
 		string s = run("wait 215;press leave_tavern;wait 30;press pause_game;wait 30");
 		Assert.Contains("pause/resume: [unpause_game]", s);
 		Assert.DoesNotContain("pause/debug", s);
+		Assert.Contains("open_how2play is not showing", run("press open_how2play"));   // the journal opens from the main menu only
 		float x = hero_x();
 		run("wait 30");
 		Assert.Equal(0f, Time.timeScale);
@@ -217,7 +211,7 @@ public class menus_tests {
 		s = run("press Rate_btn_yes1;wait 30;show");
 		Assert.Contains("rate_menu/later: [Rate_btn_later]", s);
 		Assert.Contains("plane_girl/message: \"Rate us, please!\"", s);
-		Assert.Contains("OpenURL: market://details?id=com.selrobex.hellrider2", printed("press Rate_btn_yes2"));
+		Assert.Contains("OpenURL: market://details?id=", printed("press Rate_btn_yes2"));
 		Assert.True(PlayerPrefs.HasKey("rate_1.2"));
 		Assert.Contains("main/play: [leave_tavern]", run("wait 30;show"));
 		Assert.Empty(Host.errors);

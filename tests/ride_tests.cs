@@ -12,15 +12,8 @@ public class ride_tests {
 		Environment.SetEnvironmentVariable("GAME_DATA", data ?? Path.Combine(Path.GetTempPath(), "ride_tests_" + Guid.NewGuid().ToString("N")));
 		Host.Reset();
 		if (data == null) {
-			foreach (string key in new[] { "first_start_ignor_load", "language", "main_start", "main_game", "first_education_finished",
-				"crown_screen", "mt01_first", "mt01_drift", "mt08_first_bdp", "mt08_warning", "mt09_first_start", "mt10_first",
-				"airbox", "king", "king_foot", "speed_up", "01upd_gun", "02upg_megabomb", "enable_sound", "enable_music", "hellrider" })
-				PlayerPrefs.SetInt(key, 1);
-			PlayerPrefs.SetInt("crown_count", 1);
+			play.finished_tutorial(1);
 			PlayerPrefs.SetInt("max_score", 350);
-			PlayerPrefs.SetInt("checkpoint_zone", 1);
-			PlayerPrefs.SetInt("checkpoint_zone_part", 1);
-			PlayerPrefs.SetString("current_skin", "hellrider");
 		}
 		if (seed != null) seed();
 		runner.start();

@@ -20,16 +20,10 @@ public class saves_tests {
 	// Saved data of a player past the tutorial, owning the second rider, with one crown spent;
 	// settings only as far as the keys given.
 	static void returning(params string[] settings) {
-		foreach (string key in new[] { "first_start_ignor_load", "language", "main_start", "main_game", "first_education_finished",
-			"crown_screen", "mt01_first", "mt01_drift", "mt08_first_bdp", "mt08_warning", "mt09_first_start", "mt10_first",
-			"airbox", "king", "king_foot", "speed_up", "01upd_gun", "02upg_megabomb", "hellrider", "skeleton_rider" })
-			PlayerPrefs.SetInt(key, 1);
+		finished_tutorial(2, false);
+		PlayerPrefs.SetInt("skeleton_rider", 1);
 		foreach (string key in settings) PlayerPrefs.SetInt(key, 1);
-		PlayerPrefs.SetInt("crown_count", 1);
 		PlayerPrefs.SetInt("max_score", 350);
-		PlayerPrefs.SetInt("checkpoint_zone", 1);
-		PlayerPrefs.SetInt("checkpoint_zone_part", 2);
-		PlayerPrefs.SetString("current_skin", "hellrider");
 	}
 
 	static void returning_with_settings() { returning("enable_sound", "enable_music", "auto_rotation", "full_resolution"); }
@@ -50,7 +44,7 @@ public class saves_tests {
 		Assert.False(_S.PL.auto_rotation);
 		Assert.Equal("skeleton_rider", _S.PL.current_skin.name);
 		Assert.True(_S.PL.rate.later);
-		Assert.Contains("shop/panel: \"Адский гонщик\" \"Скелет\"", run("press open_shop;wait 60"));
+		Assert.Contains("shop/panel: \"Гонщик\" \"Скелет\"", run("press open_shop;wait 60"));
 		Assert.Empty(Host.errors);
 	}
 
@@ -64,7 +58,7 @@ public class saves_tests {
 		Assert.Equal(1, PlayerPrefs.GetInt("skeleton_rider"));
 		screen = run("press open_clear_all_saves;wait 60;press clear_all_saves;wait 300;show");
 		Assert.Contains("lang/list: \"English\" \"Русский\"", screen);
-		Assert.Equal("hellrider", _S.PL.current_skin.name);
+		Assert.Equal("rider", _S.PL.current_skin.name);
 		Assert.False(_S.PL.skins_SHOP[1].status);
 		Assert.All(_S.PL.crown_UPG, u => Assert.False(u.status));
 		start(data);
@@ -80,7 +74,7 @@ public class saves_tests {
 	public void saves_a_rider_is_restored_only_when_its_key_exists() {
 		start(folder(), () => { returning_with_settings(); PlayerPrefs.SetString("current_skin", "pirate"); });
 		run("wait 215");
-		Assert.Equal("hellrider", _S.PL.current_skin.name);
+		Assert.Equal("rider", _S.PL.current_skin.name);
 		Assert.False(_S.PL.skins_SHOP[2].status);
 		Assert.Empty(Host.errors);
 	}

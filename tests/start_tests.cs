@@ -14,17 +14,10 @@ public class start_tests {
 		runner.start();
 	}
 
-	// Saved data of a finished tutorial, with one crown spent on the second upgrade.
-	static void finished_tutorial() {
-		foreach (string key in new[] { "first_start_ignor_load", "language", "main_start", "main_game", "first_education_finished",
-			"crown_screen", "mt01_first", "mt01_drift", "mt08_first_bdp", "mt08_warning", "mt09_first_start", "mt10_first",
-			"airbox", "king", "king_foot", "speed_up", "01upd_gun", "02upg_megabomb", "enable_sound", "enable_music", "hellrider" })
-			PlayerPrefs.SetInt(key, 1);
-		PlayerPrefs.SetInt("crown_count", 1);
+	// Saved data of a finished tutorial at zone 1-2, with a best score of 350.
+	static void returning() {
+		finished_tutorial(2);
 		PlayerPrefs.SetInt("max_score", 350);
-		PlayerPrefs.SetInt("checkpoint_zone", 1);
-		PlayerPrefs.SetInt("checkpoint_zone_part", 2);
-		PlayerPrefs.SetString("current_skin", "hellrider");
 	}
 
 	[Fact]
@@ -40,7 +33,7 @@ public class start_tests {
 
 	[Fact]
 	public void start_returning_start_reaches_the_main_menu_with_its_labels() {
-		begin(finished_tutorial);
+		begin(returning);
 		string screen = run("wait 215;show");
 		Assert.Contains("main/play: [leave_tavern]", screen);
 		Assert.Contains("main/crowns: \"1\"", screen);
@@ -51,7 +44,7 @@ public class start_tests {
 
 	[Fact]
 	public void start_play_starts_a_ride_in_which_the_hero_moves_forward() {
-		begin(finished_tutorial);
+		begin(returning);
 		string screen = run("wait 215;press leave_tavern;wait 10");
 		Assert.Contains("game/score: \"0\"", screen);
 		float x = _S.PL.HeroBikeT.position.x;

@@ -16,16 +16,9 @@ public class svcjobs_tests {
 		data = Path.Combine(Path.GetTempPath(), "svcjobs_tests_" + Guid.NewGuid().ToString("N"));
 		Environment.SetEnvironmentVariable("GAME_DATA", data);
 		Host.Reset();
-		foreach (string key in new[] { "first_start_ignor_load", "language", "main_start", "main_game", "first_education_finished",
-			"crown_screen", "mt01_first", "mt01_drift", "mt08_first_bdp", "mt08_warning", "mt09_first_start", "mt10_first",
-			"airbox", "king", "king_foot", "speed_up", "01upd_gun", "02upg_megabomb", "enable_sound", "enable_music", "hellrider" })
-			PlayerPrefs.SetInt(key, 1);
-		PlayerPrefs.SetInt("crown_count", 1);
+		finished_tutorial(2);
 		PlayerPrefs.SetInt("max_score", 3);
 		PlayerPrefs.SetInt("total_score", 748);
-		PlayerPrefs.SetInt("checkpoint_zone", 1);
-		PlayerPrefs.SetInt("checkpoint_zone_part", 2);
-		PlayerPrefs.SetString("current_skin", "hellrider");
 		if (more != null) more();
 		runner.start();
 		run("wait 215");
