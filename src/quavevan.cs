@@ -181,22 +181,15 @@ public static class quavevan {
 		return list.Contains(go);
 	}
 
-	public static List<GameObject> ShuffleGoList(List<GameObject> list) {
-		List<GameObject> shuffled = new List<GameObject>(list);
-		for (int i = shuffled.Count - 1; i > 0; i--) {
-			int j = Random.Range(0, i + 1);
-			GameObject t = shuffled[i];
-			shuffled[i] = shuffled[j];
-			shuffled[j] = t;
-		}
-		return shuffled;
-	}
+	public static List<GameObject> ShuffleGoList(List<GameObject> list) { return shuffle(list); }
 
-	public static List<AudioClip> ShuffleAcList(List<AudioClip> list) {
-		List<AudioClip> shuffled = new List<AudioClip>(list);
+	public static List<AudioClip> ShuffleAcList(List<AudioClip> list) { return shuffle(list); }
+
+	static List<T> shuffle<T>(List<T> list) {
+		List<T> shuffled = new List<T>(list);
 		for (int i = shuffled.Count - 1; i > 0; i--) {
 			int j = Random.Range(0, i + 1);
-			AudioClip t = shuffled[i];
+			T t = shuffled[i];
 			shuffled[i] = shuffled[j];
 			shuffled[j] = t;
 		}

@@ -7,7 +7,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 using static play;
@@ -38,11 +37,8 @@ public class bosses_tests {
 	}
 
 	static T get<T>(object o, string field) {
-		return (T)o.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetValue(o);
+		return (T)play.get(o, field);
 	}
-
-	static GameObject current() { return get<GameObject>(_S.LVLS, "current_mission"); }
-	static bike hero_bike() { return get<bike>(_S.PL, "Hero_bike"); }
 
 	static void tap() {
 		Input.SetMouseButton(0, true);

@@ -7,7 +7,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 using static play;
@@ -27,13 +26,6 @@ public class campaign_tests {
 			for (int i = 0; i < more.Length; i += 2) PlayerPrefs.SetInt(more[i], int.Parse(more[i + 1]));
 		};
 	}
-
-	static object get(object o, string field) {
-		return o.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetValue(o);
-	}
-
-	static GameObject current() { return (GameObject)get(_S.LVLS, "current_mission"); }
-	static bike hero_bike() { return (bike)get(_S.PL, "Hero_bike"); }
 
 	static void tap() {
 		Input.SetMouseButton(0, true);

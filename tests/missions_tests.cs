@@ -6,10 +6,10 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static play;
 
 public class missions_tests {
 	// A player past the tutorial at zone 1-1, in the tavern; the named mission is queued next and
@@ -39,13 +39,6 @@ public class missions_tests {
 		Host.Step();
 		Assert.Equal(mission + "(Clone)", current().name);
 	}
-
-	static object get(object o, string field) {
-		return o.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetValue(o);
-	}
-
-	static GameObject current() { return (GameObject)get(_S.LVLS, "current_mission"); }
-	static bike hero_bike() { return (bike)get(_S.PL, "Hero_bike"); }
 
 	static void tap() {
 		Input.SetMouseButton(0, true);

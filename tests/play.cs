@@ -1,4 +1,5 @@
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 
 // The tests' way of giving start/ its input: commands separated by ';', as lines of standard input.
@@ -8,6 +9,14 @@ static class play {
 		runner.run(new StringReader(commands.Replace(';', '\n')), output);
 		return output.ToString();
 	}
+
+	// The game's members that are internal to it.
+	internal static object get(object o, string field) {
+		return o.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetValue(o);
+	}
+
+	internal static GameObject current() { return (GameObject)get(_S.LVLS, "current_mission"); }
+	internal static bike hero_bike() { return (bike)get(_S.PL, "Hero_bike"); }
 
 	// Saved data of a finished tutorial: the first rider owned and chosen, one crown spent, the
 	// checkpoint at zone 1, the part given; sound and music on unless sound is false.

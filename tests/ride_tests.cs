@@ -2,9 +2,9 @@
 // buttons), on things the game's own pool puts on the road ahead of the rider.
 using System;
 using System.IO;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
+using static play;
 
 public class ride_tests {
 	// A returning player at zone 1-1 on the main menu; seed adds saved data before the start.
@@ -24,11 +24,6 @@ public class ride_tests {
 		StringWriter w = new StringWriter();
 		foreach (string c in commands.Split(';')) runner.command(c, w);
 		return w.ToString();
-	}
-
-	// The game's members that are internal to it.
-	static object get(object o, string name) {
-		return o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetValue(o);
 	}
 
 	static bike hero() { return _S.PL.HeroBikeT.GetComponent<bike>(); }
