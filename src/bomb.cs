@@ -373,8 +373,9 @@ public class bomb : MonoBehaviour {
                         if(!quavevan.GO_in_list(excludes, quavevan.bbike(md.opponent)))
                             {
                             // The box only counts an opponent behind the bomb in x by less than
-                            // hit_range, and within 1.66 hit_range in z.
-                            if (Mathf.Abs(md.opponent.transform.position.z - transform.position.z) < hit_range * 1.66f &
+                            // hit_range, and within 1.66 hit_range in z, and not once the bomb
+                            // has exploded (bang() above may have hit him already).
+                            if (banged == 0 & Mathf.Abs(md.opponent.transform.position.z - transform.position.z) < hit_range * 1.66f &
                                 md.opponent.transform.position.x < transform.position.x &
                                 md.opponent.transform.position.x + hit_range > transform.position.x)
                                 {
@@ -794,6 +795,9 @@ public class bomb : MonoBehaviour {
     // call bang effect 
     public void bang()
         {
+        // A bomb explodes once: later calls in the same frame do nothing.
+        if (banged > 0) { return; }
+
         // Order: megabomb effect, opponent, walls, then the pooled explosion.
         check_megabomb();
 

@@ -245,7 +245,6 @@ public class player : MonoBehaviour
 		checkpoint_zone = quavevan.cod(checkpoint_zone);
 		checkpoint_zone_part = quavevan.cod(checkpoint_zone_part);
 		crown_count = quavevan.cod(crown_count);
-		current_score = quavevan.cod(current_score);
 		max_score = quavevan.cod(max_score);
 	}
 
@@ -924,15 +923,14 @@ public class player : MonoBehaviour
 				}
 			}
 		}
-		// Only one destroyed entry is removed per frame. Destroy takes effect at the end of the
-		// frame, so entries destroyed above are still present here and are removed on later
-		// frames.
+		// Every destroyed entry is removed. Destroy takes effect at the end of the frame, so
+		// entries destroyed above are still present here and are removed on the next frame.
 		for (int i = 0; i < bikers.Count; i++)
 		{
 			if (!bikers[i].GO)
 			{
 				bikers.RemoveAt(i);
-				break;
+				i--;
 			}
 		}
 		foreach (_bikers well in bikers)

@@ -392,6 +392,46 @@ public class ride_tests {
 	}
 
 	[Fact]
+	public void ride_two_riders_left_behind_at_once_are_both_dropped() {
+		begin();
+		run("press leave_tavern");
+		ride(120);
+		// two rivals, no longer AI, left 15 behind the hero: both go in one frame
+		for (int k = 0; k < 2; k++) {
+			Vector3 at = _S.PL.HeroBikeT.position - new Vector3(15, 0, k);
+			GameObject rival = (GameObject)UnityEngine.Object.Instantiate(_S.PL.current_skin, at, Quaternion.identity);
+			typeof(biker).GetField("bike", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+				.SetValue(rival.GetComponent<biker>(), UnityEngine.Object.Instantiate(_S.IC.transport.bike, at, Quaternion.identity));
+			_S.PL.bikers.Add(new player._bikers { GO = rival });
+		}
+		// destroyed in the first frame, both entries are gone in the next
+		Host.Frames(2);
+		Assert.Single(_S.PL.bikers);
+		Assert.Empty(Host.errors);
+	}
+
+	[Fact]
+	public void ride_a_bomb_touching_two_targets_at_once_explodes_once() {
+		begin();
+		run("press leave_tavern");
+		ride(60);
+		Vector3 at = ahead(8);
+		for (int k = 0; k < 2; k++) {
+			GameObject npc = new GameObject("npc");
+			npc.AddComponent<npc_life>();
+			GameObject target = new GameObject("target");
+			target.transform.parent = npc.transform;
+			target.tag = "ene_target";
+			npc.transform.position = at + new Vector3(0, 0, k * 0.5f);
+		}
+		bomb held = _S.POOL.add_bomb(at, false).GetComponent<bomb>();
+		typeof(bomb).GetField("droped", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(held, true);
+		Host.Step();
+		Assert.Single(Array.FindAll(_S.POOL.GetComponentsInChildren<bang>(), b => !b.decor));
+		Assert.Empty(Host.errors);
+	}
+
+	[Fact]
 	public void ride_oil_and_ice_make_the_bike_slide() {
 		// oil: every route piece gets a slick beside the way where it begins; the rider steers onto one
 		begin();
