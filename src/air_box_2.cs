@@ -105,7 +105,7 @@ public class air_box_2 : MonoBehaviour {
 		
 		// Pickup radius is 1.25 on the ground plane, with height ignored; content_null keeps the
 		// grant to a single time.
-		if (!content_null)
+		if (!content_null && _S.PL.Hero)
 		if ((new Vector2(_S.PL.Hero.transform.position.x,_S.PL.Hero.transform.position.z) - new Vector2(transform.position.x,transform.position.z)).magnitude < 1.25f)
 		{
 			if (!_S.PL.Hero_bike.crashed())

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using UnityEngine;
 
 public class bike : MonoBehaviour
@@ -1528,7 +1529,8 @@ public class bike : MonoBehaviour
                 {
                     _S.NUI.open_dead_screen();
                 }
-                foreach (Transform transform in this.hero_place.transform)
+                // A copy of the list: each rider is unparented below, which would shift the rest.
+                foreach (Transform transform in this.hero_place.transform.Cast<Transform>().ToArray())
                 {
                     biker component = transform.GetComponent<biker>();
                     component.biker_do = biker._biker_do.crash;

@@ -167,9 +167,7 @@ public class biker : MonoBehaviour
         if (biker_do == _biker_do.go_to)
         {
             Animation anim = GetComponent<Animation>();
-            GameObject pl = bike.GetComponent<bike>().hero_place;
-            // `pl` is read from the bike before the null test on bike, so this branch relies on
-            // bike already being set.
+            GameObject pl = bike ? bike.GetComponent<bike>().hero_place : null;
             if (bike && transform.parent == pl.transform)
             {
                 if (bike.GetComponent<bike>().cur_movement_speed > 2f)
@@ -265,8 +263,8 @@ public class biker : MonoBehaviour
                     // from the target, each reduced by 1.5 and clamped to 0..25. It is near 1 at
                     // the start of the jump and falls to 0 on arrival, which lerps the height from
                     // a 5 unit arc down to go_to_pos.y. When the bike lies within 1.5 of the
-                    // target the divisor is 0.
-                    float magnitude_p = pla_magnitude / magnitude;
+                    // target there is no arc: the ratio is 0.
+                    float magnitude_p = magnitude > 0 ? pla_magnitude / magnitude : 0;
                     print(magnitude_p);
                     transform.position = Vector3.Lerp(new Vector3(transform.position.x, go_to_pos.y, transform.position.z)
                         , new Vector3(transform.position.x, bike.transform.position.y + 5f - magnitude_p * 5f, transform.position.z), magnitude_p);
@@ -531,9 +529,9 @@ public class biker : MonoBehaviour
                     float opp_angle = Mathf.Atan2(shot_vec.x - transform.position.x, shot_vec.z - transform.position.z);
                     float duel_opp_angle = Mathf.Atan2(duel_opp_t.position.x - transform.position.x
                         , duel_opp_t.position.z - transform.position.z);
-                    // Compares only the cosines of the two bearings, so mirror-image directions
-                    // count as equal. A hit needs a difference under 0.1.
-                    float ang_dif = Mathf.Abs(Mathf.Cos(opp_angle) - Mathf.Cos(duel_opp_angle));
+                    // The difference of the two bearings in radians. A hit needs a difference
+                    // under 0.1.
+                    float ang_dif = Mathf.Abs(Mathf.DeltaAngle(opp_angle * Mathf.Rad2Deg, duel_opp_angle * Mathf.Rad2Deg)) * Mathf.Deg2Rad;
                     print(ang_dif);
                     if (ang_dif < 0.1f)
                     {

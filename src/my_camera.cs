@@ -188,6 +188,7 @@ public class my_camera : MonoBehaviour
 		// softly.
 		camera_ang2 += (camera_ang1 - camera_ang2) * quavevan.L_cof(0.1f);
 		transform.eulerAngles = new Vector3(0, camera_ang2, transform.eulerAngles.z);
+		wiev_vec_UPD();
 
 		if (look_at == _look_at.Hero) 
 		{

@@ -31,13 +31,14 @@ public class npc_reflect : MonoBehaviour
     }
 
     /// <summary>
-    /// Re-reads the current zone each time it changes; air zones switch the reflection off and
-    /// river zones lift it higher.
+    /// Re-reads the current zone each time it or the rider's bike changes; an air zone or an air
+    /// bike switches the reflection off, any other on, and river zones lift it higher.
     /// </summary>
     void set_zone()
     {
         offset = new Vector3(0f, 0.2f, 0f);
         Y_clip = 0f;
+        enabled = !(B && B.Ttype == bike._Ttype.air);
         LZT = _S.LVLS.cur_zone_type;
         if (LZT == levels.zones_types.air)
         {
@@ -63,6 +64,7 @@ public class npc_reflect : MonoBehaviour
             if(BR && !B && BR.bike)
             {
                 B = BR.bike.GetComponent<bike>();
+                set_zone();
             }
             if (B && B.Ttype == bike._Ttype.air)
             {

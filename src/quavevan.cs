@@ -8,7 +8,7 @@ using System.Collections.Generic;
 public static class quavevan {
 
 	// cod/decod shift by a constant, so ++, += n, decod(x + 1) and comparisons on coded values stay
-	// right. It must stay 0: player.Awake codes current_score twice and current_zone not at all.
+	// right. It must stay 0: player.Awake does not code current_zone.
 	const int code_key = 0;
 
 	public static int cod(int v) {

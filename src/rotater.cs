@@ -6,7 +6,7 @@ public class rotater : MonoBehaviour {
 
 	void  Start ()
 	{
-	
+		y = transform.eulerAngles.y;
 	} // startE
 	
 	void  Update ()

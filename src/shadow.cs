@@ -50,9 +50,9 @@ public class shadow : MonoBehaviour
             }
 
             if(!water){
-                // Shrinks as the source rises: at 0.2 units above a ground at 0 the scale is 0, at
-                // ground level it is 1.
-                var scaler = Mathf.Clamp( 1f+source.transform.position.y*5f - transform.position.y, 0f, 1f);
+                // Shrinks as the source rises above the shadow: at 0.2 units above it the scale is 0,
+                // at ground level it is 1.
+                var scaler = Mathf.Clamp( 1f-(source.transform.position.y - transform.position.y)*5f, 0f, 1f);
                 transform.localScale = new Vector3(scaler,scaler,scaler);
             }
 		} else {

@@ -213,6 +213,10 @@ public class bosses_tests {
 		Assert.Equal(skulls + 1, _S.PL.cur_stat.skulls);
 		Assert.Equal(bike._Ttype.ground, hero_bike().Ttype);
 		Assert.Equal(3, _S.PL.current_zone_part);
+		// back on the ground, the rider's reflection is shown again
+		Host.Frames(30);
+		npc_reflect mirror = Array.Find(UnityEngine.Object.FindObjectsOfType<npc_reflect>(), r => r.obj == _S.PL.Hero.transform);
+		Assert.True(get<bool>(mirror, "enabled"));
 		Assert.Empty(Host.errors);
 	}
 	[Fact]
