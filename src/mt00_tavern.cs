@@ -437,12 +437,14 @@ public class mt00_tavern : MonoBehaviour {
 			
 			GameObject opp_skin = null;
 			
-			// Uses the first skin the player does not own. If all are owned, opp_skin stays null.
+			// Uses the first skin the player does not own. If all are owned, the last skin that is
+			// not the current one races instead.
 			foreach (player._skin hero_s in _S.PL.skins_SHOP) {
 				if (!hero_s.status) {
 					opp_skin=hero_s.GO;
 					break;
 				}
+				if (hero_s.GO!=_S.PL.current_skin) {opp_skin=hero_s.GO;};
 			}
 			
 			Vector3 pos=new Vector3 (4,  0, 2);

@@ -55,11 +55,14 @@ public class mt04_race : MonoBehaviour {
 			if (start_cam_angle != _start_angle.random) {random = int.Parse(start_cam_angle.ToString().Replace("deg", String.Empty));};
 			_S.cam_root_s.cam_2_angle(random);
 
+			// With no tavern before the race, the rival is spawned here.
+			add_opponent();
+		} else {
+			// Otherwise last_mission holds an mt00_tavern whose add_opponent has already spawned
+			// the rival.
+			opponent=_S.LVLS.last_mission.GetComponent<mt00_tavern>().opponent;
+			opp_bike_S=opponent.GetComponent<biker>().bike.GetComponent<bike>();
 		};
-		// Assumes last_mission holds an mt00_tavern whose add_opponent has already spawned the
-		// rival.
-		opponent=_S.LVLS.last_mission.GetComponent<mt00_tavern>().opponent;
-		opp_bike_S=opponent.GetComponent<biker>().bike.GetComponent<bike>();
 		// Finish X sits one unit short of the end of the pieces, taking each as 15 long. With
 		// ground_count 3 this gives (3+1)*15-1 = 59.
 		last_ground_X=((ground_count+1)*15)-1;
@@ -114,7 +117,7 @@ public class mt04_race : MonoBehaviour {
 	}
 
 	private void control_opponent () {
-		if ((opponent!=null)&(_S.PL.Hero_bike!=null)) {
+		if ((opponent!=null)&(_S.PL.Hero!=null)&(_S.PL.Hero_bike!=null)) {
 			
 			// Bikes closer than 1.5 units are pushed apart along the XZ line between them at one
 			// unit per second each.

@@ -178,9 +178,9 @@ public class mt05_hostage : MonoBehaviour
 
 
 					
-					// Destroying the object here ends the update; nothing after this line should
-					// count on the hostage.
+					// Destroy takes effect at the end of the frame, so the update ends here.
 					Destroy(gameObject);
+					return;
 				}
 				
 				if(jump >=2)

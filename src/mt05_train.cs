@@ -539,17 +539,20 @@ public class mt05_train : MonoBehaviour {
 	}
 
 	public void eyes_off(bool rnd){
-		// eyes_off assumes Train[0] has the eye holder at child 5 then 1. It always takes child 0
-		// because detaching a child shifts the rest down.
+		// eyes_off assumes Train[0] has the eye holder at child 5 then 1. It takes child k, the
+		// first eye not yet rolled, because detaching a child shifts the rest down.
 		Transform t = Train[0].transform.GetChild(5).GetChild(1);
 		int ch = t.childCount;
+		int k = 0;
 		if(ch>0){
 			for(int i=0; i<ch; i++){
 				// With rnd set, each eye has about a 50% chance to fly off; without it, all eyes
 				// fly off.
 				if(!rnd || rnd && Random.Range(0,10)<5){
-					t.GetChild(0).transform.localScale = new Vector3(1.1f, 1.1f, 1.1f);
-					t.GetChild(0).transform.parent = null;
+					t.GetChild(k).transform.localScale = new Vector3(1.1f, 1.1f, 1.1f);
+					t.GetChild(k).transform.parent = null;
+				}else{
+					k++;
 				}
 			}
 		}
@@ -994,7 +997,7 @@ public class mt05_train : MonoBehaviour {
 		cabin_hit_garbage();
 
 		// COV TRAIN IS
-		if(_S.cam_root_s.camera_ang == 180 && _S.PL && _S.PL.HeroBikeT && Train[0]){
+		if(_S.cam_root_s.camera_ang == 180 && _S.PL && _S.PL.HeroBikeT && Train.Count>0 && Train[0]){
 			if(Train[0].transform.position.x+11 > _S.PL.HeroBikeT.position.x & !_S.NUI.pause && !_S.NUI.elements.dead[1].gameObject.activeSelf){
 				if(cur_life>0){
 					_S.NUI.elements.ene_lifes[0].gameObject.SetActive(true);

@@ -198,7 +198,7 @@ public class mt08_duel : MonoBehaviour
                     // over.
                     if(opp_biker_S.biker_do != biker._biker_do.ride_bike) { opponent_bomb.active = false; bomb_wait_phase = 1f; bomb_drop_phase = 1f; }
                 }
-                bomb_drop_phase = Mathf.Clamp01(bomb_drop_phase - Time.deltaTime * bomb_drop_speed);
+                if (bomb_wait_phase == 0f) { bomb_drop_phase = Mathf.Clamp01(bomb_drop_phase - Time.deltaTime * bomb_drop_speed); }
 
                 if (bomb_drop_phase == 0f)
                 {

@@ -400,8 +400,9 @@ public class mt09_general : MonoBehaviour
 								{
 									_S.PC.prepare_shot( "general" );
 									_S.POOL.add_bomb_drop_place( quavevan.way_V3_by_X( _S.PL.Hero.transform.position.x+15 ) , 180 );
-								}else
+								}else if ( active )
 								{
+									// Not when the miss above has already run this step.
 									help_fin_miss();
 								}
 								_S.LVLS.airbox_ground_culldown = 2;

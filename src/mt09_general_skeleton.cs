@@ -77,7 +77,7 @@ public class mt09_general_skeleton : MonoBehaviour {
 
 		// Life UI shows only while the boss is within 49 units behind the hero, the game is
 		// unpaused and the death panel is hidden.
-		if ((!_S.NUI.pause)&(_S.POOL.general.transform.position.x+49>_S.PL.HeroBikeT.position.x)&(!_S.NUI.elements.dead[1].gameObject.active)) {
+		if ((!_S.NUI.pause)&(_S.PL.HeroBikeT!=null)&&(_S.POOL.general.transform.position.x+49>_S.PL.HeroBikeT.position.x)&(!_S.NUI.elements.dead[1].gameObject.active)) {
 
 			if (gen_cur_lifes>0) {
 

@@ -43,7 +43,7 @@ void Update ()
 {
 	// Plane shadows appear only before the main game is flagged and while the previous mission
 	// carries mt09_general_skeleton.
-	if ( (!_S.PL.help.main_game) &&  _S.LVLS.last_mission.GetComponent<mt09_general_skeleton>() )
+	if ( (!_S.PL.help.main_game) && _S.LVLS.last_mission && _S.LVLS.last_mission.GetComponent<mt09_general_skeleton>() )
 		{
 
 			help_timer-=Time.deltaTime;
@@ -51,8 +51,8 @@ void Update ()
 			{
 				help_timer = 0.1f;
 				float check_ang1 = Random.Range(-20,20);
-				// Random.Range(0,1) with ints always returns 0, so this adds nothing.
-				check_ang1+=Random.Range(0,1)*180;
+				// Half of the shadows are turned round (Random.Range with ints excludes its max).
+				check_ang1+=Random.Range(0,2)*180;
 				_S.POOL.add_plane_shadow(_S.POOL.general.transform.position+new Vector3(17.5f,0,0),check_ang1);
 			}
 		}

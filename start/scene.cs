@@ -276,6 +276,8 @@ public static class scene {
 		m4.GR_land = new GameObject[] { gr_land, gr_nowalls };
 		m4.GR_land_fin = gr_nowalls;
 		m4.flag = make.child(race, "flag");
+		// the rival of a race that starts with no tavern before it
+		m4.opponent_skin = rider("race_rival");
 		// ten pieces, so the shield drop of AfterLoad falls halfway (with the default three it falls
 		// on the finish line)
 		m4.ground_count = 10;

@@ -224,6 +224,29 @@ public class campaign_tests {
 		Assert.Empty(Host.errors);
 	}
 
+	// The rival when every rider is owned (another rider than the player's), and when no tavern came
+	// before the race (the race's own); either way the countdown ends with the rival riding.
+	[Fact]
+	public void campaign_race_has_its_rival_when_every_rider_is_owned_and_when_it_starts_first() {
+		mt04_race race = race_start("skeleton_rider", "1", "pirate", "1", "viking", "1", "samurai", "1", "demon_king", "1");
+		Assert.Equal("demon_king(Clone)", race.opponent.name);
+		run("wait 200");
+		Assert.True(race.opp_bike_S.movement_enable);
+		Assert.Empty(Host.errors);
+
+		begin(saved());
+		run("wait 215;press close_btn;wait 60");
+		_S.LVLS.missions_order.Insert(1, _S.LVLS.all_missions[4]);
+		_S.LVLS.next_mission(true);
+		run("wait 1");
+		race = current().GetComponent<mt04_race>();
+		Assert.Null(get(_S.LVLS, "last_mission") as GameObject);
+		Assert.Equal("race_rival(Clone)", race.opponent.name);
+		run("wait 200");
+		Assert.True(race.opp_bike_S.movement_enable);
+		Assert.Empty(Host.errors);
+	}
+
 	[Fact]
 	public void campaign_bonus_fire_boost_smashes_the_walls_and_counts_them() {
 		begin(saved("bonus_miss_queue", "5"));
@@ -274,6 +297,20 @@ public class campaign_tests {
 			Assert.False(hero_bike().crashed());
 			Assert.Empty(Host.errors);
 		}
+	}
+
+	// In the tutorial, a turn that starts with no mission before it queues its ground.
+	[Fact]
+	public void campaign_turn_started_first_in_the_tutorial_queues_its_ground() {
+		begin();
+		run("wait 185;press close_shop;wait 30");
+		_S.LVLS.missions_order.Insert(1, _S.LVLS.turn_missions[0]);
+		_S.LVLS.next_mission(true);
+		run("wait 60");
+		Assert.False(_S.PL.help.main_game);
+		Assert.NotNull(current().GetComponent<mt_turn>());
+		Assert.True(_S.PL.help.mt10_first, "the turn queued no ground");
+		Assert.Empty(Host.errors);
 	}
 
 	[Fact]

@@ -13,8 +13,9 @@ using static play;
 
 public class missions_tests {
 	// A player past the tutorial at zone 1-1, in the tavern; the named mission is queued next and
-	// the rider leaves. setup changes the mission's prefab first (its inspector fields).
-	static void start(string mission, Action<GameObject> setup = null) {
+	// the rider leaves (or, first, it starts with no mission before it). setup changes the
+	// mission's prefab first (its inspector fields).
+	static void start(string mission, Action<GameObject> setup = null, bool first = false) {
 		Environment.SetEnvironmentVariable("GAME_DATA", Path.Combine(Path.GetTempPath(), "missions_tests_" + Guid.NewGuid().ToString("N")));
 		Host.Reset();
 		foreach (string key in new[] { "first_start_ignor_load", "language", "first_education_finished", "main_start", "main_game",
@@ -35,7 +36,8 @@ public class missions_tests {
 				if (g.name == mission) prefab = g;
 		if (setup != null) setup(prefab);
 		_S.LVLS.missions_order.Insert(1, prefab);
-		runner.find("leave_tavern").Click();
+		if (first) _S.LVLS.next_mission(true);
+		else runner.find("leave_tavern").Click();
 		Host.Step();
 		Assert.Equal(mission + "(Clone)", current().name);
 	}
@@ -208,6 +210,16 @@ public class missions_tests {
 		Assert.Equal(0, apart);
 		Assert.True(settled > 0, "the cars never settled in their lane");
 		Assert.Equal(0, (int)get(train, "cur_life"));
+		Assert.Empty(Host.errors);
+	}
+
+	[Fact]
+	public void missions_train_started_first_at_180_waits_for_its_cars() {
+		start("mt05_train", p => p.GetComponent<mt05_train>().start_cam_angle = mt05_train._start_angle.deg180, true);
+		mt05_train train = current().GetComponent<mt05_train>();
+		Host.Frames(60);
+		Assert.Equal(180, _S.cam_root_s.camera_ang);
+		Assert.NotEmpty(train.Train);
 		Assert.Empty(Host.errors);
 	}
 
