@@ -111,9 +111,9 @@ public class NUI_lang : MonoBehaviour
 		if (select_hold == 0)
 		{
 			// Once free, dragging more than half a row past centre moves selection by one per
-			// frame.
-			if (y < lang_go_pos- skin_txt_size*0.5f) _S.LOC.selected_lang -= 1;
-			if (y > lang_go_pos+ skin_txt_size*0.5f) _S.LOC.selected_lang += 1;
+			// frame, up to the first or last row.
+			if (y < lang_go_pos- skin_txt_size*0.5f && _S.LOC.selected_lang > 0) _S.LOC.selected_lang -= 1;
+			if (y > lang_go_pos+ skin_txt_size*0.5f && _S.LOC.selected_lang < lang_points.childCount - 1) _S.LOC.selected_lang += 1;
 		}
 		if (i == _S.LOC.selected_lang)
 		{

@@ -241,11 +241,11 @@ public class NUI_shop : MonoBehaviour {
         }
         if (select_hold == 0)
         {
-            if (set_pos_y < own_pos_y - skin_txt_size * 0.5f)
+            if (set_pos_y < own_pos_y - skin_txt_size * 0.5f & selected_skin > 1)
             {
                 selected_skin--;
             }
-            if (set_pos_y > own_pos_y + skin_txt_size * 0.5f)
+            if (set_pos_y > own_pos_y + skin_txt_size * 0.5f & selected_skin < shop_skins.childCount)
             {
                 selected_skin++;
             }
