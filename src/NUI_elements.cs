@@ -70,7 +70,7 @@ public class NUI_elements : MonoBehaviour {
 
         if (cloud) {
             if (phase == 0) cloud_ofs = 1;
-            GetComponent<RectTransform>().localPosition = Vector3.LerpUnclamped(def_pos + offset_pos, def_pos, cloud_ofs);
+            GetComponent<RectTransform>().localPosition = Vector3.LerpUnclamped(def_pos, def_pos + offset_pos, cloud_ofs);
             cloud_ofs = Mathf.Lerp(cloud_ofs, 0f, Time.unscaledDeltaTime * 5);
         }
 

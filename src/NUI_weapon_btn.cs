@@ -27,8 +27,9 @@ public class NUI_weapon_btn : Button , IPointerClickHandler{
             timer_delegate = 0;
         }
     }
-    public void OnPointerClick(PointerEventData eventData)
+    public override void OnPointerClick(PointerEventData eventData)
     {        
+        base.OnPointerClick(eventData);
         if (transform.GetChild(0).gameObject.active)
         {
         }

@@ -76,8 +76,8 @@ namespace UnityEngine.UI
 		}
 
 		// The Button's own click handling. A subclass that re-implements IPointerClickHandler
-		// takes the click over, as in Unity.
-		void IPointerClickHandler.OnPointerClick(PointerEventData eventData)
+		// takes the click over, as in Unity, unless it overrides this and calls it.
+		public virtual void OnPointerClick(PointerEventData eventData)
 		{
 			if (!gameObject.activeInHierarchy || !enabled || !interactable)
 				return;
