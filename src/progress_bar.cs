@@ -16,6 +16,7 @@ public class progress_bar : MonoBehaviour {
 	int csound = -100;
 	float csoundF = -1f;
 	bool reward=false;
+	bool continued=false;
 	float lvlUP_pause_F = 0;
 	public AnimationCurve lerp_curve;
 	public AnimationCurve progress_scale_curve;
@@ -65,6 +66,7 @@ public class progress_bar : MonoBehaviour {
 	void reset_PB() {
 		if(_S.PL && _S.PL.Hero) {
 			reward = false;
+			continued = false;
 			counter.text = "+0";
 			lerp = 0;
 			lerp_add_progress = 0;
@@ -246,8 +248,8 @@ public class progress_bar : MonoBehaviour {
 				}
 			}
 		}
-		// Finish phase: lerp climbs from 1, and at 1.15 the continue button shows; setting lerp to
-		// 1.5 keeps it from rearming.
+		// Finish phase: lerp climbs from 1, and at 1.15 the continue button shows; lerp is then held
+		// at 1.5, and continued lets only the first press act.
 		if(PARENT.phase == 1f & lerp >= 1 && lvlUP_pause_F == 0) {
 			// The extra-life ad is offered only if the bar is at least half full, the next skin is
 			// affordable and an ad is ready.
@@ -273,7 +275,8 @@ public class progress_bar : MonoBehaviour {
 			if(lerp > 1.15f) {
 				_S.NUI.elements.dead[2].gameObject.active = true;
 				_S.NUI.elements.dead[2].status = NUI_elements._element_status.on;
-				if(_S.PL.press) {
+				if(_S.PL.press & !continued) {
+					continued = true;
 					_S.AU.play(_S.AU.GUI.GUI_btn);
 					if (NUIds.new_skins>0 & skins_enable) {//new skin
 						_S.LVLS.start_from_race = true;
