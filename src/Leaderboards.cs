@@ -60,15 +60,17 @@ public class Leaderboards : MonoBehaviour {
 		}
 		}
 		public void login() {
-			// Skips sign-in if already signed in; log_in is never cleared by login_out.
+			// Skips sign-in if already signed in; login_out clears log_in.
 			if(!log_in) {
 				Social.localUser.Authenticate(ProcessAuthentication);
 			}
 		}
 
 		public void login_out() {
-			((GooglePlayGames.PlayGamesPlatform)Social.Active).SignOut();
-			
+			if(GC_on) {
+				((GooglePlayGames.PlayGamesPlatform)Social.Active).SignOut();
+				log_in = false;
+			}
 		}
 
 		public void open_leaderboards ()

@@ -13,8 +13,8 @@ public class UnityAdsInitializer : MonoBehaviour
     private void Start()
     {
 
-        // Only the Android ID is used on every platform.
-        string gameId = androidGameId;
+        // The iOS ID on iOS, the Android ID elsewhere.
+        string gameId = Application.platform == RuntimePlatform.IPhonePlayer ? iosGameId : androidGameId;
 
         // Initialization happens only once, and only on platforms that support ads.
         if (Advertisement.isSupported && !Advertisement.isInitialized)
