@@ -194,9 +194,8 @@ public class _debug : MonoBehaviour
 
     public void  switch_gas_system ()
     {
-        // The gas system follows isC4Mod, not the current state, and the label below uses the same
-        // test.
-        if(Unity.Lang.Utils.isC4Mod()){
+        // Flips the current state; the label below shows it.
+        if(_S.GS.gas_enable){
             _S.GS.gas_enable = false;
         } else {
             _S.GS.gas_enable = true;
@@ -264,7 +263,7 @@ public class _debug : MonoBehaviour
 	
 	public void  set_gas_system_txt ()
 	{
-        if(Unity.Lang.Utils.isC4Mod()){
+        if(_S.GS.gas_enable){
             this.gas_system.text = "GAS SYSTEM ON";
         } else {
             this.gas_system.text = "GAS SYSTEM OFF";
