@@ -48,6 +48,7 @@ public class photocam : MonoBehaviour {
 
     // ReadPixels copies from the active render texture, so RT must be made active first.
     RenderTexture.active = RT;
+    if(screenShot) Destroy(screenShot);
     screenShot = new Texture2D(RT.width, RT.height);
     screenShot.ReadPixels(new Rect(0.0f, 0.0f, RT.width, RT.height), 0, 0);
     screenShot.Apply();
@@ -70,7 +71,7 @@ public class photocam : MonoBehaviour {
         AndroidJavaObject uriObject = uriclass.CallStatic<AndroidJavaObject>("parse","file://"+temfile);
         intObject.Call<AndroidJavaObject>("putExtra",intentclass.GetStatic<string>("EXTRA_STREAM"),uriObject);
         intObject.Call<AndroidJavaObject>("putExtra",intentclass.GetStatic<string>("EXTRA_TEXT"),"#Hellrider2");
-        intObject.Call<AndroidJavaObject>("setType","image/jpeg");
+        intObject.Call<AndroidJavaObject>("setType","image/png");
         AndroidJavaClass Uniclass = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
     		AndroidJavaObject unityActivity = Uniclass.GetStatic<AndroidJavaObject>("currentActivity");
     		unityActivity.Call("startActivity", intObject);
