@@ -257,12 +257,54 @@ public class menus_tests {
 		Assert.Contains("debug_panel: [pause_game] \"GOD MODE ON\" \"GUN MODE OFF\"", s);
 		Assert.True(_S.PL.temp_infinity_lifes);
 		Assert.Contains("fps: \"fps 60\"", s);
+		run("press switch_gas_system");
+		Assert.True(_S.GS.gas_enable);
+		run("press switch_gas_system");
+		Assert.False(_S.GS.gas_enable);
 		run("press add_1_crown;press low_Resolution");
 		Assert.Equal(2, _S.PL.crown_count.decod());
 		Assert.Equal(540, Screen.height);
 		s = run("press set_3_x;press set_x_2;press start_from_go;wait 200;show");
 		Assert.Contains("mission: mt00_tavern, zone 3-2", s);
 		Assert.Contains("crown_screen/close: [close_btn]", s);
+		Assert.Empty(Host.errors);
+	}
+
+	// Dragged a row past an end, the shop's and the language screen's lists keep their end row.
+	[Fact]
+	public void menus_lists_dragged_past_their_ends_keep_their_end_row() {
+		begin(() => PlayerPrefs.SetInt("demon_king", 1));
+		run("wait 215;press open_shop;wait 60;press Demon King;wait 60");
+		_S.NUI.shop.GetComponent<NUI_shop>().shop_skins.localPosition = new Vector3(0, 210, 0);   // a row past the last
+		run("wait 60;press select_this;wait 5");
+		Assert.Equal("demon_king(Clone)", _S.PL.Hero.name);
+		begin(() => { PlayerPrefs.SetInt("language", 0); PlayerPrefs.SetInt("main_start", 0); });
+		run("wait 185");
+		_S.NUI.lang.GetComponent<NUI_lang>().lang_points.localPosition = new Vector3(0, 90, 0);   // a row past the last
+		run("wait 60;press close_shop");
+		Assert.Equal(1, PlayerPrefs.GetInt("cur_language"));
+		Assert.Empty(Host.errors);
+	}
+
+	// A weapon button's click reaches its listeners; a cloud element drifts in to its rest position.
+	[Fact]
+	public void menus_weapon_button_clicks_and_a_cloud_element_settles_at_rest() {
+		Host.Reset();
+		GameObject w = new GameObject("weapon");
+		new GameObject("icon").transform.parent = w.transform;
+		bool clicked = false;
+		w.AddComponent<NUI_weapon_btn>().onClick.AddListener(() => clicked = true);
+		w.GetComponent<NUI_weapon_btn>().Click();
+		Assert.True(clicked);
+		RectTransform c = new GameObject("cloud").AddComponent<RectTransform>();
+		c.localPosition = new Vector3(500, 0, 0);
+		NUI_elements e = c.gameObject.AddComponent<NUI_elements>();
+		e.cloud = true;
+		e.MyStart();
+		Host.Frames(2);
+		Assert.True(c.localPosition.x > 600);
+		Host.Frames(120);
+		Assert.Equal(500f, c.localPosition.x, 1);
 		Assert.Empty(Host.errors);
 	}
 

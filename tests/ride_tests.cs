@@ -310,6 +310,8 @@ public class ride_tests {
 		Assert.Equal(0, PlayerPrefs.GetInt("total_score"));
 		// a new rival to race, then the tavern
 		Assert.Contains("dead/new_rival", run("press press_this;wait 60"));
+		run("press press_this;wait 5");   // a second press brings no second preview
+		Assert.Equal(1, _S.NUI.elements.dead[3].transform.GetChild(0).childCount);
 		screen = run("tap;wait 150;show");
 		Assert.Contains("main/play: [leave_tavern]", screen);
 		Assert.Contains("main/best_score: \"3\"", screen);

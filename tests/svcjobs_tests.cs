@@ -42,6 +42,8 @@ public class svcjobs_tests {
 		run("wait 300;press no_extra_life;wait 300;press press_this;wait 300");
 		Assert.Equal(25, _S.PL.max_score);
 		Assert.Equal(4, board["best_score"]);
+		_S.LB.login();   // as a sign-in button would
+		Assert.Equal(25, board["best_score"]);
 		Assert.Empty(Host.errors);
 	}
 
