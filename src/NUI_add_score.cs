@@ -16,12 +16,12 @@ void OnEnable ()
 {
 if ((_S.PL) && (_S.PL.HeroBikeT))
 	{
-	Vector2 localPoint = RectTransformUtility.WorldToScreenPoint(Camera.main, _S.PL.HeroBikeT.position+new Vector3(0,1,0) );
+	Vector2 screen_point = RectTransformUtility.WorldToScreenPoint(Camera.main, _S.PL.HeroBikeT.position+new Vector3(0,1,0) );
 
-	Vector3 localPoint2;
-	if (RectTransformUtility.ScreenPointToWorldPointInRectangle (_S.POOL.addscore, localPoint, Camera.main, out localPoint2 )) 
+	Vector3 world_point;
+	if (RectTransformUtility.ScreenPointToWorldPointInRectangle (_S.POOL.addscore, screen_point, Camera.main, out world_point )) 
 		{
-		RT.position = localPoint2;
+		RT.position = world_point;
 		}
 	}
 
