@@ -13,8 +13,8 @@ public class NUI_score_indi : MonoBehaviour {
 
     void Update () {        
             life = Mathf.Clamp01(life - Time.unscaledDeltaTime);
-        float ent_aceK = Mathf.Clamp01(life * 10);
-        transform.localScale = new Vector3(ent_aceK, ent_aceK, ent_aceK);
+        float scale = Mathf.Clamp01(life * 10);
+        transform.localScale = new Vector3(scale, scale, scale);
             if (life == 0)
             {
                 Destroy(gameObject);
