@@ -26,24 +26,24 @@ public class NUI_help_arrow : MonoBehaviour {
   void LateUpdate() {
     // The scale doubles as the animation state, so a shrink in progress continues from its current
     // size.
-    float speed = root.localScale.x;
+    float scale = root.localScale.x;
     if(_on) {
-      speed = Mathf.Lerp(speed, 1f, Time.unscaledDeltaTime*5f);
-      speed = Mathf.Clamp01(speed + Time.unscaledDeltaTime*2f);
+      scale = Mathf.Lerp(scale, 1f, Time.unscaledDeltaTime*5f);
+      scale = Mathf.Clamp01(scale + Time.unscaledDeltaTime*2f);
     } else {
-      speed = Mathf.Lerp(speed, 0f, Time.unscaledDeltaTime*5f);
+      scale = Mathf.Lerp(scale, 0f, Time.unscaledDeltaTime*5f);
       // The linear step guarantees reaching exactly 0, where Lerp alone never would.
-      speed = Mathf.Clamp01(speed - Time.unscaledDeltaTime*2f);
-      if(speed==0) {
+      scale = Mathf.Clamp01(scale - Time.unscaledDeltaTime*2f);
+      if(scale==0) {
         gameObject.active = false;
       }
     }
 
-    root.localScale = new Vector3(speed, speed, speed);
+    root.localScale = new Vector3(scale, scale, scale);
     arrow.transform.eulerAngles = new Vector3(-90f, Mathf.Repeat(Time.unscaledTime * 100f, 360f), 0f);
     glow.transform.eulerAngles = new Vector3(0f, _S.cam_root_s.transform.eulerAngles.y, 0f);
     // Sits at 2 when hidden and 1.5 when full, bobbing ±0.15.
-    root.transform.localPosition = new Vector3(0f, 2f - speed*0.5f + (Mathf.Sin(Time.unscaledTime*2f))*0.15f, 0f);
+    root.transform.localPosition = new Vector3(0f, 2f - scale*0.5f + (Mathf.Sin(Time.unscaledTime*2f))*0.15f, 0f);
 
 
     if(parent) {
