@@ -17,8 +17,8 @@ public class NUI_wheel_of_fortune : MonoBehaviour {
 
     
     float ang;
-    int old_i;
-    int new_i;
+    int old_sector;
+    int sector;
     float counter_offset;
     int shot = 0;
     private void OnEnable()
@@ -45,7 +45,7 @@ public class NUI_wheel_of_fortune : MonoBehaviour {
     {
         if (NEL.phase>.99f)
         {
-            float _enter_acK = 0;
+            float tint_alpha = 0;
             if ((shot == 0 & speed< 0) & Input.GetMouseButtonDown(0))
             {
                 if (!_S.PL.help.wof)
@@ -67,16 +67,16 @@ public class NUI_wheel_of_fortune : MonoBehaviour {
                 ang = Mathf.Repeat(ang + StartCur.Evaluate(speed) * 500 * Time.unscaledDeltaTime, 360);
                 baraban.transform.localEulerAngles = new Vector3(0, 0, ang);
                 counter_offset = Mathf.Clamp01(counter_offset -= Time.unscaledDeltaTime * 5);
-                new_i = (int)((ang + 30) / 60);
-                if (old_i!=new_i)
+                sector = (int)((ang + 30) / 60);
+                if (old_sector!=sector)
                 {
-                    if (new_i!=0)
+                    if (sector!=0)
                     {
                         _S.AU.play(_S.AU.WOF.click);
                     }
                     counter_offset = 1;
                 }
-                old_i = new_i;
+                old_sector = sector;
                 counter.localPosition = new Vector3(0, counter_offset * .15f, 0);
                 
                 if (speed>.99f)
@@ -93,7 +93,7 @@ public class NUI_wheel_of_fortune : MonoBehaviour {
                     _S.SL.save_start_from();
                 }
 
-                _enter_acK = Mathf.Clamp01(StartCur.Evaluate(speed));
+                tint_alpha = Mathf.Clamp01(StartCur.Evaluate(speed));
             }
 
             if (shot == 1)
@@ -101,7 +101,7 @@ public class NUI_wheel_of_fortune : MonoBehaviour {
                 if (NEL.status != NUI_elements._element_status.off) 
                 {
                     
-                    ang = Mathf.Lerp(ang, new_i * 60, Time.unscaledDeltaTime * 5);
+                    ang = Mathf.Lerp(ang, sector * 60, Time.unscaledDeltaTime * 5);
                     speed = Mathf.Clamp01(speed - Time.unscaledDeltaTime * 2);
                     baraban.transform.localEulerAngles = new Vector3(0, 0, ang - EndCur.Evaluate(speed) * 45);
 
@@ -109,7 +109,7 @@ public class NUI_wheel_of_fortune : MonoBehaviour {
                     counter.localPosition = new Vector3(0, counter_offset * .15f, 0);
                     if (speed == 0)
                     {
-                        if (new_i == 1 | new_i == 3 | new_i == 5)
+                        if (sector == 1 | sector == 3 | sector == 5)
                         {
                             _S.AU.play(_S.AU.WOF.hit_null);
                             if (!_S.PL.help.wof)
@@ -135,14 +135,14 @@ public class NUI_wheel_of_fortune : MonoBehaviour {
                         TAP.status = NUI_elements._element_status.off;
                     }
                 }
-                _enter_acK = Mathf.Clamp01(speed * 8 - 7);
+                tint_alpha = Mathf.Clamp01(speed * 8 - 7);
             }
 
-            MR.material.SetColor("_TintColor", new Color(0, 0, 0, _enter_acK/2));
+            MR.material.SetColor("_TintColor", new Color(0, 0, 0, tint_alpha/2));
 
             if (shot ==2) {
                 speed = Mathf.Clamp01(speed + Time.unscaledDeltaTime * 2);
-                if (new_i==0 | new_i == 2 | new_i == 4 | new_i == 6)
+                if (sector==0 | sector == 2 | sector == 4 | sector == 6)
                 {
                     root.transform.localScale = new Vector3(200, 200, 200) - new Vector3(70, 70, 70) * EndCur.Evaluate(1- speed);
                 }
@@ -163,19 +163,19 @@ public class NUI_wheel_of_fortune : MonoBehaviour {
                     _S.LVLS.next_mission(false);
                     _S.NUI.open_game();
 
-                    if (new_i == 4)
+                    if (sector == 4)
                     {
                         _S.PL.upgrades.cur_megabomb = true;
                         _S.POOL.add_addscore(_S.LOC.find_string("score_megabomb"), 45);
                     }
 
-                    if (new_i == 0 | new_i == 6)
+                    if (sector == 0 | sector == 6)
                     {
                         _S.POOL.add_life(_S.PL.HeroBikeT.position);
                         _S.POOL.add_addscore(_S.LOC.find_string("score_life"), 45);
                     }
 
-                    if (new_i == 2)
+                    if (sector == 2)
                     {
                         _S.POOL.add_addscore(_S.LOC.find_string("score_gun"), 45);
                         _S.PL.Hero_biker.enable_gun = true;
