@@ -37,7 +37,7 @@ public class NUI_shop : MonoBehaviour {
     }   
     public void set_shop()
     {
-        int __1st_new_skin_selected = 0;
+        int first_new_skin = 0;
         if (_S.LVLS.start_from_new_npc)
         {
             for (int i = 0; i < _S.PL.skins_SHOP.Count; i++)
@@ -45,7 +45,7 @@ public class NUI_shop : MonoBehaviour {
                 if (!_S.PL.skins_SHOP[i].status)
                 {
                     _S.PL.skins_SHOP[i].status = true;
-                    __1st_new_skin_selected = i;
+                    first_new_skin = i;
                     break;
                 }
             }
@@ -65,7 +65,7 @@ public class NUI_shop : MonoBehaviour {
                 }
                 if (_S.LVLS.start_from_new_npc)
                 {
-                    selected_skin = __1st_new_skin_selected;
+                    selected_skin = first_new_skin;
                 }
             }
             else
@@ -104,9 +104,9 @@ public class NUI_shop : MonoBehaviour {
                 go.transform.localEulerAngles = default(Vector3);
                 go.transform.localPosition = new Vector3(0, -start_pos_y - skin_off, 0);
                 go.transform.localScale = new Vector3(1, 1, 1);
-                List<string> art = new List<string>();
-                art.Add(skin.GO.name);
-                go.GetComponent<get_string>().set_ID(art);
+                List<string> ids = new List<string>();
+                ids.Add(skin.GO.name);
+                go.GetComponent<get_string>().set_ID(ids);
                 skin_off += skin_txt_size;
             }
         }
