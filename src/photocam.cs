@@ -57,7 +57,7 @@ public class photocam : MonoBehaviour {
     var filename = "screen_X.png";
     System.IO.File.WriteAllBytes(Application.persistentDataPath + "/" + filename, bytes);
     // Must match the name written above; the intent points at this path.
-    string temfile = Application.persistentDataPath+"/screen_X.png";
+    string file_path = Application.persistentDataPath+"/screen_X.png";
 
     // The AndroidJava calls need a Java runtime, so the intent is only built off the editor; in
     // the editor the PNG is still written.
@@ -68,7 +68,7 @@ public class photocam : MonoBehaviour {
         intObject.Call<AndroidJavaObject>("setAction", intentclass.GetStatic<string>("ACTION_SEND"));
         intObject.Call<AndroidJavaObject>("setType","image/*");
         AndroidJavaClass uriclass = new AndroidJavaClass("android.net.Uri");
-        AndroidJavaObject uriObject = uriclass.CallStatic<AndroidJavaObject>("parse","file://"+temfile);
+        AndroidJavaObject uriObject = uriclass.CallStatic<AndroidJavaObject>("parse","file://"+file_path);
         intObject.Call<AndroidJavaObject>("putExtra",intentclass.GetStatic<string>("EXTRA_STREAM"),uriObject);
         intObject.Call<AndroidJavaObject>("putExtra",intentclass.GetStatic<string>("EXTRA_TEXT"),"#Hellrider2");
         intObject.Call<AndroidJavaObject>("setType","image/png");
@@ -238,12 +238,12 @@ public class photocam : MonoBehaviour {
         }
 
         // 0 looks at the opponent, 1 looks at the hero and moves the fog to the opponent.
-        int camera_distance = Random.Range(0, 2);
+        int look_at_hero = Random.Range(0, 2);
 
         cam.fieldOfView = 50f;
         Vector3 dist = _S.PL.HeroBikeT.position - opponent_pos;
         cam_root.position = (_S.PL.HeroBikeT.position + opponent_pos) * 0.5f + new Vector3(0f, 0.4f, 0f);
-        if(camera_distance==0) {
+        if(look_at_hero==0) {
           cam_root.LookAt(opponent_pos);
         } else {
           cam_root.LookAt(_S.PL.HeroBikeT.position);
@@ -316,10 +316,10 @@ public class photocam : MonoBehaviour {
 
       cam.fieldOfView = 50f;
       // Assumes the mission has an mt05_train with at least one Train entry.
-      Vector3 vag_poz = _S.LVLS.current_mission.GetComponent<mt05_train>().Train[0].transform.position;
-      Vector3 dist = _S.PL.HeroBikeT.position - vag_poz;
-      cam_root.position = (_S.PL.HeroBikeT.position + vag_poz) * 0.5f + new Vector3(0f, 0.1f, 0f);
-      cam_root.LookAt(vag_poz);
+      Vector3 wagon_pos = _S.LVLS.current_mission.GetComponent<mt05_train>().Train[0].transform.position;
+      Vector3 dist = _S.PL.HeroBikeT.position - wagon_pos;
+      cam_root.position = (_S.PL.HeroBikeT.position + wagon_pos) * 0.5f + new Vector3(0f, 0.1f, 0f);
+      cam_root.LookAt(wagon_pos);
       float camera_side = Random.Range(0, 2) * 2 - 1;
       cam_root.eulerAngles += new Vector3(0f, (camera_side) * 35f, 0f);
       cam_root.Translate(-Vector3.forward*dist.magnitude*0.5f+Vector3.forward);
@@ -384,12 +384,12 @@ public class photocam : MonoBehaviour {
 
 
 
-        int camera_distance = Random.Range(0, 2);
+        int look_at_hero = Random.Range(0, 2);
 
         cam.fieldOfView = 35f;
         Vector3 dist = _S.PL.HeroBikeT.position - opponent_pos;
         cam_root.position = (_S.PL.HeroBikeT.position + opponent_pos) * 0.5f + new Vector3(0f, 0.1f, 0f);
-        if(camera_distance==0) {
+        if(look_at_hero==0) {
           cam_root.LookAt(opponent_pos);
         } else {
           cam_root.LookAt(_S.PL.HeroBikeT.position);
@@ -397,11 +397,11 @@ public class photocam : MonoBehaviour {
         }
         float camera_side = Random.Range(0, 2) * 2 - 1;
         cam_root.eulerAngles += new Vector3(0f, (camera_side) * 15f, 0f);
-        // With camera_distance 0 the extra forward term is zero; with 1 it jitters the distance by
+        // With look_at_hero 0 the extra forward term is zero; with 1 it jitters the distance by
         // up to half a unit.
-        cam_root.Translate(-Vector3.forward * dist.magnitude * 0.5f + Vector3.forward * camera_distance * Random.Range(-0.5f, 0.5f));
+        cam_root.Translate(-Vector3.forward * dist.magnitude * 0.5f + Vector3.forward * look_at_hero * Random.Range(-0.5f, 0.5f));
         cam_root.Translate(-Vector3.left * camera_side * 0.75f);
-        if(camera_distance==0) {
+        if(look_at_hero==0) {
           cam_root.position += new Vector3(0f, 0.4f, 0f);
         }
 
