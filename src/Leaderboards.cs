@@ -52,9 +52,9 @@ public class Leaderboards : MonoBehaviour {
 			// The Android ID is always used; the iOS ID field is never read here.
 			string leaderboardID = string.Empty;
 			leaderboardID = leaderboardID_android;
-			int log = _S.PL.max_score.decod();
-			Debug.Log("Reporting score " + log + " on leaderboard " + leaderboardID);
-			Social.ReportScore(log, leaderboardID, (bool success) => {
+			int score = _S.PL.max_score.decod();
+			Debug.Log("Reporting score " + score + " on leaderboard " + leaderboardID);
+			Social.ReportScore(score, leaderboardID, (bool success) => {
 				Debug.Log(success ? "Reported score successfully" : "Failed to report score");
 			});
 		}
