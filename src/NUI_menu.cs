@@ -140,13 +140,13 @@ public class NUI_menu : MonoBehaviour
   // is a short grace before play resumes.
   if (pause_timer>-0.25f)
      {
-      float old_anim=pause_timer;
+      float old_timer=pause_timer;
       pause_timer-=Time.unscaledDeltaTime;
       if (pause_timer>0)
       {
        // The race timer is only refreshed when the whole-second part changes. For example, going
        // from 2.1 to 1.9 shows 2, because (int)1.9 + 1 = 2.
-       if ((int)pause_timer!=(int)old_anim)_S.ZL.race_timer((int)(pause_timer+1));
+       if ((int)pause_timer!=(int)old_timer)_S.ZL.race_timer((int)(pause_timer+1));
       }
       else
       {
