@@ -77,13 +77,13 @@ void OnEnable()
 // Update is called once per frame
 	void Update () {
 		if (ANIM.isPlaying)
-			upd_txt();
+			upd_taps();
 	}
 	
 	/// <summary>
 	/// Tap markers copy their reference scale only while the animation plays.
 	/// </summary>
-	private void upd_txt()
+	private void upd_taps()
 	{
 		for (int i = 0; i < tap.Length; i++)
 		{
