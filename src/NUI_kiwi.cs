@@ -50,9 +50,9 @@ public class NUI_kiwi:MonoBehaviour {
 			}
 		}
 		// Snap to 30 fps frames: timer 2.517 gives 75/30 = 2.5.
-		float A=(int)(timer*30f);
-		A/=30f;
-		Kiwi["Take 001"].time=A;
+		float frame_time=(int)(timer*30f);
+		frame_time/=30f;
+		Kiwi["Take 001"].time=frame_time;
 		// Speed 0 keeps the clip frozen at the chosen time, so only this script moves it.
 		Kiwi["Take 001"].speed=0;
 		Kiwi.Play ("Take 001");
