@@ -41,7 +41,7 @@ public class NUI_lang : MonoBehaviour
 			lang_points.GetComponent<RectTransform>().sizeDelta = new Vector2(270, (_S.LOC.all.Length -1)*skin_txt_size + 50 + 600);
 
 			_S.LOC.set_lang();
-			int temp = _S.LOC.selected_lang;
+			int old_lang = _S.LOC.selected_lang;
 			int i = 0;
 			foreach(var a in _S.LOC.all)
 			{
@@ -58,7 +58,7 @@ public class NUI_lang : MonoBehaviour
 				offset += skin_txt_size;
 				i++;
 			}
-			_S.LOC.selected_lang = temp;
+			_S.LOC.selected_lang = old_lang;
 			_S.LOC.set_lang();
 		}
 	}
@@ -117,9 +117,9 @@ public class NUI_lang : MonoBehaviour
 		}
 		if (i == _S.LOC.selected_lang)
 		{
-			float deff = y - lang_go_pos;
+			float diff = y - lang_go_pos;
 			// Pulls the scroll back toward the centred row, faster the further it is off.
-			_SR.velocity = new Vector2(0, -deff)*25;
+			_SR.velocity = new Vector2(0, -diff)*25;
 		}
 		else 
 		{
