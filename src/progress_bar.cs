@@ -13,8 +13,8 @@ using Random = UnityEngine.Random;
 public class progress_bar : MonoBehaviour {
 	
 	bool bonus_sound = false;
-	int csound = -100;
-	float csoundF = -1f;
+	int tick_step = -100;
+	float tick_timer = -1f;
 	bool reward=false;
 	bool continued=false;
 	float lvlUP_pause_F = 0;
@@ -32,8 +32,8 @@ public class progress_bar : MonoBehaviour {
 	float lerp_speed=1.5f;
 	float new_skin_speed=1f;
 	void OnEnable() {
-		csound = -100;
-		csoundF = -1f;
+		tick_step = -100;
+		tick_timer = -1f;
 		bonus_sound = false;
 		if(op_preview) {
 			Destroy(op_preview);
@@ -158,8 +158,8 @@ public class progress_bar : MonoBehaviour {
 	float max_score = 300f;
 	void Update () {
 		control_add_progress();
-		if (csoundF > -0.5f) {
-			csoundF -= Time.unscaledDeltaTime;
+		if (tick_timer > -0.5f) {
+			tick_timer -= Time.unscaledDeltaTime;
 		}
 		// The fill runs only while the panel is fully shown, the zone slider has finished, no ad
 		// is playing and no level-up pause is running.
@@ -203,12 +203,12 @@ public class progress_bar : MonoBehaviour {
 			if(new_score-old_score > 0) {
 				// Tick sound at most once per 10 points and per 0.05 s, pitched up as the bar
 				// fills (1.0 to 1.5).
-				if(csound != (int)(lerp_score * 0.1f) & csoundF<0) {
-					csoundF = 0.05f;
-					csound = (int)(lerp_score * 0.1f);
+				if(tick_step != (int)(lerp_score * 0.1f) & tick_timer<0) {
+					tick_timer = 0.05f;
+					tick_step = (int)(lerp_score * 0.1f);
 					_S.AU.play_speed(_S.AU.GUI.progressor,1f+lerp_score/max_score*0.5f);
 				}
-			}//csound
+			}//tick_step
 			set_visual();
 		}
 		if(lvlUP_pause_F > 0 & lvlUP_pause_F < 1f) {
