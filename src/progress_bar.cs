@@ -81,7 +81,7 @@ public class progress_bar : MonoBehaviour {
 				skins_enable = false;
 				foreach (player._skin item in _S.PL.skins_SHOP) {
 					if (!item.status) {
-						max_score = (float)item.heroism;
+						max_score = item.heroism;
 						if (item.crowns <= _S.PL.crown_count.decod()) {
 							skins_enable = true;
 						}

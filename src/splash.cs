@@ -33,7 +33,7 @@ public class splash : MonoBehaviour
         ANIM["Take 001"].time = 0.1f;
         if (SPL_root) { SPL_root.active = true; }
         // A random yaw keeps repeated splashes from looking identical.
-        transform.eulerAngles = new Vector3(0, (float)Random.Range(0, 360), 0);
+        transform.eulerAngles = new Vector3(0, Random.Range(0, 360), 0);
 
         if (_S.LVLS)
         {
