@@ -102,8 +102,8 @@ public class _debug : MonoBehaviour
 
 	public void  lock_all_upgrades ()
 	{
-		foreach(player._crown_UPG t_G in _S.PL.crown_UPG) {
-			t_G.status=false;
+		foreach(player._crown_UPG upgrade in _S.PL.crown_UPG) {
+			upgrade.status=false;
 		} // foreach
 		_S.LVLS.goto_tavern(); // Изменения вносятся в скрипт и когда сцена закрывается
 
@@ -111,8 +111,8 @@ public class _debug : MonoBehaviour
 
 	public void  unlock_all_upgrades ()
 	{
-		foreach(player._crown_UPG t_G in _S.PL.crown_UPG) {
-			t_G.status=true;
+		foreach(player._crown_UPG upgrade in _S.PL.crown_UPG) {
+			upgrade.status=true;
 		} // foreach
 		_S.LVLS.goto_tavern(); // Изменения вносятся в скрипт и когда сцена закрывается
 	} // all upgrades unlock
