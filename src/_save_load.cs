@@ -346,16 +346,16 @@ save_rate ();
 //------------------        bool SAVE LOAD
 
 //  start  SAVE->
-public void save_bool (string Pname, bool prop)
+public void save_bool (string key, bool prop)
 {
 // A missing key reads back as 0 through load_bool.
-PlayerPrefs.SetInt(Pname,quavevan.bool2int(prop));
+PlayerPrefs.SetInt(key,quavevan.bool2int(prop));
 }
 
 //  start ->LOAD
-public bool load_bool (string Pname)
+public bool load_bool (string key)
 {
-return quavevan.int2bool(PlayerPrefs.GetInt(Pname));
+return quavevan.int2bool(PlayerPrefs.GetInt(key));
 }
 
 
