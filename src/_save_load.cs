@@ -162,9 +162,9 @@ public void save_crowns_upgrades ()
 print ("save_crowns_upgrades");
 PlayerPrefs.SetInt("crown_count", _S.PL.crown_count);
 // Like skins, each upgrade is keyed by its GameObject name.
-foreach (player._crown_UPG UP in _S.PL.crown_UPG)
+foreach (player._crown_UPG upgrade in _S.PL.crown_UPG)
 	{
-	save_bool (UP.GO.name, UP.status);
+	save_bool (upgrade.GO.name, upgrade.status);
 	}
 
 }//-------------------
@@ -173,8 +173,8 @@ public void load_crowns_upgrades ()
 {
 print ("load_crowns_upgrades");
 _S.PL.crown_count = PlayerPrefs.GetInt("crown_count");
-foreach (player._crown_UPG UP in _S.PL.crown_UPG)
-		UP.status = load_bool (UP.GO.name);
+foreach (player._crown_UPG upgrade in _S.PL.crown_UPG)
+		upgrade.status = load_bool (upgrade.GO.name);
 }//-------------------
 
 
