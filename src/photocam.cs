@@ -276,23 +276,23 @@ public class photocam : MonoBehaviour {
     }
 
     if(mode=="general") {
-      // This random pick is only printed; d is then set by distance past the general.
-      int d = Random.Range(0, 2);
-      print("//////////////// rnd mode = "+d);
+      // This random pick is only printed; view is then set by distance past the general.
+      int view = Random.Range(0, 2);
+      print("//////////////// rnd mode = "+view);
 
-      d = 0;
+      view = 0;
       // Example: general at x=100 switches to the high wide view once the bike passes x=110.
       if(_S.PL.HeroBikeT.position.x-10f>_S.POOL.general.transform.position.x) {
-        d = 1;
+        view = 1;
       }
 
-      if(d==0) {
+      if(view==0) {
         cam.fieldOfView = 50f;
         cam_root.position = _S.PL.HeroBikeT.position + Vector3.up*1f + new Vector3(Random.Range(-0.75f, 0.75f), Random.Range(-0.5f, 0.25f), Random.Range(-0.75f, 0.75f));
         cam_root.eulerAngles = new Vector3(0f, _S.cam_root_s.camera_ang + Random.Range(-20f, 20f) + 90f, 0f);
       }
 
-      if(d==1) {
+      if(view==1) {
         cam.fieldOfView = 60f;
         _S.POOL.bike_dirt.gameObject.layer = 10;
         cam_root.position = new Vector3(_S.PL.HeroBikeT.position.x + 12f, 6f, 0f);
