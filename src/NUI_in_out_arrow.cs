@@ -8,11 +8,11 @@ public class NUI_in_out_arrow : MonoBehaviour
 {
 	void Update () 
 	{
-		var P = _S.NUI.NUI_GO.transform.GetChild(0).GetComponent<NUI_elements>();
+		var first_element = _S.NUI.NUI_GO.transform.GetChild(0).GetComponent<NUI_elements>();
 
-		var cof = P.phase;
+		var cof = first_element.phase;
 
-		if (P.status == NUI_elements._element_status.off)
+		if (first_element.status == NUI_elements._element_status.off)
 			transform.localScale = new Vector3(2*quavevan.Berp03(cof) - 1, 1,1);
 		else 
 			transform.localScale = new Vector3(1-2*quavevan.Berp01(cof), 1,1);
