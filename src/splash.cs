@@ -66,9 +66,8 @@ public class splash : MonoBehaviour
             {
                 if (ANIM.isPlaying)
                 {
-                    float NT = ANIM["Take 001"].normalizedTime;
                     // Alpha fades from 0.7 to 0.35 across the take, e.g. halfway gives 0.525.
-                    life = 0.7f - NT * 0.35f;
+                    life = 0.7f - ANIM["Take 001"].normalizedTime * 0.35f;
                 }
                 else
                 {
