@@ -98,12 +98,12 @@ public class NUI_elements : MonoBehaviour {
         // faded in by press*1.5. With press at 1 the factor is 1 - sin(270°)*0.15 = 1.15.
         float over_press = 1 - Mathf.Sin((press - 0.25f) * 360 * Mathf.Deg2Rad) * 0.15f * Mathf.Clamp01(press*1.5f);
 
-        float over_press2 = 1;
+        float pulse = 1;
         if (active_btn) {
             // Pulse cycle repeats every 5 seconds; the swell lasts the first 1/1.5 ≈ 0.67 s,
             // peaking at 1.1, then rests at 1.
             active_btn_f = Mathf.Repeat(active_btn_f + Time.unscaledDeltaTime, 5);
-            over_press2 = 1 + Mathf.Sin(Mathf.Clamp01(active_btn_f*1.5f) * 180 * Mathf.Deg2Rad) * 0.1f;
+            pulse = 1 + Mathf.Sin(Mathf.Clamp01(active_btn_f*1.5f) * 180 * Mathf.Deg2Rad) * 0.1f;
         }
       
 
@@ -111,9 +111,9 @@ public class NUI_elements : MonoBehaviour {
         
         if (type == _type.scale) {
             if (status == _element_status.on) {
-                GetComponent<RectTransform>().localScale = new Vector3(def_scale.x * over_press * over_press2* quavevan.Berp02(phase), def_scale.y * over_press * over_press2 * quavevan.Berp01(phase), 1);
+                GetComponent<RectTransform>().localScale = new Vector3(def_scale.x * over_press * pulse* quavevan.Berp02(phase), def_scale.y * over_press * pulse * quavevan.Berp01(phase), 1);
             } else {
-                GetComponent<RectTransform>().localScale = new Vector3(def_scale.x * over_press * over_press2 * Mathf.Pow(phase, 4), def_scale.y * over_press * over_press2 * Mathf.Pow(phase, 4), 1);
+                GetComponent<RectTransform>().localScale = new Vector3(def_scale.x * over_press * pulse * Mathf.Pow(phase, 4), def_scale.y * over_press * pulse * Mathf.Pow(phase, 4), 1);
             }
         }
         if (type == _type.offset) {
