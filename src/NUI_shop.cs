@@ -228,12 +228,12 @@ public class NUI_shop : MonoBehaviour {
         float own_pos_y = (selected_skin-1) * skin_txt_size
                         - shop_skins.transform.childCount * skin_txt_size * 0.5f
                         + skin_txt_size * 0.5f;
-        float set_pos_y = shop_skins.localPosition.y;
+        float cur_pos_y = shop_skins.localPosition.y;
         int old_select = selected_skin;
         if (select_hold>0)
         {
             select_hold -= Time.unscaledDeltaTime;
-            if (select_hold <= 0 | Mathf.Abs(own_pos_y - set_pos_y) < skin_txt_size * 0.5f)                
+            if (select_hold <= 0 | Mathf.Abs(own_pos_y - cur_pos_y) < skin_txt_size * 0.5f)                
             {
                 select_hold = 0;
                 reload_preview_skin();
@@ -241,18 +241,18 @@ public class NUI_shop : MonoBehaviour {
         }
         if (select_hold == 0)
         {
-            if (set_pos_y < own_pos_y - skin_txt_size * 0.5f & selected_skin > 1)
+            if (cur_pos_y < own_pos_y - skin_txt_size * 0.5f & selected_skin > 1)
             {
                 selected_skin--;
             }
-            if (set_pos_y > own_pos_y + skin_txt_size * 0.5f & selected_skin < shop_skins.childCount)
+            if (cur_pos_y > own_pos_y + skin_txt_size * 0.5f & selected_skin < shop_skins.childCount)
             {
                 selected_skin++;
             }
         }
         if (old_select == selected_skin)
         {
-            float mod_dist = set_pos_y - own_pos_y;
+            float mod_dist = cur_pos_y - own_pos_y;
             _SR.velocity = new Vector2(0, -mod_dist * 25);
         }
         else
