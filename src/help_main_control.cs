@@ -42,12 +42,12 @@ void OnEnable()
 		
 		// Text takes the zone shadow colour at double alpha, e.g. 0.4 becomes 0.8.
 		Color shadow_color = _S.LVLS.zone_theme[_S.LVLS.cur_zone_Ground_Mat].shadow_color;
-		foreach (Transform Item_S in TXT)
+		foreach (Transform txt in TXT)
 		{
 			// Yaw follows the camera angle plus 90 so the text stays readable at every start
 			// angle.
-			Item_S.eulerAngles= new Vector3(55,_S.cam_root_s.camera_ang+90,0);
-			Item_S.GetComponent<TextMesh>().color = new Color (shadow_color.r, shadow_color.g, shadow_color.b, shadow_color.a*2);
+			txt.eulerAngles= new Vector3(55,_S.cam_root_s.camera_ang+90,0);
+			txt.GetComponent<TextMesh>().color = new Color (shadow_color.r, shadow_color.g, shadow_color.b, shadow_color.a*2);
 		}
 		
 		if (_S.LVLS.cur_zone_type == levels.zones_types.river)
