@@ -37,7 +37,7 @@ public class NUI_shop : MonoBehaviour {
     }   
     public void set_shop()
     {
-        int __1st_new_skin_selected = 0;
+        int first_new_skin = 0;
         if (_S.LVLS.start_from_new_npc)
         {
             for (int i = 0; i < _S.PL.skins_SHOP.Count; i++)
@@ -45,7 +45,7 @@ public class NUI_shop : MonoBehaviour {
                 if (!_S.PL.skins_SHOP[i].status)
                 {
                     _S.PL.skins_SHOP[i].status = true;
-                    __1st_new_skin_selected = i;
+                    first_new_skin = i;
                     break;
                 }
             }
@@ -65,7 +65,7 @@ public class NUI_shop : MonoBehaviour {
                 }
                 if (_S.LVLS.start_from_new_npc)
                 {
-                    selected_skin = __1st_new_skin_selected;
+                    selected_skin = first_new_skin;
                 }
             }
             else
@@ -104,9 +104,9 @@ public class NUI_shop : MonoBehaviour {
                 go.transform.localEulerAngles = default(Vector3);
                 go.transform.localPosition = new Vector3(0, -start_pos_y - skin_off, 0);
                 go.transform.localScale = new Vector3(1, 1, 1);
-                List<string> art = new List<string>();
-                art.Add(skin.GO.name);
-                go.GetComponent<get_string>().set_ID(art);
+                List<string> ids = new List<string>();
+                ids.Add(skin.GO.name);
+                go.GetComponent<get_string>().set_ID(ids);
                 skin_off += skin_txt_size;
             }
         }
@@ -228,12 +228,12 @@ public class NUI_shop : MonoBehaviour {
         float own_pos_y = (selected_skin-1) * skin_txt_size
                         - shop_skins.transform.childCount * skin_txt_size * 0.5f
                         + skin_txt_size * 0.5f;
-        float set_pos_y = shop_skins.localPosition.y;
+        float cur_pos_y = shop_skins.localPosition.y;
         int old_select = selected_skin;
         if (select_hold>0)
         {
             select_hold -= Time.unscaledDeltaTime;
-            if (select_hold <= 0 | Mathf.Abs(own_pos_y - set_pos_y) < skin_txt_size * 0.5f)                
+            if (select_hold <= 0 | Mathf.Abs(own_pos_y - cur_pos_y) < skin_txt_size * 0.5f)                
             {
                 select_hold = 0;
                 reload_preview_skin();
@@ -241,18 +241,18 @@ public class NUI_shop : MonoBehaviour {
         }
         if (select_hold == 0)
         {
-            if (set_pos_y < own_pos_y - skin_txt_size * 0.5f & selected_skin > 1)
+            if (cur_pos_y < own_pos_y - skin_txt_size * 0.5f & selected_skin > 1)
             {
                 selected_skin--;
             }
-            if (set_pos_y > own_pos_y + skin_txt_size * 0.5f & selected_skin < shop_skins.childCount)
+            if (cur_pos_y > own_pos_y + skin_txt_size * 0.5f & selected_skin < shop_skins.childCount)
             {
                 selected_skin++;
             }
         }
         if (old_select == selected_skin)
         {
-            float mod_dist = set_pos_y - own_pos_y;
+            float mod_dist = cur_pos_y - own_pos_y;
             _SR.velocity = new Vector2(0, -mod_dist * 25);
         }
         else

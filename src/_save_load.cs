@@ -162,9 +162,9 @@ public void save_crowns_upgrades ()
 print ("save_crowns_upgrades");
 PlayerPrefs.SetInt("crown_count", _S.PL.crown_count);
 // Like skins, each upgrade is keyed by its GameObject name.
-foreach (player._crown_UPG UP in _S.PL.crown_UPG)
+foreach (player._crown_UPG upgrade in _S.PL.crown_UPG)
 	{
-	save_bool (UP.GO.name, UP.status);
+	save_bool (upgrade.GO.name, upgrade.status);
 	}
 
 }//-------------------
@@ -173,8 +173,8 @@ public void load_crowns_upgrades ()
 {
 print ("load_crowns_upgrades");
 _S.PL.crown_count = PlayerPrefs.GetInt("crown_count");
-foreach (player._crown_UPG UP in _S.PL.crown_UPG)
-		UP.status = load_bool (UP.GO.name);
+foreach (player._crown_UPG upgrade in _S.PL.crown_UPG)
+		upgrade.status = load_bool (upgrade.GO.name);
 }//-------------------
 
 
@@ -346,16 +346,16 @@ save_rate ();
 //------------------        bool SAVE LOAD
 
 //  start  SAVE->
-public void save_bool (string Pname, bool prop)
+public void save_bool (string key, bool prop)
 {
 // A missing key reads back as 0 through load_bool.
-PlayerPrefs.SetInt(Pname,quavevan.bool2int(prop));
+PlayerPrefs.SetInt(key,quavevan.bool2int(prop));
 }
 
 //  start ->LOAD
-public bool load_bool (string Pname)
+public bool load_bool (string key)
 {
-return quavevan.int2bool(PlayerPrefs.GetInt(Pname));
+return quavevan.int2bool(PlayerPrefs.GetInt(key));
 }
 
 

@@ -41,13 +41,13 @@ void OnEnable()
 		
 		
 		// Text takes the zone shadow colour at double alpha, e.g. 0.4 becomes 0.8.
-		Color check_tex_color = _S.LVLS.zone_theme[_S.LVLS.cur_zone_Ground_Mat].shadow_color;
-		foreach (Transform Item_S in TXT)
+		Color shadow_color = _S.LVLS.zone_theme[_S.LVLS.cur_zone_Ground_Mat].shadow_color;
+		foreach (Transform txt in TXT)
 		{
 			// Yaw follows the camera angle plus 90 so the text stays readable at every start
 			// angle.
-			Item_S.eulerAngles= new Vector3(55,_S.cam_root_s.camera_ang+90,0);
-			Item_S.GetComponent<TextMesh>().color = new Color (check_tex_color.r, check_tex_color.g, check_tex_color.b, check_tex_color.a*2);
+			txt.eulerAngles= new Vector3(55,_S.cam_root_s.camera_ang+90,0);
+			txt.GetComponent<TextMesh>().color = new Color (shadow_color.r, shadow_color.g, shadow_color.b, shadow_color.a*2);
 		}
 		
 		if (_S.LVLS.cur_zone_type == levels.zones_types.river)
@@ -77,13 +77,13 @@ void OnEnable()
 // Update is called once per frame
 	void Update () {
 		if (ANIM.isPlaying)
-			upd_txt();
+			upd_taps();
 	}
 	
 	/// <summary>
 	/// Tap markers copy their reference scale only while the animation plays.
 	/// </summary>
-	private void upd_txt()
+	private void upd_taps()
 	{
 		for (int i = 0; i < tap.Length; i++)
 		{

@@ -33,7 +33,7 @@ public class splash : MonoBehaviour
         ANIM["Take 001"].time = 0.1f;
         if (SPL_root) { SPL_root.active = true; }
         // A random yaw keeps repeated splashes from looking identical.
-        transform.eulerAngles = new Vector3(0, (float)Random.Range(0, 360), 0);
+        transform.eulerAngles = new Vector3(0, Random.Range(0, 360), 0);
 
         if (_S.LVLS)
         {
@@ -66,9 +66,8 @@ public class splash : MonoBehaviour
             {
                 if (ANIM.isPlaying)
                 {
-                    float NT = ANIM["Take 001"].normalizedTime;
                     // Alpha fades from 0.7 to 0.35 across the take, e.g. halfway gives 0.525.
-                    life = 0.7f - NT * 0.35f;
+                    life = 0.7f - ANIM["Take 001"].normalizedTime * 0.35f;
                 }
                 else
                 {
