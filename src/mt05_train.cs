@@ -226,7 +226,7 @@ public class mt05_train : MonoBehaviour {
 				// The first car built has no parent, so it is treated as the cabin: CB is taken
 				// from it and its shield objects follow covsh. Every later car gets the previous
 				// car as Tparent.
-				if((bool)parent){
+				if(parent){
 					one_part.transform.GetComponent<mt05_base>().Tparent = parent;
 					one_part.transform.GetComponent<mt05_base>().z_coord = z_offset;
 					one_part.transform.position = new Vector3(one_part.transform.position.x, one_part.transform.position.y, one_part.transform.GetComponent<mt05_base>().z_coord);				

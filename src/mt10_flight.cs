@@ -53,11 +53,11 @@ public class mt10_flight : MonoBehaviour {
         }
 		// Zone index wraps into 0..14, so the queue lookup assumes zone_queue holds at least 15
 		// entries.
-		int zone_def=(int)Mathf.Repeat((float)quavevan.get_zone_N(),15);
+		int zone_def=(int)Mathf.Repeat(quavevan.get_zone_N(),15);
 		// With more than two missions queued, the target zone is taken one step back in the queue
 		// instead.
 		if (_S.LVLS.missions_order.Count>2) {
-			zone_def=(int)Mathf.Repeat((float)(quavevan.get_zone_N()-1),15);
+			zone_def=(int)Mathf.Repeat(quavevan.get_zone_N()-1,15);
 		}
 
 		zone_to=_S.LVLS.zone_queue[zone_def];
