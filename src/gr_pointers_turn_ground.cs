@@ -38,10 +38,10 @@ public class gr_pointers_turn_ground : MonoBehaviour {
 
         if (_S.LVLS.visualize_way)
         {
-            GameObject[] GGGG = GameObject.FindGameObjectsWithTag("way");
-            foreach (GameObject GGG in GGGG)
+            GameObject[] way_markers = GameObject.FindGameObjectsWithTag("way");
+            foreach (GameObject marker in way_markers)
             {
-                Destroy(GGG);
+                Destroy(marker);
             }
         }
 
@@ -56,15 +56,15 @@ public class gr_pointers_turn_ground : MonoBehaviour {
         print("check mt05");
         if((_S.LVLS)&&(_S.LVLS.current_mission))
         {
-            mt05_train MTX=_S.LVLS.current_mission.GetComponent<mt05_train>();
-            if ((MTX) && (MTX.cur_train_prt == MTX.Train[0]))
+            mt05_train train=_S.LVLS.current_mission.GetComponent<mt05_train>();
+            if ((train) && (train.cur_train_prt == train.Train[0]))
             { print("mt05");
                 // For the train mission at its first car, adds four short boosts 6 units apart, at
                 // build x + 6 to + 24.
                 for (int I = 1; I < 5; I++)
                 {
-                    float XX = _S.LVLS.ground_build_x + I * 6 + 0;
-                    _S.POOL.add_short_boost(new Vector3(XX, 0, Random.Range(-3f, 3f)), false);
+                    float boost_x = _S.LVLS.ground_build_x + I * 6 + 0;
+                    _S.POOL.add_short_boost(new Vector3(boost_x, 0, Random.Range(-3f, 3f)), false);
                 
                 }
             }
@@ -288,13 +288,13 @@ public class gr_pointers_turn_ground : MonoBehaviour {
                 }
                 else
                 {
-                    mt05_train MT05 = _S.LVLS.current_mission.GetComponent<mt05_train>();
-                    if (MT05)
+                    mt05_train train = _S.LVLS.current_mission.GetComponent<mt05_train>();
+                    if (train)
                     {
-                        foreach (GameObject TR in MT05.Train)
+                        foreach (GameObject car in train.Train)
                         {
                             // Train cars are parked behind the camera at -30.
-                            TR.transform.position = new Vector3(-30, 0, 0);
+                            car.transform.position = new Vector3(-30, 0, 0);
                         }
                     }
 
