@@ -39,22 +39,22 @@ public class mt05_tower : MonoBehaviour
 		if(tower.active)
 		{
 		
-			GameObject anti_tow = null;
-			bool anti_tow_train = false;
+			GameObject other_tower = null;
+			bool rider_not_on_tower = false;
 			mt05_train tr05 = _S.LVLS.current_mission.GetComponent<mt05_train>();
 			// Looks at the car the rider is on, when that car is not this tower's own car.
 			if(tr05 && tr05.cur_train_prt && tr05.cur_train_prt != transform.parent.gameObject )
 			{
 				
-					GameObject co = tr05.cur_train_prt.GetComponent<mt05_base>().content;
+					GameObject content = tr05.cur_train_prt.GetComponent<mt05_base>().content;
 					
 					// Another tower counts as an opponent only while its child 1 is active.
-					if(co.name.Replace("(Clone)", string.Empty) == "part_tower" && co.transform.GetChild(1).gameObject.active) anti_tow = co;
+					if(content.name.Replace("(Clone)", string.Empty) == "part_tower" && content.transform.GetChild(1).gameObject.active) other_tower = content;
 					
 					
 					// If the rider is on a car that is not a tower, this tower does not advance
 					// its phase.
-					if(co.name.Replace("(Clone)", string.Empty) != "part_tower")  anti_tow_train = true;
+					if(content.name.Replace("(Clone)", string.Empty) != "part_tower")  rider_not_on_tower = true;
 			}
 			
 			
@@ -63,8 +63,8 @@ public class mt05_tower : MonoBehaviour
 			
 			
 			// Adding 22.5 centres each 45-degree sector, so 0 to 44.9 gives facing 0.
-			float AT = Mathf.Repeat(ang + 22.5f - _S.cam_root.transform.eulerAngles.y, 360);
-			int i = (int)(AT / 45);
+			float view_angle = Mathf.Repeat(ang + 22.5f - _S.cam_root.transform.eulerAngles.y, 360);
+			int i = (int)(view_angle / 45);
 			skelet.transform.localScale = new Vector3(sc,sc,sc);
 			
 			// Sectors 5 to 7 reuse rows 3 to 1 with negated z scale, so only rows 0 to 4 are
@@ -103,19 +103,19 @@ public class mt05_tower : MonoBehaviour
 				{
 					float prev_phase = bomb_drop_phase;
 					
-					if(!anti_tow_train)
+					if(!rider_not_on_tower)
 					{
-						if(!anti_tow) bomb_drop_phase = Mathf.Clamp(bomb_drop_phase - Time.deltaTime * 0.5f, 0, 10);
+						if(!other_tower) bomb_drop_phase = Mathf.Clamp(bomb_drop_phase - Time.deltaTime * 0.5f, 0, 10);
 						else
 						{
 							// Runs half a cycle out of step with the other tower, so the two throw
 							// in turn.
-							bomb_drop_phase = Mathf.Repeat(anti_tow.GetComponent<mt05_tower>().bomb_drop_phase + 0.5f, 1);
+							bomb_drop_phase = Mathf.Repeat(other_tower.GetComponent<mt05_tower>().bomb_drop_phase + 0.5f, 1);
 							
-							if(anti_tow.GetComponent<mt05_tower>().bomb_drop_phase > 1) bomb_drop_phase = 1;
+							if(other_tower.GetComponent<mt05_tower>().bomb_drop_phase > 1) bomb_drop_phase = 1;
 							// Waits at 1 while the other tower is paused, or while it is late in
 							// its volley.
-							if(anti_tow.GetComponent<mt05_tower>().bomb_drop_phase < 0.55f & anti_tow.GetComponent<mt05_tower>().cur_bomb < 2) bomb_drop_phase = 1;
+							if(other_tower.GetComponent<mt05_tower>().bomb_drop_phase < 0.55f & other_tower.GetComponent<mt05_tower>().cur_bomb < 2) bomb_drop_phase = 1;
 						}
 					}
 					
@@ -156,7 +156,7 @@ public class mt05_tower : MonoBehaviour
 						
 						
 						if(tr05)
-							foreach(GameObject ta in tr05.Train) bb.excludes.Add(ta);
+							foreach(GameObject car in tr05.Train) bb.excludes.Add(car);
 						
 						opponent_bomb = null;
 					}
