@@ -266,7 +266,7 @@ public class mt05_train : MonoBehaviour {
 
 	private void control_cabin()
 	{
-		mt05_base MT05 = Train[0].transform.GetComponent<mt05_base>();
+		mt05_base cabin_base = Train[0].transform.GetComponent<mt05_base>();
 		GameObject content = Train[0].GetComponent<mt05_base>().content;
 
 		if(_S.PL.temp_hotkeys && Input.GetKeyDown(KeyCode.Backspace)){
@@ -279,13 +279,13 @@ public class mt05_train : MonoBehaviour {
 		}
 
 		if(cur_life<=0){
-			if(MT05.z_coord==0){
-				MT05.z_coord = 0.1f;
+			if(cabin_base.z_coord==0){
+				cabin_base.z_coord = 0.1f;
 			}
 			// A z of exactly zero would give a zero push, so it is nudged to 0.1 first. The clamp
 			// then drives the dead cabin outward by up to 0.75 per second, on the side it already
 			// leans to.
-			MT05.z_coord = Mathf.Lerp(MT05.z_coord,MT05.z_coord+Mathf.Clamp( MT05.z_coord * 1000, -0.75f, 0.75f), Time.deltaTime);
+			cabin_base.z_coord = Mathf.Lerp(cabin_base.z_coord,cabin_base.z_coord+Mathf.Clamp( cabin_base.z_coord * 1000, -0.75f, 0.75f), Time.deltaTime);
 		}else{
 			// while bike is not rulevoi - no shoot and no hit
 			if(_S.PL.Hero_biker.biker_do!=biker._biker_do.ride_bike || _S.PL.Hero_bike.parachute || !_S.PL.Hero.active){
@@ -370,8 +370,8 @@ public class mt05_train : MonoBehaviour {
 						// nope
 					}else{
 						// train follows with hero to 50%
-						if(Mathf.Abs(MT05.z_coord - _S.PL.Hero.transform.position.z)>1.25f){
-							MT05.z_coord = Mathf.Clamp(_S.PL.Hero.transform.position.z,-2.5f,2.5f);
+						if(Mathf.Abs(cabin_base.z_coord - _S.PL.Hero.transform.position.z)>1.25f){
+							cabin_base.z_coord = Mathf.Clamp(_S.PL.Hero.transform.position.z,-2.5f,2.5f);
 						}
 					}
 
@@ -402,7 +402,7 @@ public class mt05_train : MonoBehaviour {
 					if(_S.PL.Hero.transform.position.x < cur_train_prt.transform.position.x+7 &
 					   Mathf.Cos((_S.cam_root_s.camera_ang-_S.cam_root_s.camera_ang2)*Mathf.Deg2Rad)>0.999f & _S.cam_root_s.camera_ang == 180)
 					{
-						MT05.z_coord = 0;
+						cabin_base.z_coord = 0;
 						if(cur_train_prt.transform.position.x+5.5f < _S.PL.Hero.transform.position.x){
 							// timer
 							if(train_attak_timer==0f){
@@ -438,7 +438,7 @@ public class mt05_train : MonoBehaviour {
 								// At train_shot_speed 12.5 a volley lands about every 0.08 seconds
 								// during the firing part of a cycle.
 								train_shot_timer = Mathf.Clamp01(train_shot_timer+Time.deltaTime*train_shot_speed);
-								Vector3 V3 = cur_train_prt.transform.position + fire_offset; 
+								Vector3 hit_pos = cur_train_prt.transform.position + fire_offset; 
 								float cyc = Mathf.Repeat(train_attak_timer,0.29f);
 
 
@@ -462,7 +462,7 @@ public class mt05_train : MonoBehaviour {
 									}
 									// The hits walk forward from 3 to about 7 units ahead as cyc
 									// runs 0 to 0.23, and are capped at 10.
-									V3 = cur_train_prt.transform.position + fire_offset + new Vector3(Mathf.Clamp(3f+cyc*17.5f,0,10),0,0);
+									hit_pos = cur_train_prt.transform.position + fire_offset + new Vector3(Mathf.Clamp(3f+cyc*17.5f,0,10),0,0);
 								}
 								// 2 QUICK FIRE
 								if(fire_type==1){
@@ -474,7 +474,7 @@ public class mt05_train : MonoBehaviour {
 									}else{
 										fire_offset = new Vector3(0, 0, _S.PL.Hero.transform.position.z);
 									}
-									V3 = cur_train_prt.transform.position + fire_offset + new Vector3(Mathf.Clamp(3f+cyc*25f,0,10),0,0);
+									hit_pos = cur_train_prt.transform.position + fire_offset + new Vector3(Mathf.Clamp(3f+cyc*25f,0,10),0,0);
 								}
 								// 3 Wave to the hero from side to side (1/3)
 								if(fire_type==2){
@@ -484,7 +484,7 @@ public class mt05_train : MonoBehaviour {
 									}else{
 										fire_offset = new Vector3(0, 0, _S.PL.Hero.transform.position.z  + Random.Range(-1f,1f));
 									}
-									V3 = cur_train_prt.transform.position + fire_offset + new Vector3(Mathf.Clamp(3f+cyc*17.5f,0,10),0,0);
+									hit_pos = cur_train_prt.transform.position + fire_offset + new Vector3(Mathf.Clamp(3f+cyc*17.5f,0,10),0,0);
 								}
 
 								// shoot by type
@@ -492,20 +492,20 @@ public class mt05_train : MonoBehaviour {
 									// 1 skan to the hero (tripple)
 									if(fire_type==0 & cyc<0.23f){
 										_S.AU.play_rnd(_S.AU.FX.shot_missing);
-										_S.POOL.add_train_bullet_holes(V3+new Vector3(0,0,-2));
-										_S.POOL.add_train_bullet_holes(V3+new Vector3(0,0,2));
+										_S.POOL.add_train_bullet_holes(hit_pos+new Vector3(0,0,-2));
+										_S.POOL.add_train_bullet_holes(hit_pos+new Vector3(0,0,2));
 									}
 									// 2 QUICK FIRE (tripple)
 									if(fire_type==1 & cyc<0.23f){
 										_S.AU.play_rnd(_S.AU.FX.shot_missing);
-										_S.POOL.add_train_bullet_holes(V3+new Vector3(0,0,-3));
-										_S.POOL.add_train_bullet_holes(V3);
-										_S.POOL.add_train_bullet_holes(V3+new Vector3(0,0,3));
+										_S.POOL.add_train_bullet_holes(hit_pos+new Vector3(0,0,-3));
+										_S.POOL.add_train_bullet_holes(hit_pos);
+										_S.POOL.add_train_bullet_holes(hit_pos+new Vector3(0,0,3));
 									}
 									// 3 Wave to the hero from side to side
 									if(fire_type==2 & cyc<0.23f){
 										_S.AU.play_rnd(_S.AU.FX.shot_missing);
-										_S.POOL.add_train_bullet_holes(V3);
+										_S.POOL.add_train_bullet_holes(hit_pos);
 									}
 									train_shot_timer = 0;
 								}
@@ -576,39 +576,39 @@ public class mt05_train : MonoBehaviour {
 						GameObject content = cur_train_prt.GetComponent<mt05_base>().content;
 
 						// TOUCH BONUS BY CABIN - FORWARD SIDE TAKEOUT SIDESHOT
-						float zero = 0;
-						// zero is the x offset the cabin keeps from the hero. It changes with the
+						float hero_lead = 0;
+						// hero_lead is the x offset the cabin keeps from the hero. It changes with the
 						// strike phase so the shield slams onto where the hero rides. 15 pulls the
 						// cabin far ahead when the camera is not at 180 and child 11 is active.
 						if(Train.Count>0 && cur_train_prt==Train[0] && cur_life>0){
 							if(try_hit_timer==1){
-								zero = 6;
+								hero_lead = 6;
 							}else{
-								zero = 4;
+								hero_lead = 4;
 							}
 							if(content.transform.GetChild(11).gameObject.activeSelf){
 								if(_S.cam_root_s.camera_ang==180){
 									if( try_hit_timer>0.4f & try_hit_timer<0.6f){
-										zero = 8;
+										hero_lead = 8;
 									}
 									if( try_hit_timer>0.6f & try_hit_timer<0.8f){
-										zero = -2;
+										hero_lead = -2;
 									}
 									if( try_hit_timer>0.8f & try_hit_timer<1f){
-										zero = 6;
+										hero_lead = 6;
 									}
 								}else{
-									zero = 15;
+									hero_lead = 15;
 								}
 							}
 						}
 
 						if(content && (content.name).Replace("(Clone)",string.Empty)=="part_tower"){
-							zero = 1f;
+							hero_lead = 1f;
 						}
 
 						// STUCK OF CUR ITEM
-						Train[0].transform.GetComponent<mt05_base>().speed_need = (5.5f + Mathf.Clamp(_S.PL.Hero.transform.position.x - (cur_train_prt.transform.position.x+zero), -5.5f, 5.5f));
+						Train[0].transform.GetComponent<mt05_base>().speed_need = (5.5f + Mathf.Clamp(_S.PL.Hero.transform.position.x - (cur_train_prt.transform.position.x+hero_lead), -5.5f, 5.5f));
 
 						// if bike crashed - stop part
 						if(_S.PL.Hero_biker.biker_do!=biker._biker_do.ride_bike || _S.PL.Hero_bike.parachute || !_S.PL.Hero.active){
@@ -728,7 +728,7 @@ public class mt05_train : MonoBehaviour {
 
 					// part with content
 					if(content &cur_life > 0){
-						mt05_base MT05 = cur_train_prt.transform.GetComponent<mt05_base>();
+						mt05_base car_base = cur_train_prt.transform.GetComponent<mt05_base>();
 
 
 						// P0: IS CABIN
@@ -798,7 +798,7 @@ public class mt05_train : MonoBehaviour {
 									if(content.transform.GetChild(1).gameObject.activeSelf && content.GetComponent<mt05_gaz>().to_bang==0 
 									){
 										// is prev part is NOT GAZOBALLONIK
-										bool BG_prev = false;
+										bool first_tank = false;
 										int index = Train.IndexOf(cur_train_prt);
 										
 										// A ramp is placed only for the first tank of a run (the
@@ -806,24 +806,24 @@ public class mt05_train : MonoBehaviour {
 										// passed at once, since the first tank's ramp already
 										// covers them.
 										if(index>0 && (Train[index-1].GetComponent<mt05_base>().content.name).Replace("(Clone)", string.Empty)!="part_gaz"){
-											BG_prev = true;
+											first_tank = true;
 										}
 
 										// pos of tramblin
-										float Tpos = 14; // 11 + down pos
+										float ramp_ahead = 14; // 11 + down pos
 										
 										// TRAMPLIN
 										tramplin_null();
 										
-										if(BG_prev){
-											float o_y = 0;
+										if(first_tank){
+											float ramp_y = 0;
 											if(_S.LVLS.cur_zone_type==levels.zones_types.river){
-												o_y = -0.3f;
+												ramp_y = -0.3f;
 											}
 											// The ramp is set 14 units ahead of the hero, mirrored
 											// across from the car's lane and tilted up to 45
 											// degrees toward it.
-											tramplin = _S.POOL.add_tramplin_x150(new Vector3(_S.PL.Hero.transform.position.x+Tpos,o_y,-MT05.z_coord*0.7f), Mathf.Clamp(MT05.z_coord, -1, 1)*-45);
+											tramplin = _S.POOL.add_tramplin_x150(new Vector3(_S.PL.Hero.transform.position.x+ramp_ahead,ramp_y,-car_base.z_coord*0.7f), Mathf.Clamp(car_base.z_coord, -1, 1)*-45);
 										}
 										
 										// no katapult - start
