@@ -24,8 +24,8 @@ public class mt05_hostage : MonoBehaviour
 	internal Vector3 jump_to = new Vector3();
 	
 	internal float jump = 0;
-	float off;
-	float Rangle;
+	float hop_phase;
+	float heading;
 	mt05_train tr05;
 	
 	
@@ -39,7 +39,7 @@ public class mt05_hostage : MonoBehaviour
 		women_type = UnityEngine.Random.Range(0, 3);
 		
 		// Random phase so hostages on one car do not hop in step.
-		off = Random.Range(0f, 10f);
+		hop_phase = Random.Range(0f, 10f);
 		transform.position += new Vector3(Random.Range(-0.5f, 0.5f), 0, Random.Range(-0.5f, 0.5f));
 	}
 	
@@ -57,7 +57,7 @@ public class mt05_hostage : MonoBehaviour
 				
 				// Positive half of the sine is a hop; the negative half is a pause that picks a
 				// new heading.
-				if(Mathf.Sin(Time.time * 10 + off) > 0 )
+				if(Mathf.Sin(Time.time * 10 + hop_phase) > 0 )
 				{
 					// Flip facing only on the first frame of a hop, so it changes once per hop and
 					// not every frame.
@@ -68,7 +68,7 @@ public class mt05_hostage : MonoBehaviour
 					}
 					frame = women_type * 5 + 2;
 					
-					transform.localPosition += new Vector3(Mathf.Sin(Rangle * Mathf.Deg2Rad), 0, Mathf.Cos(Rangle * Mathf.Deg2Rad)) * Time.deltaTime * 1.5f;
+					transform.localPosition += new Vector3(Mathf.Sin(heading * Mathf.Deg2Rad), 0, Mathf.Cos(heading * Mathf.Deg2Rad)) * Time.deltaTime * 1.5f;
 					
 					// Keeps the wandering hostage within half a unit of its car slot.
 					transform.localPosition = new Vector3(Mathf.Clamp(transform.localPosition.x, -0.5f, 0.5f), transform.localPosition.y, Mathf.Clamp(transform.localPosition.z, -0.5f, 0.5f));
@@ -77,13 +77,13 @@ public class mt05_hostage : MonoBehaviour
 				{
 					frame = women_type * 5 + 1;
 					
-					Rangle = Random.Range(0, 360);
+					heading = Random.Range(0, 360);
 				}
 				
 				
 				// Negative sine values clamp to 0, so the body only rises above the 1.6 base, by
 				// up to 0.35.
-				transform.localPosition = new Vector3(transform.localPosition.x, 1.6f + Mathf.Clamp(Mathf.Sin(Time.time * 10 + off) * 0.35f, 0, 1), transform.localPosition.z);
+				transform.localPosition = new Vector3(transform.localPosition.x, 1.6f + Mathf.Clamp(Mathf.Sin(Time.time * 10 + hop_phase) * 0.35f, 0, 1), transform.localPosition.z);
 			}
 			else
 			{
@@ -147,12 +147,12 @@ public class mt05_hostage : MonoBehaviour
 				// catch window.
 				jump += Time.deltaTime * (1-Mathf.Clamp01((jump-1.5f) * 5f) * 0.8f);
 				
-				float ala_x = 0.4f;
-				if(_S.LVLS.cur_zone_type == levels.zones_types.river) ala_x = 0;
+				float catch_y = 0.4f;
+				if(_S.LVLS.cur_zone_type == levels.zones_types.river) catch_y = 0;
 				
 				// The target eases toward the rider every frame so a catch is still possible. On
 				// river zones it drops to water level.
-				jump_to = Vector3.Lerp(jump_to, new Vector3(_S.PL.Hero.transform.position.x  + 1 + Mathf.Sin((jump - 1) * 180 * Mathf.Deg2Rad) * 5, ala_x, jump_to.z ), Time.deltaTime);
+				jump_to = Vector3.Lerp(jump_to, new Vector3(_S.PL.Hero.transform.position.x  + 1 + Mathf.Sin((jump - 1) * 180 * Mathf.Deg2Rad) * 5, catch_y, jump_to.z ), Time.deltaTime);
 				transform.position = Vector3.Lerp(jump_from, jump_to, jump - 1) + new Vector3(0, Mathf.Sin((jump - 1) * 180 * Mathf.Deg2Rad) * 2, 0);
 				
 				frame = women_type * 5 + 4;
@@ -164,9 +164,9 @@ public class mt05_hostage : MonoBehaviour
 				// Catch radius is 1 unit, measured from 0.35 above the rider's pivot.
 				if((_S.PL.Hero.transform.position + new Vector3(0, 0.35f, 0) - transform.position).magnitude < 1)
 				{
-					List<string> das = new List<string>();
-					das.Add("kiwi_mt05_take_girl");
-					_S.NUI.call_plane_girl(das, NUI_menu._plane_girl_mode.online_short, NUI_kiwi._Atype.smile);
+					List<string> messages = new List<string>();
+					messages.Add("kiwi_mt05_take_girl");
+					_S.NUI.call_plane_girl(messages, NUI_menu._plane_girl_mode.online_short, NUI_kiwi._Atype.smile);
 					
 					quavevan.add_cur_score("saved_hostage");
 
@@ -191,9 +191,9 @@ public class mt05_hostage : MonoBehaviour
 						// The fall starts from where the catch window ended.
 						jump_from = transform.position;
 						
-						List<string> das = new List<string>();
-						das.Add("kiwi_mt05_kill_girl");
-						_S.NUI.call_plane_girl(das, NUI_menu._plane_girl_mode.online_short, NUI_kiwi._Atype.shock);
+						List<string> messages = new List<string>();
+						messages.Add("kiwi_mt05_kill_girl");
+						_S.NUI.call_plane_girl(messages, NUI_menu._plane_girl_mode.online_short, NUI_kiwi._Atype.shock);
 						
 					}
 				}
