@@ -343,7 +343,7 @@ public class mt00_tavern : MonoBehaviour {
 		if ((menu_start)&(_S.LVLS.start_from_new_npc)&(_S.PL.help.language)) {
 		
 			
-			List<string> sf1=new List<string>();
+			List<string> messages=new List<string>();
 			
 			
 			foreach (AudioSource src in _S.POOL.audio_src) {
@@ -352,9 +352,9 @@ public class mt00_tavern : MonoBehaviour {
 			
 			
 			_S.AU.play(_S.AU.GUI.open_new_crown);
-			sf1.Add("kiwi_new_skin_available");
+			messages.Add("kiwi_new_skin_available");
 			
-			_S.NUI.call_plane_girl(sf1,NUI_menu._plane_girl_mode.online_message,NUI_kiwi._Atype.smile);
+			_S.NUI.call_plane_girl(messages,NUI_menu._plane_girl_mode.online_message,NUI_kiwi._Atype.smile);
 			
 			_S.NUI.open_shop();
 			

@@ -81,12 +81,12 @@ public class mt04_race : MonoBehaviour {
 			// Side is 1 to 3. The same number picks the line key, and side 1 alone gets the plain
 			// face.
 			int side = UnityEngine.Random.Range(1,4);
-			List<string> SF1 = new List<string>();
-			SF1.Add("kiwi_throw_airbox"+side.ToString());
+			List<string> messages = new List<string>();
+			messages.Add("kiwi_throw_airbox"+side.ToString());
 			if  (side==1) {
-				_S.NUI.call_plane_girl(SF1, NUI_menu._plane_girl_mode.online_short, NUI_kiwi._Atype.simple);
+				_S.NUI.call_plane_girl(messages, NUI_menu._plane_girl_mode.online_short, NUI_kiwi._Atype.simple);
 			} else {
-				_S.NUI.call_plane_girl(SF1, NUI_menu._plane_girl_mode.online_short, NUI_kiwi._Atype.smile);
+				_S.NUI.call_plane_girl(messages, NUI_menu._plane_girl_mode.online_short, NUI_kiwi._Atype.smile);
 			};
 			_S.POOL.get_airbox(_S.POOL.airbox.shield_SUP, DropPos, false);
 		

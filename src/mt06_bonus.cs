@@ -73,9 +73,9 @@ public class mt06_bonus : MonoBehaviour
                     quavevan.add_cur_score("bonus_win");
                     win_timer = 2f;
 
-                     List<string> CPS = new List<string>();
-                    CPS.Add("kiwi_master");
-                    _S.NUI.call_plane_girl(CPS, NUI_menu._plane_girl_mode.online_message, NUI_kiwi._Atype.smile);
+                     List<string> messages = new List<string>();
+                    messages.Add("kiwi_master");
+                    _S.NUI.call_plane_girl(messages, NUI_menu._plane_girl_mode.online_message, NUI_kiwi._Atype.smile);
                     _S.POOL.crash_walls_point(_S.PL.HeroBikeT.position, 50f);
                     _S.AU.play(_S.AU.SPECIAL.take_airbox);
                 }
