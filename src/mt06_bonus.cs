@@ -34,22 +34,22 @@ public class mt06_bonus : MonoBehaviour
         }
     }
 
-    void ind_set_time()
+    void ind_set_progress()
     {
         // Caps the counter so the progress fraction never goes above 1.
         if (cur_wall > need_wall) { cur_wall = need_wall; }
-        float imp = 0f;
+        float progress = 0f;
         if(_S.PL.Hero_bike.speed_UP > 0f || cur_wall >= need_wall)
         {
-            imp = cur_wall / need_wall;
+            progress = cur_wall / need_wall;
         }else
         {
             // Without a boost and short of the goal, the bar drains by one unit per second from
             // its current offset.
-            imp = _S.POOL.circle_progress_mat.material.GetTextureOffset("_MainTex").x - Time.deltaTime;
+            progress = _S.POOL.circle_progress_mat.material.GetTextureOffset("_MainTex").x - Time.deltaTime;
         }
 
-        _S.POOL.circle_progress_mat.material.SetTextureOffset("_MainTex", new Vector2(imp, 0f));
+        _S.POOL.circle_progress_mat.material.SetTextureOffset("_MainTex", new Vector2(progress, 0f));
 
     }
 
@@ -64,7 +64,7 @@ public class mt06_bonus : MonoBehaviour
             _S.NUI.elements.indicators[0].status = NUI_elements._element_status.on;
             _S.NUI.elements.indicators[0].gameObject.active = true;
  
-            ind_set_time();
+            ind_set_progress();
             if(cur_wall >= need_wall)
             {
                  if(_S.PL.Hero_bike.speed_UP > 0f)
