@@ -251,42 +251,42 @@ public class mt04_race : MonoBehaviour {
 			pos-= new Vector3 (0,0.5f, 0);
 		};
 
-		GameObject hero = (GameObject) Instantiate (opponent_skin, pos, Quaternion.identity);
+		GameObject rival = (GameObject) Instantiate (opponent_skin, pos, Quaternion.identity);
 
-		biker hero_biker= hero.GetComponent<biker> ();
+		biker rival_biker= rival.GetComponent<biker> ();
 
 
-		player._bikers hero_bikers = new player._bikers ();
-		hero_bikers.GO = hero;
-		hero_bikers.AI = true;
-		hero_bikers.crash_timer = 0;
-		_S.PL.bikers.Add (hero_bikers);
+		player._bikers rival_entry = new player._bikers ();
+		rival_entry.GO = rival;
+		rival_entry.AI = true;
+		rival_entry.crash_timer = 0;
+		_S.PL.bikers.Add (rival_entry);
 
-		opponent =  hero;
+		opponent =  rival;
 
 
 
 
 		GameObject biker_transport = null;
 		if ((_S.LVLS.cur_zone_Ground_Mat == 0) || (_S.LVLS.cur_zone_Ground_Mat == 1) || (_S.LVLS.cur_zone_Ground_Mat == 2) || (_S.LVLS.cur_zone_Ground_Mat == 4)) {
-			if (hero_biker.special_transport.ground!=null) {
-				biker_transport = hero_biker.special_transport.ground;
+			if (rival_biker.special_transport.ground!=null) {
+				biker_transport = rival_biker.special_transport.ground;
 			}else{
 				biker_transport = _S.IC.transport.bike;
 			}
 		};
 		
 		if (_S.LVLS.cur_zone_Ground_Mat == 3) {
-			if (hero_biker.special_transport.water!=null) {
-				biker_transport = hero_biker.special_transport.water;
+			if (rival_biker.special_transport.water!=null) {
+				biker_transport = rival_biker.special_transport.water;
 			}else{
 				biker_transport = _S.IC.transport.boat;
 			}
 		};
 		
 		if (_S.LVLS.cur_zone_Ground_Mat == 5) {
-			if (hero_biker.special_transport.air!=null) {
-				biker_transport = hero_biker.special_transport.air;
+			if (rival_biker.special_transport.air!=null) {
+				biker_transport = rival_biker.special_transport.air;
 			}else{
 				biker_transport = _S.IC.transport.plane;
 			}
@@ -294,13 +294,13 @@ public class mt04_race : MonoBehaviour {
 		
 		GameObject biked_in = (GameObject) Instantiate (biker_transport, pos, Quaternion.identity);
 		
-		hero_biker.bike = biked_in;
+		rival_biker.bike = biked_in;
 
 
-		opp_bike_S=hero_biker.bike.GetComponent<bike>();
+		opp_bike_S=rival_biker.bike.GetComponent<bike>();
 
-		hero_biker.biker_do = biker._biker_do.ride_bike;
-		hero_biker.biker2bike ();
+		rival_biker.biker_do = biker._biker_do.ride_bike;
+		rival_biker.biker2bike ();
 
 
 	}
