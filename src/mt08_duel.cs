@@ -236,8 +236,8 @@ public class mt08_duel : MonoBehaviour
                     if (cur_bomb_count <= max_bomb_count * 0.5f & cur_bomb_count + 1 >= max_bomb_count * 0.5f
                         && _S.PL.Hero_biker.enable_gun && !_S.POOL.S_place.gameObject.active && opp_bike_S.movement_enable)
                     {
-                        Vector3 relate = quavevan.way_V3_by_X(_S.PL.HeroBikeT.position.x + 8f);
-                        _S.POOL.add_S_place(relate, opponent.transform);
+                        Vector3 place_pos = quavevan.way_V3_by_X(_S.PL.HeroBikeT.position.x + 8f);
+                        _S.POOL.add_S_place(place_pos, opponent.transform);
                     }
 
                     if (cur_bomb_count <= 0)
@@ -247,8 +247,8 @@ public class mt08_duel : MonoBehaviour
                         // mark the next drop place.
                         cur_bomb_count = max_bomb_count;
                         bomb_wait_phase = 1f;
-                        Vector3 relate = quavevan.way_V3_by_X(_S.PL.Hero.transform.position.x + 12f);
-                        if (_S.PL.help.mt08_warning) { _S.POOL.add_bomb_drop_place(relate, 0f); }
+                        Vector3 place_pos = quavevan.way_V3_by_X(_S.PL.Hero.transform.position.x + 12f);
+                        if (_S.PL.help.mt08_warning) { _S.POOL.add_bomb_drop_place(place_pos, 0f); }
                         else { _S.PL.help.mt08_warning = true; }
                     }
                     bomb_drop_phase = 1f;
@@ -276,17 +276,17 @@ public class mt08_duel : MonoBehaviour
 
             // The rival appears 10 units short of the built ground's end and sinks 0.5 lower on
             // rivers.
-            Vector3 starpos = new Vector3(_S.LVLS.ground_build_x - 10f, 0f, -1f);
-            if (_S.LVLS.cur_zone_type == levels.zones_types.river) { starpos -= new Vector3(0f, 0.5f, 0f ); }
-            opponent = Instantiate(opponent_skin, starpos, Quaternion.identity) as GameObject;
+            Vector3 start_pos = new Vector3(_S.LVLS.ground_build_x - 10f, 0f, -1f);
+            if (_S.LVLS.cur_zone_type == levels.zones_types.river) { start_pos -= new Vector3(0f, 0.5f, 0f ); }
+            opponent = Instantiate(opponent_skin, start_pos, Quaternion.identity) as GameObject;
             opp_biker_S = opponent.GetComponent<biker>();
 
-            player._bikers PL_B = new player._bikers();
-            PL_B.GO = opponent;
+            player._bikers rival_entry = new player._bikers();
+            rival_entry.GO = opponent;
 
-            PL_B.AI = true; PL_B.crash_timer = 0f;
+            rival_entry.AI = true; rival_entry.crash_timer = 0f;
 
-            _S.PL.bikers.Add(PL_B);
+            _S.PL.bikers.Add(rival_entry);
 
             GameObject V_bike = null;
             // Ground material 3 takes a boat, 5 a plane and 0–2 or 4 a bike; any other value
@@ -307,11 +307,11 @@ public class mt08_duel : MonoBehaviour
                 else { V_bike = _S.IC.transport.plane; }
             }
             
-            GameObject OBJ = Instantiate(V_bike, starpos, Quaternion.identity) as GameObject;
+            GameObject opp_bike = Instantiate(V_bike, start_pos, Quaternion.identity) as GameObject;
 
-            opponent_bikeT = OBJ.transform;
+            opponent_bikeT = opp_bike.transform;
 
-            opp_biker_S.bike = OBJ;
+            opp_biker_S.bike = opp_bike;
             opp_bike_S = opp_biker_S.bike.GetComponent<bike>();
             opp_biker_S.biker_do = biker._biker_do.ride_bike; opp_biker_S.biker2bike();
             // The rival starts invulnerable, and the debug key removes this before forcing the
