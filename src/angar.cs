@@ -66,8 +66,7 @@ public class angar : MonoBehaviour {
 				vehicle=_S.IC.transport.plane;
 			}
 		}
-		Vector3 pos=transform.position;
-		newBike=Instantiate(vehicle,pos,Quaternion.identity) as GameObject;
+		newBike=Instantiate(vehicle,transform.position,Quaternion.identity) as GameObject;
 		if(_S.PL.Hero_biker){
 			newBike.transform.localScale=new Vector3(_S.PL.bikers_scale,_S.PL.bikers_scale,_S.PL.bikers_scale)*_S.PL.Hero_biker.b_scale;
 		}
@@ -85,19 +84,19 @@ public class angar : MonoBehaviour {
 		control_flags ();
 		if(!decor){
 			if(_S.PL.Hero & _S.PL.Hero_biker.bike){
-				GameObject HB=_S.PL.Hero_biker.bike;
+				GameObject hero_bike=_S.PL.Hero_biker.bike;
 				// Pull strength, 1 near the hangar, reaching 0 at 11 units: 5 units away gives 1 -
 				// 0.4 = 0.6.
-				float learp_A=1-Mathf.Clamp01(Mathf.Abs(transform.position.x-HB.transform.position.x)*0.1f-0.1f);
-				if(Mathf.Abs(transform.position.z-HB.transform.position.z)<1.5f){
+				float pull=1-Mathf.Clamp01(Mathf.Abs(transform.position.x-hero_bike.transform.position.x)*0.1f-0.1f);
+				if(Mathf.Abs(transform.position.z-hero_bike.transform.position.z)<1.5f){
 					// Invulnerability and auto drift start only when close, or a bit further out
 					// while still before the hangar.
-					if(learp_A>0.7f || learp_A>0.5f & transform.position.x>HB.transform.position.x){
+					if(pull>0.7f || pull>0.5f & transform.position.x>hero_bike.transform.position.x){
 						_S.PL.Hero_bike.auto_drift=true;
 						_S.PL.Hero_bike.god=true;
 					}
-					HB.transform.position=Vector3.Lerp(HB.transform.position,new Vector3(HB.transform.position.x, HB.transform.position.y, transform.position.z),Time.deltaTime*quavevan.Hermite(0f,5f,learp_A));
-					if(learp_A>0.8f){
+					hero_bike.transform.position=Vector3.Lerp(hero_bike.transform.position,new Vector3(hero_bike.transform.position.x, hero_bike.transform.position.y, transform.position.z),Time.deltaTime*quavevan.Hermite(0f,5f,pull));
+					if(pull>0.8f){
 						_S.PL.Hero_bike.cur_movement_angle=Mathf.Lerp(_S.PL.Hero_bike.cur_movement_angle,0,Time.deltaTime*15);
 					}
 				}	
@@ -136,7 +135,7 @@ public class angar : MonoBehaviour {
 		bool auto_drift=true;
 		// The old vehicle is kept until its speed and movement state have been copied across, then
 		// destroyed.
-		GameObject HB=_S.PL.Hero_biker.bike;
+		GameObject old_vehicle=_S.PL.Hero_biker.bike;
 		_S.PL.Hero_biker.bike=newBike;
 		_S.PL.Hero_biker.biker2bike();
 		_S.PL.update_hero_scripts();
@@ -149,7 +148,7 @@ public class angar : MonoBehaviour {
 		}
 		_S.PL.Hero_biker.MeshR.material.SetColor("_TintColor",Color.white);
 		
-		bike last_bike=HB.GetComponent<bike>();
+		bike last_bike=old_vehicle.GetComponent<bike>();
 		
 		_S.PL.Hero_bike.auto_drift=auto_drift;
 		if(auto_drift){
@@ -163,7 +162,7 @@ public class angar : MonoBehaviour {
 		
 		_S.PL.Hero_bike.cur_movement_speed=last_bike.cur_movement_speed;
 		
-		Destroy(HB);
+		Destroy(old_vehicle);
 		// Cleared so a later reset does not destroy the vehicle now being ridden.
 		newBike=null;
 		_S.PL.set_AI(_S.PL.Hero,false);
