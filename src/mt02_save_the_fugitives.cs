@@ -52,26 +52,25 @@ void Start () {
 		{
 			fugitive_count--;
 			
-			// b_Op picks the run direction: top runs forward with the spawn shifted 6 ahead,
+			// runs_top picks the run direction: top runs forward with the spawn shifted 6 ahead,
 			// bottom runs back.
-			bool b_Op = true;
+			bool runs_top = true;
 			if (Random.Range(0,2)>0)
 			{
-				b_Op = false;
+				runs_top = false;
 			}
 			float offs_X = -1;
-			if (!b_Op)
+			if (!runs_top)
 				offs_X = 1;
 			
-			float offs_X_2 = 0;
+			float spawn_ahead = 0;
 			
-			if (b_Op)
-			offs_X_2 = 6;
+			if (runs_top)
+			spawn_ahead = 6;
 			
 			
-			float check_x = _S.cam_root.transform.position.x+10;
 		
-			Vector3 check_pos = quavevan.way_V3_by_X(check_x+offs_X_2); 
+			Vector3 check_pos = quavevan.way_V3_by_X(_S.cam_root.transform.position.x+10+spawn_ahead); 
 			
 			// Each spawn counts as one bad stat.
 			_S.PL.cur_stat.bad++;
@@ -100,7 +99,7 @@ void Start () {
 				fugitive_S.shadow.active = true;
 			}
 			
-			if (b_Op)
+			if (runs_top)
 			{
 				// On the top run a bomb drop spot is marked 6 units behind the fugitive.
 				_S.POOL.add_bomb_drop_place(quavevan.way_V3_by_X(check_pos.x-6),0);
@@ -147,7 +146,7 @@ void Start () {
 				}
 				
 				_S.POOL.skeleton[i].behavior = npc_skeleton._behavior.overtake;
-				if (b_Op)
+				if (runs_top)
 				{
 					_S.POOL.skeleton[i].move = npc_skeleton._move.forward;
 				}
