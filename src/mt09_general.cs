@@ -483,9 +483,9 @@ public class mt09_general : MonoBehaviour
 						{
 							if ( _S.PL.Hero.transform.position.x < shadow.hends.transform.position.x + 25 )
 							{
-								float fa = attak; 	attak = Mathf.Clamp01( attak+Time.deltaTime );
-								if ( fa < 0.2f & attak >= 0.2f ) 					_S.AU.play( _S.AU.KING.sword );
-								if ( fa < 1 & attak >= 1) 							
+								float prev_attak = attak; 	attak = Mathf.Clamp01( attak+Time.deltaTime );
+								if ( prev_attak < 0.2f & attak >= 0.2f ) 					_S.AU.play( _S.AU.KING.sword );
+								if ( prev_attak < 1 & attak >= 1) 							
 								{
 									_S.AU.play( _S.AU.KING.falling_crown_sword );
 									if ( _S.LVLS.cur_zone_type == levels.zones_types.river )

@@ -221,17 +221,17 @@ public class mt10_flight : MonoBehaviour {
 
 			///falling down
 			if (boss_attak_phase_stage==7) {
-				float t0=boss_crash;
+				float prev_crash=boss_crash;
 				boss_crash+=Time.deltaTime;
 
 				_S.POOL.ene_plane.transform.eulerAngles=new Vector3(Z_boss_veloc*15+boss_crash*35*Mathf.Sign(Z_boss_veloc_to),0,0);
 
 				float sc=1-(boss_crash)*0.2f;
 				_S.POOL.ene_plane.transform.localScale=new Vector3(sc,sc,sc );
-                // t0 and boss_crash bracket 3 so the kill is scored on the single frame the timer
+                // prev_crash and boss_crash bracket 3 so the kill is scored on the single frame the timer
                 // crosses 3 s, or earlier if the plane drifts past |z| 7. boss_crash is then set
                 // to 4 so this cannot fire again.
-                if (t0<=3 && boss_crash>=3 || _S.POOL.ene_plane.transform.position.z<-7 || _S.POOL.ene_plane.transform.position.z> 7) {
+                if (prev_crash<=3 && boss_crash>=3 || _S.POOL.ene_plane.transform.position.z<-7 || _S.POOL.ene_plane.transform.position.z> 7) {
 
 					_S.PL.cur_stat.skulls++;
 					quavevan.add_cur_score("kill_plane");
@@ -426,7 +426,7 @@ public class mt10_flight : MonoBehaviour {
 
 			if (boss_attak_phase_stage==1) {
 
-				float bh=boss_attak_phase;
+				float prev_phase=boss_attak_phase;
 				boss_attak_phase=Mathf.Clamp01(boss_attak_phase+Time.deltaTime*0.75f);
 
 				_S.POOL.ene_plane.transform.position=new Vector3(
@@ -437,9 +437,9 @@ public class mt10_flight : MonoBehaviour {
                 _S.POOL.ene_plane.transform.localScale=new Vector3(sc,sc,sc);
                 _S.POOL.ene_plane.transform.eulerAngles=new Vector3(0,0,0);
 
-				// bh holds the previous phase so the drop fires only on the frame the phase
+				// prev_phase holds the previous phase so the drop fires only on the frame the phase
 				// crosses 0.75.
-				if (boss_attak_phase>=0.75f &&  bh<=0.75f) {
+				if (boss_attak_phase>=0.75f &&  prev_phase<=0.75f) {
 					_S.AU.play(_S.AU.FX.throwing);
 					_S.POOL.add_falling_woman(new Vector3(_S.POOL.ene_plane.transform.position.x,2,0));
 
