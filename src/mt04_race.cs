@@ -51,9 +51,9 @@ public class mt04_race : MonoBehaviour {
 
 			// Picks one of 0, 90, 180 or 270. A fixed enum choice is instead parsed from its name,
 			// so "deg270" yields 270.
-			float random = UnityEngine.Random.Range(0,4)*90;
-			if (start_cam_angle != _start_angle.random) {random = int.Parse(start_cam_angle.ToString().Replace("deg", String.Empty));};
-			_S.cam_root_s.cam_2_angle(random);
+			float angle = UnityEngine.Random.Range(0,4)*90;
+			if (start_cam_angle != _start_angle.random) {angle = int.Parse(start_cam_angle.ToString().Replace("deg", String.Empty));};
+			_S.cam_root_s.cam_2_angle(angle);
 
 			// With no tavern before the race, the rival is spawned here.
 			add_opponent();
@@ -102,16 +102,16 @@ public class mt04_race : MonoBehaviour {
 		};
 		if (add_short_boost) {
 
-			Vector3 bost_pos=quavevan.way_V3_by_X(_S.LVLS.ground_build_x-7.5f);
-			_S.POOL.add_short_boost(bost_pos);
+			Vector3 boost_pos=quavevan.way_V3_by_X(_S.LVLS.ground_build_x-7.5f);
+			_S.POOL.add_short_boost(boost_pos);
 			
-			bost_pos=quavevan.way_V3_by_X(_S.LVLS.ground_build_x+7.5f);
+			boost_pos=quavevan.way_V3_by_X(_S.LVLS.ground_build_x+7.5f);
 			// Two out of three times the second boost moves 2 units toward the track centre line z
 			// = 0.
 			if (UnityEngine.Random.Range(0,3)>0) {
-				if (bost_pos.z<0) {bost_pos+=new Vector3(0,0, 2);} else {bost_pos-=new Vector3(0,0, 2);};
+				if (boost_pos.z<0) {boost_pos+=new Vector3(0,0, 2);} else {boost_pos-=new Vector3(0,0, 2);};
 			}
-			_S.POOL.add_short_boost(bost_pos,true);
+			_S.POOL.add_short_boost(boost_pos,true);
 
 		}
 	}
@@ -122,9 +122,9 @@ public class mt04_race : MonoBehaviour {
 			// Bikes closer than 1.5 units are pushed apart along the XZ line between them at one
 			// unit per second each.
 			if ((_S.PL.Hero_bike.transform.position-opp_bike_S.transform.position).magnitude<1.5f) {
-				Vector2 bikes_angle=new Vector2(_S.PL.Hero_bike.transform.position.x-opp_bike_S.transform.position.x,_S.PL.Hero_bike.transform.position.z-opp_bike_S.transform.position.z).normalized;
-				_S.PL.Hero_bike.transform.position+=new Vector3(bikes_angle.x,0,bikes_angle.y)*Time.deltaTime;
-				opp_bike_S.transform.position-=new Vector3(bikes_angle.x,0,bikes_angle.y)*Time.deltaTime;
+				Vector2 push_dir=new Vector2(_S.PL.Hero_bike.transform.position.x-opp_bike_S.transform.position.x,_S.PL.Hero_bike.transform.position.z-opp_bike_S.transform.position.z).normalized;
+				_S.PL.Hero_bike.transform.position+=new Vector3(push_dir.x,0,push_dir.y)*Time.deltaTime;
+				opp_bike_S.transform.position-=new Vector3(push_dir.x,0,push_dir.y)*Time.deltaTime;
 			};
 			
 			// While the rival is racing, it is held within 10 units of the camera on X so it never
@@ -132,12 +132,12 @@ public class mt04_race : MonoBehaviour {
 			if (opp_bike_S.movement_enable) {
 				float cam_offset=10;
 				if (opp_bike_S.transform.position.x-cam_offset>_S.cam_root.transform.position.x) {
-					Vector3 pus_on=quavevan.way_V3_by_X(_S.cam_root.transform.position.x+cam_offset);
-					opp_bike_S.transform.position=new Vector3(pus_on.x,opp_bike_S.transform.position.y,pus_on.z);
+					Vector3 way_pos=quavevan.way_V3_by_X(_S.cam_root.transform.position.x+cam_offset);
+					opp_bike_S.transform.position=new Vector3(way_pos.x,opp_bike_S.transform.position.y,way_pos.z);
 				};
 				if (opp_bike_S.transform.position.x+cam_offset<_S.cam_root.transform.position.x) {
-					Vector3 pus_on=quavevan.way_V3_by_X(_S.cam_root.transform.position.x-cam_offset);
-					opp_bike_S.transform.position=new Vector3(pus_on.x,opp_bike_S.transform.position.y,pus_on.z);
+					Vector3 way_pos=quavevan.way_V3_by_X(_S.cam_root.transform.position.x-cam_offset);
+					opp_bike_S.transform.position=new Vector3(way_pos.x,opp_bike_S.transform.position.y,way_pos.z);
 				};
 
 			};
