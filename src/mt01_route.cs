@@ -40,13 +40,13 @@ void Start () {
 		{
 			_S.LVLS.clear_levels();
 		
-			float check_angle = Random.Range(0,4)*90.0f;
+			float angle = Random.Range(0,4)*90.0f;
 			if (start_cam_angle != _start_angle.random)
 			{
-				string check = start_cam_angle.ToString().Replace("deg",string.Empty);
-				check_angle = int.Parse(check);
+				string degrees = start_cam_angle.ToString().Replace("deg",string.Empty);
+				angle = int.Parse(degrees);
 			}
-			_S.cam_root_s.cam_2_angle(check_angle);
+			_S.cam_root_s.cam_2_angle(angle);
 		}
 	}
 	
@@ -62,15 +62,15 @@ void Start () {
 		{
 			for (int i = 0; i < 5; i++)
 			{
-				Vector3 check_S = quavevan.way_V3_by_X(_S.LVLS.ground_build_x-7+i);
-				_S.POOL.add_coin(check_S, false);
+				Vector3 coin_pos = quavevan.way_V3_by_X(_S.LVLS.ground_build_x-7+i);
+				_S.POOL.add_coin(coin_pos, false);
 				if (!_S.PL.help.mt01_first)
 				{
 					// The first coin is saved for the help arrow; x below 1 means none is stored
 					// yet.
 					if (first_skull.x<1)
 					{
-						first_skull = check_S;
+						first_skull = coin_pos;
 					}
 				}
 			}

@@ -33,13 +33,13 @@ void Start () {
 		{
 			_S.LVLS.clear_levels();
 		
-			float check_angle = Random.Range(0,4)*90.0f;
+			float angle = Random.Range(0,4)*90.0f;
 			if (start_cam_angle != _start_angle.random)
 			{
-				string check = start_cam_angle.ToString().Replace("deg",string.Empty);
-				check_angle = int.Parse(check);
+				string degrees = start_cam_angle.ToString().Replace("deg",string.Empty);
+				angle = int.Parse(degrees);
 			}
-			_S.cam_root_s.cam_2_angle(check_angle);
+			_S.cam_root_s.cam_2_angle(angle);
 		}
 	}
 	

@@ -22,13 +22,13 @@ void Start () {
 		
 			// Random start angle is one of 0, 90, 180 or 270; a fixed choice overrides it by
 			// parsing the enum name, so "deg180" becomes 180.
-			float check_angle = Random.Range(0,4)*90.0f;
+			float angle = Random.Range(0,4)*90.0f;
 			if (start_cam_angle != _start_angle.random)
 			{
-				string check = start_cam_angle.ToString().Replace("deg",string.Empty);
-				check_angle = int.Parse(check);
+				string degrees = start_cam_angle.ToString().Replace("deg",string.Empty);
+				angle = int.Parse(degrees);
 			}
-			_S.cam_root_s.cam_2_angle(check_angle);
+			_S.cam_root_s.cam_2_angle(angle);
 		}
 	}
 	
@@ -50,10 +50,10 @@ void Update ()
 			if (help_timer<=0)
 			{
 				help_timer = 0.1f;
-				float check_ang1 = Random.Range(-20,20);
+				float shadow_angle = Random.Range(-20,20);
 				// Half of the shadows are turned round (Random.Range with ints excludes its max).
-				check_ang1+=Random.Range(0,2)*180;
-				_S.POOL.add_plane_shadow(_S.POOL.general.transform.position+new Vector3(17.5f,0,0),check_ang1);
+				shadow_angle+=Random.Range(0,2)*180;
+				_S.POOL.add_plane_shadow(_S.POOL.general.transform.position+new Vector3(17.5f,0,0),shadow_angle);
 			}
 		}
 	if (_S.cam_root)
