@@ -68,7 +68,7 @@ public class mt05_train : MonoBehaviour {
 			tower_max_bomb = 1;
 
 			int rnd = 0;
-			int rnd3 = 0;
+			int tanks = 0;
 			int lvl = _S.PL.get_lvl_train();
 			fire_count = 1;
 
@@ -148,8 +148,8 @@ public class mt05_train : MonoBehaviour {
 
 			if(lvl>3){
 				rnd = Random.Range(0, Build_Train.Count);	
-				rnd3 = Random.Range(1,4);
-				for (var i=0; i<rnd3; i++) {
+				tanks = Random.Range(1,4);
+				for (var i=0; i<tanks; i++) {
 					// Every gas car is inserted at the same index, so the 1 to 3 tanks always end
 					// up adjacent, after the shuffle and before the cabin is prepended.
 					Build_Train.Insert(rnd, _S.IC.train.c_gaz);	
