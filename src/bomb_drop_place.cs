@@ -101,8 +101,7 @@ public class bomb_drop_place : MonoBehaviour
                 _S.NUI.time_scale = set_time_scale; // замедляем время игры
                 _S.POOL.crash_walls_point(transform.position, 5f);
 				_S.AU.play (_S.AU.SPECIAL.bomb_load); // звук опускающейся бомбы
-                var BombPos = _S.PL.Hero.transform.position;
-                Bomb = _S.POOL.add_bomb (BombPos, _S.PL.upgrades.cur_megabomb); // 	созданеи бомбы на месте предыдущей
+                Bomb = _S.POOL.add_bomb (_S.PL.Hero.transform.position, _S.PL.upgrades.cur_megabomb); // 	созданеи бомбы на месте предыдущей
 				// Starts almost invisible; LateUpdate eases it into place under the hero.
 				Bomb.transform.localScale = new Vector3 (0.01f, 0.01f, 0.01f); // Делаем ее крошечной, так как привязка будет происходить в update
                 if(!_S.PL.help.main_game){
