@@ -2,13 +2,13 @@ using UnityEngine;
 
 public class mt09_eyes : MonoBehaviour {
 
-    private Vector3 velos = new Vector3(5f, 0f, 0f);
+    private Vector3 velocity = new Vector3(5f, 0f, 0f);
     private float life = 1f;
     public float side = 1f;
 	// Use this for initialization
 	private void Start () {
         life = Random.Range(0.5f, 1.5f);
-        velos = new Vector3(Random.Range(3f, 5f), 0.5f, side*0.5f);
+        velocity = new Vector3(Random.Range(3f, 5f), 0.5f, side*0.5f);
         this.transform.GetChild(0).gameObject.active = false;
     }
 	
@@ -20,7 +20,7 @@ public class mt09_eyes : MonoBehaviour {
         {
             this.transform.GetChild(0).gameObject.active = true;
             // Velocity is multiplied by 5 again, so the x speed is 15 to 25 units per second.
-            this.transform.position += velos * Time.deltaTime * 5f;
+            this.transform.position += velocity * Time.deltaTime * 5f;
             this.transform.eulerAngles = new Vector3(0f, 90f, this.transform.position.x*30f);
             life -= Time.deltaTime;
             if (life < 0f)
