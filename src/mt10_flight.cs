@@ -579,23 +579,23 @@ public class mt10_flight : MonoBehaviour {
                                 _S.LVLS.switch_zone_type(zone_to);
 
                                 if (mis_type==_mis_type.bonus) {
-                                    List<string> add_girls=new List<string>();
+                                    List<string> messages=new List<string>();
                                     if (girl_dropped>girl_saved) {
                                         // Losing fewer than 10 women gives the mild reaction,
                                         // otherwise the shocked one. Saving all of them, including
                                         // the case of none dropped, earns the bonus score.
                                         if (girl_dropped-10<girl_saved) {
-                                            add_girls.Add("$"+girl_saved.ToString()+"/"+girl_dropped.ToString()+" ");
+                                            messages.Add("$"+girl_saved.ToString()+"/"+girl_dropped.ToString()+" ");
 
-                                            _S.NUI.call_plane_girl(add_girls,NUI_menu._plane_girl_mode.online_midle,NUI_kiwi._Atype.ooy);
+                                            _S.NUI.call_plane_girl(messages,NUI_menu._plane_girl_mode.online_midle,NUI_kiwi._Atype.ooy);
                                         } else {
-                                            add_girls.Add("$"+girl_saved.ToString()+"/"+girl_dropped.ToString()+" ");
+                                            messages.Add("$"+girl_saved.ToString()+"/"+girl_dropped.ToString()+" ");
 
-                                            _S.NUI.call_plane_girl(add_girls, NUI_menu._plane_girl_mode.online_midle,NUI_kiwi._Atype.shock);
+                                            _S.NUI.call_plane_girl(messages, NUI_menu._plane_girl_mode.online_midle,NUI_kiwi._Atype.shock);
                                         }
                                     } else {
-                                        add_girls.Add("kiwi_mt10_save");
-                                        _S.NUI.call_plane_girl(add_girls,NUI_menu._plane_girl_mode.online_midle,NUI_kiwi._Atype.smile);
+                                        messages.Add("kiwi_mt10_save");
+                                        _S.NUI.call_plane_girl(messages,NUI_menu._plane_girl_mode.online_midle,NUI_kiwi._Atype.smile);
                                         quavevan.add_cur_score("flight_bonus_save_all");
                                         _S.AU.play(_S.AU.PLANE.take_all_girls);
                                     }
