@@ -461,9 +461,9 @@ public class levels : MonoBehaviour {
             if (missions_order[0].GetComponent<mt09_general_skeleton>()) {
                 if (_S.cam_root_s.camera_ang == 0f) {
                     // add turn mission
-                    int ttt = UnityEngine.Random.Range(0, 2);
-                    temp_missions.Add(turn_missions[ttt]);
-                    temp_missions.Add(turn_missions[ttt]);
+                    int turn = UnityEngine.Random.Range(0, 2);
+                    temp_missions.Add(turn_missions[turn]);
+                    temp_missions.Add(turn_missions[turn]);
                 } else {
                     if (_S.cam_root_s.camera_ang == 90f) {
                         temp_missions.Add(turn_missions[0]);
@@ -478,9 +478,9 @@ public class levels : MonoBehaviour {
             if (missions_order[0].GetComponent<mt10_flight>()) {
                 if (_S.cam_root_s.camera_ang == 180f) {
                     // add turn mission
-                    int ttt = UnityEngine.Random.Range(0, 2);
-                    temp_missions.Add(turn_missions[ttt]);
-                    temp_missions.Add(turn_missions[ttt]);
+                    int turn = UnityEngine.Random.Range(0, 2);
+                    temp_missions.Add(turn_missions[turn]);
+                    temp_missions.Add(turn_missions[turn]);
                 } else {
                     if (_S.cam_root_s.camera_ang == 90f) {
                         temp_missions.Add(turn_missions[1]);
@@ -1011,13 +1011,13 @@ public class levels : MonoBehaviour {
             float l_to = -_S.LVLS.water_border_new + 2;
 
             if (_S.LVLS.current_mission) {
-                mt05_train X = _S.LVLS.current_mission.GetComponent<mt05_train>();
-                if (X) {
+                mt05_train train = _S.LVLS.current_mission.GetComponent<mt05_train>();
+                if (train) {
                     // While a train that is still ahead of the hero is present, one half of the
                     // lane is closed to the path. Which half depends on whether the camera faces
                     // 90°.
-                    if (X.Train.Count > 0) {
-                        if (X.Train[0].transform.position.x > _S.PL.Hero.transform.position.x) {
+                    if (train.Train.Count > 0) {
+                        if (train.Train[0].transform.position.x > _S.PL.Hero.transform.position.x) {
                             if (_S.cam_root_s.camera_ang == 90f) {
                                 l_to = 1;
                             } else {
@@ -1154,9 +1154,9 @@ public class levels : MonoBehaviour {
                         // A start_x below 1 marks the bonus mission as not yet started. Setting it
                         // here makes the greeting and the three bonus airboxes spawn only once.
                         if (bonus.start_x < 1) {
-                            List<string> cm = new List<string>();
-                            cm.Add("kiwi_lets_rock");
-                            _S.NUI.call_plane_girl(cm, NUI_menu._plane_girl_mode.online_message, NUI_kiwi._Atype.passion);
+                            List<string> messages = new List<string>();
+                            messages.Add("kiwi_lets_rock");
+                            _S.NUI.call_plane_girl(messages, NUI_menu._plane_girl_mode.online_message, NUI_kiwi._Atype.passion);
                             bonus.start_x = ground_build_x - 5;
                             walls_from = -8;
                             for (int i = 0; i < 3; i++) {
@@ -1392,15 +1392,15 @@ public class levels : MonoBehaviour {
             GameObject new_hero = Instantiate(_S.PL.current_skin, start_vec3, Quaternion.identity) as GameObject;
             biker new_hero_biker = new_hero.GetComponent<biker>();
 
-            player._bikers NH = new player._bikers();
-            NH.GO = new_hero;
-            NH.crash_timer = 0f;
-            _S.PL.bikers.Add(NH);
+            player._bikers new_biker = new player._bikers();
+            new_biker.GO = new_hero;
+            new_biker.crash_timer = 0f;
+            _S.PL.bikers.Add(new_biker);
 
             // исправление заменности персонажей
             for (int i = 0; i < _S.PL.bikers.Count; i++) {
                 if (_S.PL.bikers[i].GO == _S.PL.Hero) {
-                    NH.AI = _S.PL.bikers[i].AI;
+                    new_biker.AI = _S.PL.bikers[i].AI;
                     _S.PL.bikers.RemoveAt(i);
                     break;
                 }
