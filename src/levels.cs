@@ -1037,7 +1037,6 @@ public class levels : MonoBehaviour {
                 // When the timer expires the target direction cycles -1 → 1 → -1, adding 2 and
                 // wrapping anything above 1 back to -1. The next target is held for 3 to 8 points.
                 if (WC[ways].way_direction_timer <= 0) {
-                    float old_to = WC[ways].way_direction_to;
                     WC[ways].way_direction_timer = UnityEngine.Random.Range(3, 9);
                     WC[ways].way_direction_to += 2f;
                     if (WC[ways].way_direction_to > 1) {
