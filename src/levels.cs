@@ -994,7 +994,7 @@ public class levels : MonoBehaviour {
         // Keeps the path list bounded: once it holds more than 30 points, the oldest 15 are
         // dropped, which is exactly one piece's worth.
         if (way_list.Count > 30) {
-            for (int i = 0; i < 15; i++) {
+            for (int i = 0; i < GW; i++) {
                 way_list.RemoveAt(0);
             }
         }
@@ -1031,7 +1031,7 @@ public class levels : MonoBehaviour {
 
             // Adds one path point per unit of x across the new piece (15 points). Each point steps
             // the lateral z by the current direction.
-            for (int i = 0; i < 15; i++) {
+            for (int i = 0; i < GW; i++) {
                 WC[ways].way_direction_timer--;
 
                 // When the timer expires the target direction cycles -1 → 1 → -1, adding 2 and
