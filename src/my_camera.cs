@@ -196,12 +196,12 @@ public class my_camera : MonoBehaviour
 
 			if (_S.PL.Hero)
 			{
-				bool F = false;
+				bool hero_down = false;
 				if (  _S.PL.Hero_biker.biker_do == biker._biker_do.crash
 					|| !_S.PL.Hero.active
-				   ) F = true;
+				   ) hero_down = true;
 
-				if (!F)
+				if (!hero_down)
 				{
 					// While parachuting or above height 100 and more than 5 units ahead, the
 					// camera coasts on hero_inert instead of tracking.
@@ -219,17 +219,17 @@ public class my_camera : MonoBehaviour
 
 						if (_S.LVLS.current_mission)
 						{
-							var T = _S.LVLS.current_mission.GetComponent<mt05_train>();
+							var train = _S.LVLS.current_mission.GetComponent<mt05_train>();
 							var GS = _S.LVLS.current_mission.GetComponent<mt09_general_skeleton>();
-							var L = _S.LVLS.current_mission.GetComponent<mt07_lava>();
+							var lava = _S.LVLS.current_mission.GetComponent<mt07_lava>();
 
 							// gor_bomb: the rider is past the first train part, the general is
 							// active, or past the lava start (only counted when X_start > 1).
-							if (T && T.cur_train_prt && T.cur_train_prt == T.Train[0] && T.cur_train_prt.transform.position.x + 2 < _S.PL.Hero.transform.position.x) gor_bomb = true;
+							if (train && train.cur_train_prt && train.cur_train_prt == train.Train[0] && train.cur_train_prt.transform.position.x + 2 < _S.PL.Hero.transform.position.x) gor_bomb = true;
 
 							if (_S.POOL.general.gameObject.active && _S.POOL.general.active) gor_bomb = true;
 
-							if (L && _S.PL.Hero.transform.position.x > L.X_start & L.X_start > 1) gor_bomb = true;
+							if (lava && _S.PL.Hero.transform.position.x > lava.X_start & lava.X_start > 1) gor_bomb = true;
 
 						}
 
