@@ -75,7 +75,6 @@ public class my_camera : MonoBehaviour
 		if (hold_post)
 		{
 			hold_post = false;
-			float preload = Time.unscaledDeltaTime;
 		}
 
 	}
@@ -220,7 +219,6 @@ public class my_camera : MonoBehaviour
 						if (_S.LVLS.current_mission)
 						{
 							var train = _S.LVLS.current_mission.GetComponent<mt05_train>();
-							var GS = _S.LVLS.current_mission.GetComponent<mt09_general_skeleton>();
 							var lava = _S.LVLS.current_mission.GetComponent<mt07_lava>();
 
 							// gor_bomb: the rider is past the first train part, the general is
