@@ -32,14 +32,14 @@ public class zone_progressor : MonoBehaviour {
 	/// zone 1 part 2 flight gives 6.
 	/// </summary>
 	public int get_cur_state () {
-		int z = 1;
+		int start_point = 1;
 		if (_S.LVLS.start_from_middle == true) {
-			z = 2;
+			start_point = 2;
 		}
 		if (_S.LVLS.start_from_flight == true) {
-			z = 3;
+			start_point = 3;
 		}
-		return (_S.PL.checkpoint_zone.decod()-1) * 9 + (_S.PL.checkpoint_zone_part.decod() - 1)* 3 + z;
+		return (_S.PL.checkpoint_zone.decod()-1) * 9 + (_S.PL.checkpoint_zone_part.decod() - 1)* 3 + start_point;
 	}
 	public void set_zp () {
 		old_part = get_cur_part ();
@@ -56,7 +56,7 @@ public class zone_progressor : MonoBehaviour {
 			phase = 0;
 		}
 		print ("cur_state = "+ get_cur_state());
-		updaet_zp ();
+		update_zp ();
 	}
 	float dotpos_y (int i) {
 		return -dot[i].transform.localPosition.y +  slider.localPosition.z;
@@ -90,10 +90,10 @@ public class zone_progressor : MonoBehaviour {
 	}
 	void Update () {
 		if(this_NUIE.phase > 0.99f && pb_NUIE.phase>0.99f && !_S.ADS.adv_is_playing()) {
-			updaet_zp();
+			update_zp();
 		}
 	}
-	void updaet_zp () {
+	void update_zp () {
 		if(phase <1) {
 			if(phase == 0) {
 				_S.AU.play(_S.AU.BIKE.speed_up);
@@ -112,10 +112,10 @@ public class zone_progressor : MonoBehaviour {
 			float current_line_Y = Mathf.Lerp(old_line_Y,new_line_Y,smooth.Evaluate(phase));
 			float part = Mathf.Lerp(old_part,new_part,smooth.Evaluate(phase));
 			// The slider wraps every 140 units, one step per part.
-			float loccal_Y = Mathf.Repeat(part*(140f),140f);
+			float local_Y = Mathf.Repeat(part*(140f),140f);
 			print (part);
 			line.localPosition = new Vector3 (0f, 0f, current_line_Y);
-			slider.localPosition = new Vector3 (0, 0.5f, loccal_Y);
+			slider.localPosition = new Vector3 (0, 0.5f, local_Y);
 			for (int i = 0; i < 6; i++) {
 				// Dots and zone labels below the line are tinted as passed; those outside ±90 are
 				// hidden.
@@ -131,7 +131,7 @@ public class zone_progressor : MonoBehaviour {
 				}else{
 					// In the upper half of a wrap the labels use the previous part so the text
 					// stays with the dot that carries it.
-					if(loccal_Y < 70f) {
+					if(local_Y < 70f) {
 						dot_text[i].text = miss_N(part,i);
 					}else{
 						dot_text[i].text = miss_N(part-1,i);
@@ -152,7 +152,7 @@ public class zone_progressor : MonoBehaviour {
 					zone_text[i].gameObject.active = false;
 				}else{
 					zone_text[i].gameObject.active = true;
-					if(loccal_Y < 70f) {
+					if(local_Y < 70f) {
 						zone_text[i].text = zone_N(part+i);
 					}else{
 						zone_text[i].text = zone_N(part+i-1);
@@ -165,9 +165,9 @@ public class zone_progressor : MonoBehaviour {
 			if(point_active) {
 				point_phase = Mathf.Repeat(point_phase+Time.unscaledDeltaTime, 1f);
 				float phase_2 = Mathf.Repeat(point_phase+0.05f, 1f);
-				float b = 1f-Mathf.Clamp01(point_loop.Evaluate(phase_2)*3.5f);
+				float squash = 1f-Mathf.Clamp01(point_loop.Evaluate(phase_2)*3.5f);
 				point.localPosition =  new Vector3((point_loop).Evaluate(point_phase)*10,0,0);
-				point.localScale = new Vector3(1f-b*0.1f,1f+b*0.1f,1f);
+				point.localScale = new Vector3(1f-squash*0.1f,1f+squash*0.1f,1f);
 			}else{
 				point.localPosition =  new Vector3(0,0,0);
 			}
