@@ -206,82 +206,82 @@ public _MUSIC MUSIC;
 
 
 
-public void play_music (AudioClip AU, bool loop)
+public void play_music (AudioClip clip, bool loop)
 {
-MUSIC.musicSource.clip = AU;
+MUSIC.musicSource.clip = clip;
 MUSIC.musicSource.Play();
 MUSIC.play = true;
 MUSIC.musicSource.loop = loop;
 }
 
-public void play (AudioClip AU)
+public void play (AudioClip clip)
 {
 // volume_hold_timer starts at 0 and passes 1 only after two frames, so sounds requested in the
 // first frames after start are dropped.
 if (global_volume>0 && volume_hold_timer>1 && _S.PL.enable_sound) 
 	{
 	AudioSource AS = _S.POOL.GetAudioSource();
-	AS.clip = AU;
+	AS.clip = clip;
 	AS.pitch = 1;
 	AS.volume = 1;
 	AS.Play();
 	}
 }
 
-public void play_speed (AudioClip AU, float speed)
+public void play_speed (AudioClip clip, float speed)
 {
 if (global_volume>0 && volume_hold_timer>1 && _S.PL.enable_sound) 
 	{
 	AudioSource AS = _S.POOL.GetAudioSource();
-	AS.clip = AU;
+	AS.clip = clip;
 	AS.pitch = speed;
 	AS.volume = 1;
 	AS.Play();
 	}
 }
 
-public void play_volume (AudioClip AU, float volume)
+public void play_volume (AudioClip clip, float volume)
 {
 if (global_volume>0 && volume_hold_timer>1 && _S.PL.enable_sound) 
 	{
 	AudioSource AS = _S.POOL.GetAudioSource();
-	AS.clip = AU;
+	AS.clip = clip;
 	AS.pitch = 1;
 	AS.volume = volume;
 	AS.Play();
 	}
 }
 
-public void play_volume_rnd (AudioClip AU, float volume)
+public void play_volume_rnd (AudioClip clip, float volume)
 {
 if (global_volume>0 && volume_hold_timer>1 && _S.PL.enable_sound) 
 	{
 	AudioSource AS = _S.POOL.GetAudioSource();
-	AS.clip = AU;
+	AS.clip = clip;
 	AS.pitch = Random.Range (0.9f, 1.1f);
 	AS.volume = volume;
 	AS.Play();
 	}
 }
 
-public void play_volume_speed (AudioClip AU, float volume, float speed)
+public void play_volume_speed (AudioClip clip, float volume, float speed)
 {
 if (global_volume>0 && volume_hold_timer>1 && _S.PL.enable_sound) 
 	{
 	AudioSource AS = _S.POOL.GetAudioSource();
-	AS.clip = AU;
+	AS.clip = clip;
 	AS.pitch = speed;
 	AS.volume = volume;
 	AS.Play();
 	}
 }
 
-public void play_rnd (AudioClip AU)
+public void play_rnd (AudioClip clip)
 {
 if (global_volume>0 && volume_hold_timer>1 && _S.PL.enable_sound) 
 	{
 	AudioSource AS = _S.POOL.GetAudioSource();
-	AS.clip = AU;
+	AS.clip = clip;
 	AS.pitch = Random.Range (0.9f, 1.1f);
 	AS.volume = 1;
 	AS.Play();
@@ -356,7 +356,7 @@ if ((_S.PL) && (_S.PL.Hero_bike))
 void control_drift_loop ()
 {
 // Target volume for the drift loop: 1 while a sound-worthy drift is in progress, otherwise 0.
-float G = 0;
+float target_volume = 0;
 
 if ((_S.PL) && (_S.PL.Hero_bike) && _S.PL.enable_sound)
 	if (!_S.PL.Hero_bike.crashed() && 
@@ -366,20 +366,20 @@ if ((_S.PL) && (_S.PL.Hero_bike) && _S.PL.enable_sound)
 	// Ground drifts sound only while a wheel ray hits something; water drifts sound only with both
 	// wheels off and the bike below -0.15.
 	if (_S.PL.Hero_bike.Ttype == bike._Ttype.ground)
-		if ((_S.PL.Hero_bike.hit_B.transform) || (_S.PL.Hero_bike.hit_F.transform)) G = 1;
+		if ((_S.PL.Hero_bike.hit_B.transform) || (_S.PL.Hero_bike.hit_F.transform)) target_volume = 1;
 	
 	// WATER
 	if ((_S.PL.Hero_bike.Ttype == bike._Ttype.water) &&
 		(!(_S.PL.Hero_bike.hit_B.transform) &&
 		 !(_S.PL.Hero_bike.hit_F.transform) &&
 		  (_S.PL.HeroBikeT.position.y < -0.15f))) 
-		  G = 1;
+		  target_volume = 1;
 	
 	// AIR
-	if (_S.PL.Hero_bike.Ttype == bike._Ttype.air) G = 1;
+	if (_S.PL.Hero_bike.Ttype == bike._Ttype.air) target_volume = 1;
 	}
 // Eases toward the target at rate 10 per second, so the loop fades in and out instead of cutting.
-drift_loop_volume = Mathf.Lerp(drift_loop_volume, G, Time.deltaTime*10);
+drift_loop_volume = Mathf.Lerp(drift_loop_volume, target_volume, Time.deltaTime*10);
 }
 
 void control_skeleton_combo ()
