@@ -11,22 +11,22 @@ public int uvAnimationTileY = 1;
 
 public float frame =  1;
 public bool manual_frame;
-float cf;//current_frame
+float current_frame;
 
 void Update () 
 {
 if (!manual_frame)
 	{
-	cf += Time.deltaTime*10;
+	current_frame += Time.deltaTime*10;
 	// Auto mode steps through frames frame to frame+4 at 10 per second.
-	if (cf>4) cf = 0;
+	if (current_frame>4) current_frame = 0;
 	}
 set_frame ();
 }
 
 private void set_frame ()
 {
-int index = (int)(frame-1) + (int)cf;
+int index = (int)(frame-1) + (int)current_frame;
 
 // Wraps past the last tile, e.g. 24 tiles and index 25 gives 1.
 index %= uvAnimationTileX * uvAnimationTileY;

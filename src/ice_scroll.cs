@@ -8,7 +8,7 @@ public class ice_scroll : MonoBehaviour {
 	/// 0.5.
 	/// </summary>
 	void Update () {
-		float O=Mathf.Repeat(_S.cam_root.transform.position.x*-0.01f,1);
-		GetComponent<MeshRenderer>().material.SetTextureOffset ("_MainTex",new Vector2(O,0));
+		float offset=Mathf.Repeat(_S.cam_root.transform.position.x*-0.01f,1);
+		GetComponent<MeshRenderer>().material.SetTextureOffset ("_MainTex",new Vector2(offset,0));
 	}
 }

@@ -65,10 +65,10 @@ public static class quavevan {
 			biker HB = _S.PL.Hero.GetComponent<biker>();
 			if (HB && HB.bike == bike_GO) return _S.PL.Hero;
 		}
-		foreach (player._bikers well in _S.PL.bikers) {
-			if (well.GO) {
-				biker B = well.GO.GetComponent<biker>();
-				if (B && B.bike == bike_GO) return well.GO;
+		foreach (player._bikers entry in _S.PL.bikers) {
+			if (entry.GO) {
+				biker B = entry.GO.GetComponent<biker>();
+				if (B && B.bike == bike_GO) return entry.GO;
 			}
 		}
 		return null;

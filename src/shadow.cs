@@ -31,9 +31,9 @@ public class shadow : MonoBehaviour
 
 		if (source.transform.position.y < 10f) {
 			// Raycast on every layer except 2 and 9.
-			int temp = -1 - (1<<2) - (1<<9);
+			int layer_mask = -1 - (1<<2) - (1<<9);
 			RaycastHit hitA ;
-			if (Physics.Raycast(source.transform.position+new Vector3(0, 0.25f, 0) , - Vector3.up, out hitA, 10, temp))
+			if (Physics.Raycast(source.transform.position+new Vector3(0, 0.25f, 0) , - Vector3.up, out hitA, 10, layer_mask))
 			{
                     // Lifted 0.05 along the surface normal so the shadow doesn't flicker against
                     // the ground.
