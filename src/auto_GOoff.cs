@@ -16,7 +16,7 @@ public class auto_GOoff : MonoBehaviour {
 		life_timer_cur = life_timer;
 	}
 	void Update () {
-		if(off_type == 0) {
+		if(off_type == off_types.by_time) {
 			life_timer_cur -= Time.deltaTime;
 			if(life_timer_cur<0) {
 				gameObject.active = false;
