@@ -7,7 +7,7 @@ public class desert_scroll : MonoBehaviour {
 	private float cof;
 	void Start () {
 		M=GetComponent<MeshRenderer>().material;
-		cof=(float)Screen.width/(float)Screen.height;
+		cof=(float)Screen.width/Screen.height;
 		print ("cof");
 		print(cof);
 	}

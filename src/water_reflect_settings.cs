@@ -6,7 +6,7 @@ public class water_reflect_settings : MonoBehaviour {
 	void Start () {
 		// Matches the reflection camera to the screen's aspect, so the inspector value is replaced
 		// on Start.
-		aspect=(float)Screen.width/(float)Screen.height;
+		aspect=(float)Screen.width/Screen.height;
 		cam.aspect=aspect;
 	}
 }
