@@ -164,8 +164,8 @@ public class zone_progressor : MonoBehaviour {
 			phase2 = Mathf.Clamp01(phase2+Time.unscaledDeltaTime*2f);
 			if(point_active) {
 				point_phase = Mathf.Repeat(point_phase+Time.unscaledDeltaTime, 1f);
-				float phase_2 = Mathf.Repeat(point_phase+0.05f, 1f);
-				float squash = 1f-Mathf.Clamp01(point_loop.Evaluate(phase_2)*3.5f);
+				float point_phase_ahead = Mathf.Repeat(point_phase+0.05f, 1f);
+				float squash = 1f-Mathf.Clamp01(point_loop.Evaluate(point_phase_ahead)*3.5f);
 				point.localPosition =  new Vector3((point_loop).Evaluate(point_phase)*10,0,0);
 				point.localScale = new Vector3(1f-squash*0.1f,1f+squash*0.1f,1f);
 			}else{
@@ -177,8 +177,8 @@ public class zone_progressor : MonoBehaviour {
 	string miss_N (float N, int i) {
 		// Each dot's race type repeats every 9 slots; slot 7 names the king race while crown
 		// upgrades remain.
-		int miss_N = (int)(N-0.5f)*3+i;
-		int mod = (int)Mathf.Repeat(miss_N,9);
+		int slot = (int)(N-0.5f)*3+i;
+		int mod = (int)Mathf.Repeat(slot,9);
 		if(mod == 0 || mod == 3 || mod == 6) {
 			return _S.LOC.find_string("duel_lable");
 		}else if(mod == 2 || mod == 8) {
