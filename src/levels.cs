@@ -1075,7 +1075,7 @@ public class levels : MonoBehaviour {
                 new_way_point.angle = WC[ways].way_direction * -45 - 90;
                 way_list.Add(new_way_point);
                 if (visualize_way) {
-                    GameObject new_way_visual = Instantiate(way, new Vector3(new_way_point.x_cord, 0.1f, new_way_point.z_cord), Quaternion.Euler(0, new_way_point.angle, 0)) as GameObject;
+                    Instantiate(way, new Vector3(new_way_point.x_cord, 0.1f, new_way_point.z_cord), Quaternion.Euler(0, new_way_point.angle, 0));
                 }
             }
         }
