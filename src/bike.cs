@@ -141,7 +141,7 @@ public class bike : MonoBehaviour
             // Blink phase for the invulnerability flicker. god_culldown falls by 0.4 per second,
             // so the sine argument moves 1200 degrees per second, about 3.3 on/off cycles per
             // second. Each cycle spends half its time in culldown_color and half in white.
-            if (Mathf.Sin(this.god_culldown * 3000f * 0.0174532924f) > 0f)
+            if (Mathf.Sin(this.god_culldown * 3000f * Mathf.Deg2Rad) > 0f)
             {
                 white = this.culldown_color;
             }
@@ -705,11 +705,11 @@ public class bike : MonoBehaviour
                     // Target yaw: the lane angle plus a ±10 degree drift wobble plus an oil
                     // wobble. The oil wobble grows with speed up to 6 units (±36 degrees at full
                     // oil amplitude).
-                    this.cur_bike_angle = Mathf.Lerp(this.cur_bike_angle, num3 + Mathf.Sin(this.drift * 360f * 0.0174532924f) * 10f + Mathf.Sin(this.instability * 6f) * 6f * Mathf.Clamp(this.cur_movement_speed, 0f, 6f), Time.deltaTime * 10f);
+                    this.cur_bike_angle = Mathf.Lerp(this.cur_bike_angle, num3 + Mathf.Sin(this.drift * 360f * Mathf.Deg2Rad) * 10f + Mathf.Sin(this.instability * 6f) * 6f * Mathf.Clamp(this.cur_movement_speed, 0f, 6f), Time.deltaTime * 10f);
                 }
                 else
                 {
-                    this.cur_bike_angle = Mathf.Lerp(this.cur_bike_angle, num3 + Mathf.Sin(this.drift * 360f * 0.0174532924f) * 2f * Mathf.Clamp(this.cur_movement_speed, 0f, 6f), Time.deltaTime * 10f);
+                    this.cur_bike_angle = Mathf.Lerp(this.cur_bike_angle, num3 + Mathf.Sin(this.drift * 360f * Mathf.Deg2Rad) * 2f * Mathf.Clamp(this.cur_movement_speed, 0f, 6f), Time.deltaTime * 10f);
                 }
                 if (this.drift_hold > 0.2f & this.cur_movement_speed < this.max_speed - 0.5f)
                 {
@@ -770,7 +770,7 @@ public class bike : MonoBehaviour
                     this.cren = Mathf.Clamp(90f - Mathf.Atan2(this.hit_F.point.x - this.hit_B.point.x, this.hit_F.point.y - this.hit_B.point.y) * 57.29578f, -45f, 45f);
                     // Ride height is the mean of both contacts, lowered slightly when nose-up (0.2
                     // · sin cren) so the pivot sits on the slope.
-                    num = (this.hit_B.point.y + this.hit_F.point.y) * 0.5f - Mathf.Sin(this.cren * 0.0174532924f) * 0.2f;
+                    num = (this.hit_B.point.y + this.hit_F.point.y) * 0.5f - Mathf.Sin(this.cren * Mathf.Deg2Rad) * 0.2f;
                 }
                 if (this.hit_B.transform & !this.hit_F.transform)
                 {
@@ -781,7 +781,7 @@ public class bike : MonoBehaviour
                     {
                         this.cren = this.hit_B.normal.x * -90f;
                     }
-                    num = this.hit_B.point.y + Mathf.Sin(this.cren * 0.0174532924f) * 0.3f;
+                    num = this.hit_B.point.y + Mathf.Sin(this.cren * Mathf.Deg2Rad) * 0.3f;
                 }
                 if (!this.hit_B.transform & this.hit_F.transform)
                 {
@@ -790,7 +790,7 @@ public class bike : MonoBehaviour
                     {
                         this.cren = this.hit_F.normal.x * -90f;
                     }
-                    num = this.hit_F.point.y - Mathf.Sin(this.cren * 0.0174532924f) * 0.3f;
+                    num = this.hit_F.point.y - Mathf.Sin(this.cren * Mathf.Deg2Rad) * 0.3f;
                 }
                 // With exactly one end grounded (except on gaz_crash) the bike drifts sideways,
                 // depending on how the ends differ in z. With both ends grounded or both airborne
@@ -810,7 +810,7 @@ public class bike : MonoBehaviour
                         this.hit_B.point = new Vector3(this.back_side.transform.position.x, 0f, this.back_side.transform.position.z);
                         this.hit_F.point = new Vector3(this.front_side.transform.position.x, 0f, this.front_side.transform.position.z);
                         this.cren = Mathf.Clamp(90f - Mathf.Atan2(this.hit_F.point.x - this.hit_B.point.x, this.hit_F.point.y - this.hit_B.point.y) * 57.29578f, -45f, 45f);
-                        num = (this.hit_B.point.y + this.hit_F.point.y) * 0.5f - Mathf.Sin(this.cren * 0.0174532924f) * 0.2f;
+                        num = (this.hit_B.point.y + this.hit_F.point.y) * 0.5f - Mathf.Sin(this.cren * Mathf.Deg2Rad) * 0.2f;
                         this.on_land = true;
                         // Take-off speed comes from the slope: cren 45 at full speed gives 9,
                         // which the air step then clamps to max_jumping_speed (7).
@@ -853,7 +853,7 @@ public class bike : MonoBehaviour
                 // This is zero up to v = 0.6, peaks at v = 2.6 and is zero again from v = 4.6, so
                 // it shows only while accelerating. A boost adds up to 45 on top, and the whole
                 // tilt is clamped to ±45.
-                this.bike_angles = Vector3.Lerp(this.bike_angles, new Vector3(0f, this.bike_angles.y, Mathf.Clamp(this.cren + Mathf.Sin(Mathf.Clamp(Mathf.Clamp(this.cur_movement_speed, 0f, 5.5f) * 0.25f - 0.15f, 0f, 1f) * 180f * 0.0174532924f) * 45f * num4 + Mathf.Clamp(this.cur_speed_UP, 0f, 1f) * 45f, -45f, 45f)), Time.deltaTime * 20f);
+                this.bike_angles = Vector3.Lerp(this.bike_angles, new Vector3(0f, this.bike_angles.y, Mathf.Clamp(this.cren + Mathf.Sin(Mathf.Clamp(Mathf.Clamp(this.cur_movement_speed, 0f, 5.5f) * 0.25f - 0.15f, 0f, 1f) * 180f * Mathf.Deg2Rad) * 45f * num4 + Mathf.Clamp(this.cur_speed_UP, 0f, 1f) * 45f, -45f, 45f)), Time.deltaTime * 20f);
                 this.body_angles = Vector3.Lerp(this.body_angles, new Vector3(Mathf.Clamp((this.cur_movement_angle - this.movement_angle) * 0.75f, -45f, 45f), this.body_angles.y, this.body_angles.z), Time.deltaTime * 15f);
                 this.back_side.transform.localEulerAngles = this.bike_angles;
                 this.root_body.transform.localEulerAngles = this.body_angles;
@@ -1085,13 +1085,13 @@ public class bike : MonoBehaviour
                 }
                 if (!drift_state)
                 {
-                    this.cur_bike_angle = Mathf.Lerp(this.cur_bike_angle, num3 + Mathf.Sin(this.drift * 360f * 0.0174532924f) * 10f, Time.deltaTime * 10f);
+                    this.cur_bike_angle = Mathf.Lerp(this.cur_bike_angle, num3 + Mathf.Sin(this.drift * 360f * Mathf.Deg2Rad) * 10f, Time.deltaTime * 10f);
                 }
                 else
                 {
                     // The drifting boat turns slowly (2.5 per second) toward a quarter of the
                     // drift angle.
-                    this.cur_bike_angle = Mathf.Lerp(this.cur_bike_angle, num3 * 0.25f + Mathf.Sin(this.drift * 360f * 0.0174532924f) * 0.5f * this.cur_movement_speed, Time.deltaTime * 2.5f);
+                    this.cur_bike_angle = Mathf.Lerp(this.cur_bike_angle, num3 * 0.25f + Mathf.Sin(this.drift * 360f * Mathf.Deg2Rad) * 0.5f * this.cur_movement_speed, Time.deltaTime * 2.5f);
                 }
                 base.transform.eulerAngles = new Vector3(0f, this.cur_bike_angle, 0f);
                 Physics.Raycast(this.front_side.transform.position + new Vector3(0f, 0.75f, 0f), -Vector3.up, out this.hit_F, this.ray_length());
@@ -1104,7 +1104,7 @@ public class bike : MonoBehaviour
                 if (this.hit_B.transform & this.hit_F.transform)
                 {
                     this.cren = Mathf.Clamp(90f - Mathf.Atan2(this.hit_F.point.x - this.hit_B.point.x, this.hit_F.point.y - this.hit_B.point.y) * 57.29578f, -45f, 45f);
-                    num = (this.hit_B.point.y + this.hit_F.point.y) * 0.5f - Mathf.Sin(this.cren * 0.0174532924f) * 0.2f;
+                    num = (this.hit_B.point.y + this.hit_F.point.y) * 0.5f - Mathf.Sin(this.cren * Mathf.Deg2Rad) * 0.2f;
                 }
                 if (this.hit_B.transform & !this.hit_F.transform)
                 {
@@ -1113,7 +1113,7 @@ public class bike : MonoBehaviour
                     {
                         this.cren = this.hit_B.normal.x * -90f;
                     }
-                    num = this.hit_B.point.y + Mathf.Sin(this.cren * 0.0174532924f) * 0.3f;
+                    num = this.hit_B.point.y + Mathf.Sin(this.cren * Mathf.Deg2Rad) * 0.3f;
                 }
                 if ((this.hit_B.transform && !this.hit_F.transform && this.hit_B.transform.gameObject.name != "gaz_crash") || (!this.hit_B.transform && this.hit_F.transform && this.hit_F.transform.gameObject.name != "gaz_crash"))
                 {
@@ -1130,7 +1130,7 @@ public class bike : MonoBehaviour
                     {
                         this.cren = this.hit_F.normal.x * -90f;
                     }
-                    num = this.hit_F.point.y - Mathf.Sin(this.cren * 0.0174532924f) * 0.3f;
+                    num = this.hit_F.point.y - Mathf.Sin(this.cren * Mathf.Deg2Rad) * 0.3f;
                 }
                 if (!this.hit_B.transform && !this.hit_F.transform)
                 {
@@ -1179,9 +1179,9 @@ public class bike : MonoBehaviour
                     // The bow lifts with speed: 3 degrees per unit.
                     this.cren = Mathf.Lerp(this.cren, this.cur_movement_speed * 3f, Time.deltaTime * 10f);
                 }
-                this.bike_angles = Vector3.Lerp(this.bike_angles, new Vector3(0f, this.bike_angles.y, Mathf.Clamp(this.cren + Mathf.Sin(Mathf.Clamp(this.cur_movement_speed * 0.25f - 0.15f, 0f, 1f) * 180f * 0.0174532924f) * 45f + Mathf.Clamp(this.cur_speed_UP, 0f, 1f) * 45f, -45f, 45f)), Time.deltaTime * 20f);
+                this.bike_angles = Vector3.Lerp(this.bike_angles, new Vector3(0f, this.bike_angles.y, Mathf.Clamp(this.cren + Mathf.Sin(Mathf.Clamp(this.cur_movement_speed * 0.25f - 0.15f, 0f, 1f) * 180f * Mathf.Deg2Rad) * 45f + Mathf.Clamp(this.cur_speed_UP, 0f, 1f) * 45f, -45f, 45f)), Time.deltaTime * 20f);
                 // The drift wobble also rolls the body, up to ±1 degree per unit of speed.
-                this.body_angles = Vector3.Lerp(this.body_angles, new Vector3(Mathf.Clamp((this.cur_movement_angle - this.movement_angle) * 0.75f, -45f, 45f) + Mathf.Sin(drift * 360f * 0.0174532924f) * 1f * cur_movement_speed, this.body_angles.y, this.body_angles.z), Time.deltaTime * 15f);
+                this.body_angles = Vector3.Lerp(this.body_angles, new Vector3(Mathf.Clamp((this.cur_movement_angle - this.movement_angle) * 0.75f, -45f, 45f) + Mathf.Sin(drift * 360f * Mathf.Deg2Rad) * 1f * cur_movement_speed, this.body_angles.y, this.body_angles.z), Time.deltaTime * 15f);
                 this.back_side.transform.localEulerAngles = this.bike_angles;
                 this.root_body.transform.localEulerAngles = this.body_angles;
                 base.transform.position += vector;
@@ -1432,11 +1432,11 @@ public class bike : MonoBehaviour
                 float num3 = this.movement_angle;
                 if (!flag)
                 {
-                    this.cur_bike_angle = Mathf.Lerp(this.cur_bike_angle, num3 + Mathf.Sin(this.drift * 360f * 0.0174532924f) * 10f, Time.deltaTime * 2.5f);
+                    this.cur_bike_angle = Mathf.Lerp(this.cur_bike_angle, num3 + Mathf.Sin(this.drift * 360f * Mathf.Deg2Rad) * 10f, Time.deltaTime * 2.5f);
                 }
                 else
                 {
-                    this.cur_bike_angle = Mathf.Lerp(this.cur_bike_angle, num3 * 0.2f + Mathf.Cos(this.drift * 360f * 0.0174532924f) * 2f * this.cur_movement_speed, Time.deltaTime * 2.5f);
+                    this.cur_bike_angle = Mathf.Lerp(this.cur_bike_angle, num3 * 0.2f + Mathf.Cos(this.drift * 360f * Mathf.Deg2Rad) * 2f * this.cur_movement_speed, Time.deltaTime * 2.5f);
                 }
                 // The root never yaws in the air. The heading only shows through body roll and
                 // sideways motion.
@@ -1444,11 +1444,11 @@ public class bike : MonoBehaviour
                 this.bike_angles = Vector3.Lerp(this.bike_angles, new Vector3(0f, this.bike_angles.y, Mathf.Clamp(Mathf.Clamp01(this.plane_land - 0.5f) * 90f, 0f, 25f)), Time.deltaTime * 10f);
                 if (!flag)
                 {
-                    this.body_angles = Vector3.Lerp(this.body_angles, new Vector3(Mathf.Clamp(-this.movement_angle, -45f, 45f) * (1f - this.plane_land) + Mathf.Sin(Time.time * 360f * 0.0174532924f) * this.cur_movement_speed * (1f - this.plane_land), this.body_angles.y, this.body_angles.z), Time.deltaTime * 5f);
+                    this.body_angles = Vector3.Lerp(this.body_angles, new Vector3(Mathf.Clamp(-this.movement_angle, -45f, 45f) * (1f - this.plane_land) + Mathf.Sin(Time.time * 360f * Mathf.Deg2Rad) * this.cur_movement_speed * (1f - this.plane_land), this.body_angles.y, this.body_angles.z), Time.deltaTime * 5f);
                 }
                 else
                 {
-                    this.body_angles = Vector3.Lerp(this.body_angles, new Vector3(Mathf.Clamp((this.cur_movement_angle - this.movement_angle) * 0.5f, -45f, 45f) * (1f - this.plane_land) + Mathf.Sin(Time.time * 360f * 0.0174532924f) * this.cur_movement_speed * 2f * (1f - this.plane_land), this.body_angles.y, this.body_angles.z), Time.deltaTime * 5f);
+                    this.body_angles = Vector3.Lerp(this.body_angles, new Vector3(Mathf.Clamp((this.cur_movement_angle - this.movement_angle) * 0.5f, -45f, 45f) * (1f - this.plane_land) + Mathf.Sin(Time.time * 360f * Mathf.Deg2Rad) * this.cur_movement_speed * 2f * (1f - this.plane_land), this.body_angles.y, this.body_angles.z), Time.deltaTime * 5f);
                 }
                 this.back_side.transform.localEulerAngles = this.bike_angles;
                 this.root_body.transform.localEulerAngles = this.body_angles;
