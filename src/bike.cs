@@ -25,7 +25,7 @@ public class bike : MonoBehaviour
     public float instability;
     public float instability_timer;
     internal GameObject parachute;
-    internal float cren;
+    internal float pitch;
     public bike._wheels[] wheels;
     private float monocucle;
     private float dirt_timer;
@@ -69,7 +69,7 @@ public class bike : MonoBehaviour
         // Forces a jump: vertical speed 50 (clamped to 7 on the next air step), nose-up 35. A 0.2
         // lift makes sure the rays miss the ground that frame.
         _S.PL.Hero_bike.jump = 50f;
-        _S.PL.Hero_bike.cren = 35f;
+        _S.PL.Hero_bike.pitch = 35f;
         Transform heroBikeT = _S.PL.HeroBikeT;
         heroBikeT.position += new Vector3(0f, 0.2f, 0f);
         _S.PL.Hero_bike.on_land = false;
@@ -765,32 +765,32 @@ public class bike : MonoBehaviour
                 if (this.hit_B.transform & this.hit_F.transform)
                 {
                     // Pitch from the two contact points. Atan2(dx, dy) is 90 degrees when both
-                    // ends are at the same height, so level ground gives cren 0, and the result is
+                    // ends are at the same height, so level ground gives pitch 0, and the result is
                     // clamped to ±45.
-                    this.cren = Mathf.Clamp(90f - Mathf.Atan2(this.hit_F.point.x - this.hit_B.point.x, this.hit_F.point.y - this.hit_B.point.y) * 57.29578f, -45f, 45f);
+                    this.pitch = Mathf.Clamp(90f - Mathf.Atan2(this.hit_F.point.x - this.hit_B.point.x, this.hit_F.point.y - this.hit_B.point.y) * 57.29578f, -45f, 45f);
                     // Ride height is the mean of both contacts, lowered slightly when nose-up (0.2
-                    // · sin cren) so the pivot sits on the slope.
-                    num = (this.hit_B.point.y + this.hit_F.point.y) * 0.5f - Mathf.Sin(this.cren * Mathf.Deg2Rad) * 0.2f;
+                    // · sin pitch) so the pivot sits on the slope.
+                    num = (this.hit_B.point.y + this.hit_F.point.y) * 0.5f - Mathf.Sin(this.pitch * Mathf.Deg2Rad) * 0.2f;
                 }
                 if (this.hit_B.transform & !this.hit_F.transform)
                 {
                     // With only the back end grounded, the nose falls at 100 degrees per second.
                     // In the air, the surface normal sets the pitch directly instead.
-                    this.cren = Mathf.Clamp(this.cren - Time.deltaTime * 100f, -45f, 45f);
+                    this.pitch = Mathf.Clamp(this.pitch - Time.deltaTime * 100f, -45f, 45f);
                     if (!this.on_land)
                     {
-                        this.cren = this.hit_B.normal.x * -90f;
+                        this.pitch = this.hit_B.normal.x * -90f;
                     }
-                    num = this.hit_B.point.y + Mathf.Sin(this.cren * Mathf.Deg2Rad) * 0.3f;
+                    num = this.hit_B.point.y + Mathf.Sin(this.pitch * Mathf.Deg2Rad) * 0.3f;
                 }
                 if (!this.hit_B.transform & this.hit_F.transform)
                 {
-                    this.cren = Mathf.Clamp(this.cren + Time.deltaTime * 100f, -45f, 45f);
+                    this.pitch = Mathf.Clamp(this.pitch + Time.deltaTime * 100f, -45f, 45f);
                     if (!this.on_land)
                     {
-                        this.cren = this.hit_F.normal.x * -90f;
+                        this.pitch = this.hit_F.normal.x * -90f;
                     }
-                    num = this.hit_F.point.y - Mathf.Sin(this.cren * Mathf.Deg2Rad) * 0.3f;
+                    num = this.hit_F.point.y - Mathf.Sin(this.pitch * Mathf.Deg2Rad) * 0.3f;
                 }
                 // With exactly one end grounded (except on gaz_crash) the bike drifts sideways,
                 // depending on how the ends differ in z. With both ends grounded or both airborne
@@ -809,20 +809,20 @@ public class bike : MonoBehaviour
                     {
                         this.hit_B.point = new Vector3(this.back_side.transform.position.x, 0f, this.back_side.transform.position.z);
                         this.hit_F.point = new Vector3(this.front_side.transform.position.x, 0f, this.front_side.transform.position.z);
-                        this.cren = Mathf.Clamp(90f - Mathf.Atan2(this.hit_F.point.x - this.hit_B.point.x, this.hit_F.point.y - this.hit_B.point.y) * 57.29578f, -45f, 45f);
-                        num = (this.hit_B.point.y + this.hit_F.point.y) * 0.5f - Mathf.Sin(this.cren * Mathf.Deg2Rad) * 0.2f;
+                        this.pitch = Mathf.Clamp(90f - Mathf.Atan2(this.hit_F.point.x - this.hit_B.point.x, this.hit_F.point.y - this.hit_B.point.y) * 57.29578f, -45f, 45f);
+                        num = (this.hit_B.point.y + this.hit_F.point.y) * 0.5f - Mathf.Sin(this.pitch * Mathf.Deg2Rad) * 0.2f;
                         this.on_land = true;
-                        // Take-off speed comes from the slope: cren 45 at full speed gives 9,
+                        // Take-off speed comes from the slope: pitch 45 at full speed gives 9,
                         // which the air step then clamps to max_jumping_speed (7).
-                        this.jump = this.cren * (this.cur_movement_speed / this.max_speed) * 0.2f;
+                        this.jump = this.pitch * (this.cur_movement_speed / this.max_speed) * 0.2f;
                     }
                     else
                     {
-                        this.cren = Mathf.Clamp(this.cren - Time.deltaTime * 10f, -45f, 45f);
+                        this.pitch = Mathf.Clamp(this.pitch - Time.deltaTime * 10f, -45f, 45f);
                         // The jump sound and camera shot trigger only on the frame the bike leaves
                         // the ground nose-up by more than 5 degrees. The shot also needs a height
                         // above 1.2.
-                        if (this.on_land & this.cren > 5f)
+                        if (this.on_land & this.pitch > 5f)
                         {
                             _S.AU.play_rnd(_S.AU.BIKE.jump);
                             if (base.transform.position.y > 1.2f)
@@ -842,7 +842,7 @@ public class bike : MonoBehaviour
                     this.on_land = true;
                     // Recomputed every grounded frame, so the launch speed is the one from the
                     // last slope touched.
-                    this.jump = this.cren * (this.cur_movement_speed / this.max_speed) * 0.2f;
+                    this.jump = this.pitch * (this.cur_movement_speed / this.max_speed) * 0.2f;
                 }
                 float num4 = 1f;
                 if (!this.movement_enable)
@@ -853,7 +853,7 @@ public class bike : MonoBehaviour
                 // This is zero up to v = 0.6, peaks at v = 2.6 and is zero again from v = 4.6, so
                 // it shows only while accelerating. A boost adds up to 45 on top, and the whole
                 // tilt is clamped to ±45.
-                this.bike_angles = Vector3.Lerp(this.bike_angles, new Vector3(0f, this.bike_angles.y, Mathf.Clamp(this.cren + Mathf.Sin(Mathf.Clamp(Mathf.Clamp(this.cur_movement_speed, 0f, 5.5f) * 0.25f - 0.15f, 0f, 1f) * 180f * Mathf.Deg2Rad) * 45f * num4 + Mathf.Clamp(this.cur_speed_UP, 0f, 1f) * 45f, -45f, 45f)), Time.deltaTime * 20f);
+                this.bike_angles = Vector3.Lerp(this.bike_angles, new Vector3(0f, this.bike_angles.y, Mathf.Clamp(this.pitch + Mathf.Sin(Mathf.Clamp(Mathf.Clamp(this.cur_movement_speed, 0f, 5.5f) * 0.25f - 0.15f, 0f, 1f) * 180f * Mathf.Deg2Rad) * 45f * num4 + Mathf.Clamp(this.cur_speed_UP, 0f, 1f) * 45f, -45f, 45f)), Time.deltaTime * 20f);
                 this.body_angles = Vector3.Lerp(this.body_angles, new Vector3(Mathf.Clamp((this.cur_movement_angle - this.movement_angle) * 0.75f, -45f, 45f), this.body_angles.y, this.body_angles.z), Time.deltaTime * 15f);
                 this.back_side.transform.localEulerAngles = this.bike_angles;
                 this.root_body.transform.localEulerAngles = this.body_angles;
@@ -881,7 +881,7 @@ public class bike : MonoBehaviour
                     base.transform.position += new Vector3(0f, this.jump, 0f) * Time.deltaTime;
                     if (this.parachute)
                     {
-                        this.cren = 30f;
+                        this.pitch = 30f;
                     }
                 }
                 this.bike_velocity = new Vector3(0.9f, this.jump * 0.1f, -this.cur_movement_angle * 0.02f) * this.cur_movement_speed;
@@ -1103,17 +1103,17 @@ public class bike : MonoBehaviour
                 }
                 if (this.hit_B.transform & this.hit_F.transform)
                 {
-                    this.cren = Mathf.Clamp(90f - Mathf.Atan2(this.hit_F.point.x - this.hit_B.point.x, this.hit_F.point.y - this.hit_B.point.y) * 57.29578f, -45f, 45f);
-                    num = (this.hit_B.point.y + this.hit_F.point.y) * 0.5f - Mathf.Sin(this.cren * Mathf.Deg2Rad) * 0.2f;
+                    this.pitch = Mathf.Clamp(90f - Mathf.Atan2(this.hit_F.point.x - this.hit_B.point.x, this.hit_F.point.y - this.hit_B.point.y) * 57.29578f, -45f, 45f);
+                    num = (this.hit_B.point.y + this.hit_F.point.y) * 0.5f - Mathf.Sin(this.pitch * Mathf.Deg2Rad) * 0.2f;
                 }
                 if (this.hit_B.transform & !this.hit_F.transform)
                 {
-                    this.cren = Mathf.Clamp(this.cren - Time.deltaTime * 100f, -45f, 45f);
+                    this.pitch = Mathf.Clamp(this.pitch - Time.deltaTime * 100f, -45f, 45f);
                     if (!this.on_land)
                     {
-                        this.cren = this.hit_B.normal.x * -90f;
+                        this.pitch = this.hit_B.normal.x * -90f;
                     }
-                    num = this.hit_B.point.y + Mathf.Sin(this.cren * Mathf.Deg2Rad) * 0.3f;
+                    num = this.hit_B.point.y + Mathf.Sin(this.pitch * Mathf.Deg2Rad) * 0.3f;
                 }
                 if ((this.hit_B.transform && !this.hit_F.transform && this.hit_B.transform.gameObject.name != "gaz_crash") || (!this.hit_B.transform && this.hit_F.transform && this.hit_F.transform.gameObject.name != "gaz_crash"))
                 {
@@ -1125,17 +1125,17 @@ public class bike : MonoBehaviour
                 }
                 if (!this.hit_B.transform & this.hit_F.transform)
                 {
-                    this.cren = Mathf.Clamp(this.cren + Time.deltaTime * 100f, -45f, 45f);
+                    this.pitch = Mathf.Clamp(this.pitch + Time.deltaTime * 100f, -45f, 45f);
                     if (!this.on_land)
                     {
-                        this.cren = this.hit_F.normal.x * -90f;
+                        this.pitch = this.hit_F.normal.x * -90f;
                     }
-                    num = this.hit_F.point.y - Mathf.Sin(this.cren * Mathf.Deg2Rad) * 0.3f;
+                    num = this.hit_F.point.y - Mathf.Sin(this.pitch * Mathf.Deg2Rad) * 0.3f;
                 }
                 if (!this.hit_B.transform && !this.hit_F.transform)
                 {
-                    this.cren = Mathf.Clamp(this.cren - Time.deltaTime * 10f, -45f, 45f);
-                    if (flag && this.cren > 5f)
+                    this.pitch = Mathf.Clamp(this.pitch - Time.deltaTime * 10f, -45f, 45f);
+                    if (flag && this.pitch > 5f)
                     {
                         _S.AU.play_rnd(_S.AU.BIKE.jump);
                     }
@@ -1143,7 +1143,7 @@ public class bike : MonoBehaviour
                 }
                 else
                 {
-                    this.jump = this.cren * (this.cur_movement_speed / this.max_speed) * 0.2f;
+                    this.jump = this.pitch * (this.cur_movement_speed / this.max_speed) * 0.2f;
                     if (!this.on_land)
                     {
                         _S.AU.play_rnd(_S.AU.BIKE.landing);
@@ -1177,9 +1177,9 @@ public class bike : MonoBehaviour
                     // Floating height bobs around -0.3 by ±0.1.
                     num = Mathf.Lerp(base.transform.position.y, -0.3f + Mathf.Sin(Time.time * 5f) * 0.1f, Time.deltaTime * 5f);
                     // The bow lifts with speed: 3 degrees per unit.
-                    this.cren = Mathf.Lerp(this.cren, this.cur_movement_speed * 3f, Time.deltaTime * 10f);
+                    this.pitch = Mathf.Lerp(this.pitch, this.cur_movement_speed * 3f, Time.deltaTime * 10f);
                 }
-                this.bike_angles = Vector3.Lerp(this.bike_angles, new Vector3(0f, this.bike_angles.y, Mathf.Clamp(this.cren + Mathf.Sin(Mathf.Clamp(this.cur_movement_speed * 0.25f - 0.15f, 0f, 1f) * 180f * Mathf.Deg2Rad) * 45f + Mathf.Clamp(this.cur_speed_UP, 0f, 1f) * 45f, -45f, 45f)), Time.deltaTime * 20f);
+                this.bike_angles = Vector3.Lerp(this.bike_angles, new Vector3(0f, this.bike_angles.y, Mathf.Clamp(this.pitch + Mathf.Sin(Mathf.Clamp(this.cur_movement_speed * 0.25f - 0.15f, 0f, 1f) * 180f * Mathf.Deg2Rad) * 45f + Mathf.Clamp(this.cur_speed_UP, 0f, 1f) * 45f, -45f, 45f)), Time.deltaTime * 20f);
                 // The drift wobble also rolls the body, up to ±1 degree per unit of speed.
                 this.body_angles = Vector3.Lerp(this.body_angles, new Vector3(Mathf.Clamp((this.cur_movement_angle - this.movement_angle) * 0.75f, -45f, 45f) + Mathf.Sin(drift * 360f * Mathf.Deg2Rad) * 1f * cur_movement_speed, this.body_angles.y, this.body_angles.z), Time.deltaTime * 15f);
                 this.back_side.transform.localEulerAngles = this.bike_angles;
@@ -1198,7 +1198,7 @@ public class bike : MonoBehaviour
                 {
                     if (this.parachute)
                     {
-                        this.cren = 30f;
+                        this.pitch = 30f;
                     }
                     this.jump = Mathf.Clamp(this.jump - Time.deltaTime * 35f, this.max_falling_speed(), this.max_jumping_speed);
                     base.transform.position += new Vector3(0f, this.jump, 0f) * Time.deltaTime;
