@@ -561,13 +561,13 @@ public class bike : MonoBehaviour
             // under it the bike is lost in the water: splash, weapon dropped, meshes hidden.
             if (base.transform.position.y < -0.5f & this.MeshsOn)
             {
-                bool flag = false;
+                bool lifted = false;
                 if (!this.RB.isKinematic && base.transform.GetComponent<Collider>().enabled && raycastHit.transform)
                 {
-                    flag = true;
+                    lifted = true;
                     base.transform.position = new Vector3(base.transform.position.x, raycastHit.point.y + 0.5f, base.transform.position.z);
                 }
-                if (!flag)
+                if (!lifted)
                 {
                     _S.POOL.add_splash(new Vector3(base.transform.position.x, -0.25f, base.transform.position.z));
                     if (_S.PL.Hero && quavevan.bbike(_S.PL.Hero) == base.gameObject)
@@ -600,7 +600,7 @@ public class bike : MonoBehaviour
                 {
                     this.set_autodrift(true);
                 }
-                bool flag2 = false;
+                bool drift_state = false;
                 // The one-shot drift kick needs the bike almost settled on its lane angle (under 5
                 // degrees off) and the speed inside a narrow window: above 0.2 and below 0.3 of
                 // max_speed. At max 5.5 that is 1.1 to 1.65, which only holds briefly while
@@ -632,7 +632,7 @@ public class bike : MonoBehaviour
                         // direction of movement_angle's sign and feeds the sine wobble of the bike
                         // angle.
                         this.drift = Mathf.Repeat(this.drift + Mathf.Clamp(this.movement_angle, -1f, 1f) * Time.deltaTime, 1f);
-                        flag2 = true;
+                        drift_state = true;
                     }
                 }
                 else
@@ -647,10 +647,10 @@ public class bike : MonoBehaviour
                 // contact.
                 this.hit_B = default(RaycastHit);
                 this.hit_F = default(RaycastHit);
-                float num = -5f;
+                float ride_height = -5f;
                 if (this.on_land)
                 {
-                    if (!flag2)
+                    if (!drift_state)
                     {
                         // Normal steering turns toward movement_angle at turn_speed degrees per
                         // second. On oil (instability) this is cut by up to half: instability 0.1
@@ -684,32 +684,32 @@ public class bike : MonoBehaviour
                 // The applied boost follows speed_UP smoothly and is limited to ±0.75, so forward
                 // speed ranges from 0.25x to 1.75x.
                 this.cur_speed_UP = Mathf.Clamp(Mathf.Lerp(this.cur_speed_UP, this.speed_UP, Time.deltaTime * 5f), -0.75f, 0.75f);
-                float num2 = this.cur_movement_speed;
+                float old_speed = this.cur_movement_speed;
                 // The bike accelerates (or brakes, when disabled or under a parachute) at 5 units
                 // per second². From rest it reaches the default 5.5 in 1.1 s.
                 this.cur_movement_speed = Mathf.Clamp(this.cur_movement_speed + Time.deltaTime * 5f * (float)this.movement_enable_sign(), 0f, this.max_speed);
                 // The start sound plays only on the frame speed leaves zero and only when the
                 // shared audio cool-down is idle. This prevents overlapping start sounds.
-                if (num2 == 0f & this.cur_movement_speed > 0f & _S.AU.bike_start_cull_down == 0f)
+                if (old_speed == 0f & this.cur_movement_speed > 0f & _S.AU.bike_start_cull_down == 0f)
                 {
                     _S.AU.play(_S.AU.BIKE.start);
                     _S.AU.bike_start_cull_down = 1f;
                 }
-                float num3 = this.movement_angle;
-                if (flag2)
+                float target_angle = this.movement_angle;
+                if (drift_state)
                 {
-                    num3 *= 1.75f;
+                    target_angle *= 1.75f;
                 }
-                if (!flag2)
+                if (!drift_state)
                 {
                     // Target yaw: the lane angle plus a ±10 degree drift wobble plus an oil
                     // wobble. The oil wobble grows with speed up to 6 units (±36 degrees at full
                     // oil amplitude).
-                    this.cur_bike_angle = Mathf.Lerp(this.cur_bike_angle, num3 + Mathf.Sin(this.drift * 360f * Mathf.Deg2Rad) * 10f + Mathf.Sin(this.instability * 6f) * 6f * Mathf.Clamp(this.cur_movement_speed, 0f, 6f), Time.deltaTime * 10f);
+                    this.cur_bike_angle = Mathf.Lerp(this.cur_bike_angle, target_angle + Mathf.Sin(this.drift * 360f * Mathf.Deg2Rad) * 10f + Mathf.Sin(this.instability * 6f) * 6f * Mathf.Clamp(this.cur_movement_speed, 0f, 6f), Time.deltaTime * 10f);
                 }
                 else
                 {
-                    this.cur_bike_angle = Mathf.Lerp(this.cur_bike_angle, num3 + Mathf.Sin(this.drift * 360f * Mathf.Deg2Rad) * 2f * Mathf.Clamp(this.cur_movement_speed, 0f, 6f), Time.deltaTime * 10f);
+                    this.cur_bike_angle = Mathf.Lerp(this.cur_bike_angle, target_angle + Mathf.Sin(this.drift * 360f * Mathf.Deg2Rad) * 2f * Mathf.Clamp(this.cur_movement_speed, 0f, 6f), Time.deltaTime * 10f);
                 }
                 if (this.drift_hold > 0.2f & this.cur_movement_speed < this.max_speed - 0.5f)
                 {
@@ -770,7 +770,7 @@ public class bike : MonoBehaviour
                     this.pitch = Mathf.Clamp(90f - Mathf.Atan2(this.hit_F.point.x - this.hit_B.point.x, this.hit_F.point.y - this.hit_B.point.y) * 57.29578f, -45f, 45f);
                     // Ride height is the mean of both contacts, lowered slightly when nose-up (0.2
                     // · sin pitch) so the pivot sits on the slope.
-                    num = (this.hit_B.point.y + this.hit_F.point.y) * 0.5f - Mathf.Sin(this.pitch * Mathf.Deg2Rad) * 0.2f;
+                    ride_height = (this.hit_B.point.y + this.hit_F.point.y) * 0.5f - Mathf.Sin(this.pitch * Mathf.Deg2Rad) * 0.2f;
                 }
                 if (this.hit_B.transform & !this.hit_F.transform)
                 {
@@ -781,7 +781,7 @@ public class bike : MonoBehaviour
                     {
                         this.pitch = this.hit_B.normal.x * -90f;
                     }
-                    num = this.hit_B.point.y + Mathf.Sin(this.pitch * Mathf.Deg2Rad) * 0.3f;
+                    ride_height = this.hit_B.point.y + Mathf.Sin(this.pitch * Mathf.Deg2Rad) * 0.3f;
                 }
                 if (!this.hit_B.transform & this.hit_F.transform)
                 {
@@ -790,7 +790,7 @@ public class bike : MonoBehaviour
                     {
                         this.pitch = this.hit_F.normal.x * -90f;
                     }
-                    num = this.hit_F.point.y - Mathf.Sin(this.pitch * Mathf.Deg2Rad) * 0.3f;
+                    ride_height = this.hit_F.point.y - Mathf.Sin(this.pitch * Mathf.Deg2Rad) * 0.3f;
                 }
                 // With exactly one end grounded (except on gaz_crash) the bike drifts sideways,
                 // depending on how the ends differ in z. With both ends grounded or both airborne
@@ -810,7 +810,7 @@ public class bike : MonoBehaviour
                         this.hit_B.point = new Vector3(this.back_side.transform.position.x, 0f, this.back_side.transform.position.z);
                         this.hit_F.point = new Vector3(this.front_side.transform.position.x, 0f, this.front_side.transform.position.z);
                         this.pitch = Mathf.Clamp(90f - Mathf.Atan2(this.hit_F.point.x - this.hit_B.point.x, this.hit_F.point.y - this.hit_B.point.y) * 57.29578f, -45f, 45f);
-                        num = (this.hit_B.point.y + this.hit_F.point.y) * 0.5f - Mathf.Sin(this.pitch * Mathf.Deg2Rad) * 0.2f;
+                        ride_height = (this.hit_B.point.y + this.hit_F.point.y) * 0.5f - Mathf.Sin(this.pitch * Mathf.Deg2Rad) * 0.2f;
                         this.on_land = true;
                         // Take-off speed comes from the slope: pitch 45 at full speed gives 9,
                         // which the air step then clamps to max_jumping_speed (7).
@@ -844,29 +844,29 @@ public class bike : MonoBehaviour
                     // last slope touched.
                     this.jump = this.pitch * (this.cur_movement_speed / this.max_speed) * 0.2f;
                 }
-                float num4 = 1f;
+                float throttle = 1f;
                 if (!this.movement_enable)
                 {
-                    num4 = 0f;
+                    throttle = 0f;
                 }
                 // Visual tilt: pitch plus a speed wheelie of sin(clamp(v·0.25 − 0.15)·180)·45.
                 // This is zero up to v = 0.6, peaks at v = 2.6 and is zero again from v = 4.6, so
                 // it shows only while accelerating. A boost adds up to 45 on top, and the whole
                 // tilt is clamped to ±45.
-                this.bike_angles = Vector3.Lerp(this.bike_angles, new Vector3(0f, this.bike_angles.y, Mathf.Clamp(this.pitch + Mathf.Sin(Mathf.Clamp(Mathf.Clamp(this.cur_movement_speed, 0f, 5.5f) * 0.25f - 0.15f, 0f, 1f) * 180f * Mathf.Deg2Rad) * 45f * num4 + Mathf.Clamp(this.cur_speed_UP, 0f, 1f) * 45f, -45f, 45f)), Time.deltaTime * 20f);
+                this.bike_angles = Vector3.Lerp(this.bike_angles, new Vector3(0f, this.bike_angles.y, Mathf.Clamp(this.pitch + Mathf.Sin(Mathf.Clamp(Mathf.Clamp(this.cur_movement_speed, 0f, 5.5f) * 0.25f - 0.15f, 0f, 1f) * 180f * Mathf.Deg2Rad) * 45f * throttle + Mathf.Clamp(this.cur_speed_UP, 0f, 1f) * 45f, -45f, 45f)), Time.deltaTime * 20f);
                 this.body_angles = Vector3.Lerp(this.body_angles, new Vector3(Mathf.Clamp((this.cur_movement_angle - this.movement_angle) * 0.75f, -45f, 45f), this.body_angles.y, this.body_angles.z), Time.deltaTime * 15f);
                 this.back_side.transform.localEulerAngles = this.bike_angles;
                 this.root_body.transform.localEulerAngles = this.body_angles;
                 // The forward step is 0.9 per unit of speed along x. The sideways step comes from
                 // the heading, the monocucle offset and a drift push. The drift push grows with
                 // drift_hold but fades out between drift_hold 1.8 and 3.8.
-                Vector3 b = new Vector3(0.9f, 0f, this.monocucle - this.cur_movement_angle * 0.02f + Mathf.Clamp(this.movement_angle, -1f, 1f) * 0.12f * this.drift_hold * (1f - Mathf.Clamp01(this.drift_hold * 0.5f - 0.9f))) * Time.deltaTime * this.cur_movement_speed * (1f + this.cur_speed_UP);
-                base.transform.position += b;
+                Vector3 step = new Vector3(0.9f, 0f, this.monocucle - this.cur_movement_angle * 0.02f + Mathf.Clamp(this.movement_angle, -1f, 1f) * 0.12f * this.drift_hold * (1f - Mathf.Clamp01(this.drift_hold * 0.5f - 0.9f))) * Time.deltaTime * this.cur_movement_speed * (1f + this.cur_speed_UP);
+                base.transform.position += step;
                 // On land the height is forced to the contact height. Any parachute is released,
                 // since landing ends the glide.
                 if (this.on_land)
                 {
-                    base.transform.position = new Vector3(base.transform.position.x, num, base.transform.position.z);
+                    base.transform.position = new Vector3(base.transform.position.x, ride_height, base.transform.position.z);
                     if (this.parachute)
                     {
                         this.parachute.transform.parent = null;
@@ -885,28 +885,28 @@ public class bike : MonoBehaviour
                     }
                 }
                 this.bike_velocity = new Vector3(0.9f, this.jump * 0.1f, -this.cur_movement_angle * 0.02f) * this.cur_movement_speed;
-                bool flag3 = false;
-                bool flag4 = false;
+                bool front_wall = false;
+                bool back_wall = false;
                 // A wall hit by the front end is the one that costs a life or crashes. A back-end
                 // wall hit only pushes the bike off the wall.
                 if ((this.hit_F.transform && this.hit_F.transform.name == "wall") || (this.hit_F.transform && this.hit_F.transform.name == "wall_hit"))
                 {
                     if (this.hit_F.transform.gameObject.tag != "crash_fall")
                     {
-                        flag3 = true;
+                        front_wall = true;
                     }
                 }
                 if ((this.hit_B.transform && this.hit_B.transform.name == "wall") || (this.hit_B.transform && this.hit_B.transform.name == "wall_hit"))
                 {
                     if (this.hit_B.transform.gameObject.tag != "crash_fall")
                     {
-                        flag4 = true;
+                        back_wall = true;
                     }
                 }
-                if (flag3 || flag4)
+                if (front_wall || back_wall)
                 {
                     MonoBehaviour.print("////////////bike: crash trigger");
-                    if (flag3 && !this.god)
+                    if (front_wall && !this.god)
                     {
                         // The hero uses a spare life when one is left, and any bike in its blink
                         // cool-down absorbs the hit. Otherwise the bike crashes.
