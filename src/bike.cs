@@ -184,8 +184,8 @@ public class bike : MonoBehaviour
             // a respawn), all segments snap to the bike instead of streaking across.
             if (this.hold_trail == 1)
             {
-                Vector3 vector = this.boat_wave[0].POS - new Vector3(base.transform.position.x, -0.25f, base.transform.position.z);
-                if (vector.magnitude > 2f)
+                Vector3 wake_gap = this.boat_wave[0].POS - new Vector3(base.transform.position.x, -0.25f, base.transform.position.z);
+                if (wake_gap.magnitude > 2f)
                 {
                     for (int i = 0; i < 9; i++)
                     {
@@ -1003,7 +1003,7 @@ public class bike : MonoBehaviour
                 {
                     this.movement_enable = false;
                 }
-                bool on_land = this.on_land;
+                bool was_on_land = this.on_land;
                 if (Input.GetKeyDown("space") & _S.PL.temp_hotkeys)
                 {
                     this.set_autodrift(true);
@@ -1034,16 +1034,16 @@ public class bike : MonoBehaviour
                     this.drift_hold = Mathf.Clamp(this.drift_hold - Time.deltaTime * 25f, -0.3f, 10f);
                     this.drift = Mathf.Lerp(this.drift, 0f, Time.deltaTime * 10f);
                 }
-                bool flag = false;
+                bool was_touching = false;
                 // Records whether either end touched last frame. The jump sound below uses it
                 // because on_land is overwritten by floating.
                 if (this.hit_B.transform || this.hit_F.transform)
                 {
-                    flag = true;
+                    was_touching = true;
                 }
                 this.hit_B = default(RaycastHit);
                 this.hit_F = default(RaycastHit);
-                float num = -5f;
+                float ride_height = -5f;
                 if (this.on_land)
                 {
                     if (!drift_state)
@@ -1071,27 +1071,27 @@ public class bike : MonoBehaviour
                     this.speed_UP = Mathf.Clamp(this.speed_UP + Time.deltaTime, -1f, 0f);
                 }
                 this.cur_speed_UP = Mathf.Clamp(Mathf.Lerp(this.cur_speed_UP, this.speed_UP, Time.deltaTime * 5f), -0.75f, 0.75f);
-                float num2 = this.cur_movement_speed;
+                float old_speed = this.cur_movement_speed;
                 this.cur_movement_speed = Mathf.Clamp(this.cur_movement_speed + Time.deltaTime * 5f * (float)this.movement_enable_sign(), 0f, this.max_speed);
-                if (num2 == 0f & this.cur_movement_speed > 0f & _S.AU.bike_start_cull_down == 0f)
+                if (old_speed == 0f & this.cur_movement_speed > 0f & _S.AU.bike_start_cull_down == 0f)
                 {
                     _S.AU.play(_S.AU.BIKE.start);
                     _S.AU.bike_start_cull_down = 1f;
                 }
-                float num3 = this.movement_angle;
+                float target_angle = this.movement_angle;
                 if (drift_state)
                 {
-                    num3 *= 1.75f;
+                    target_angle *= 1.75f;
                 }
                 if (!drift_state)
                 {
-                    this.cur_bike_angle = Mathf.Lerp(this.cur_bike_angle, num3 + Mathf.Sin(this.drift * 360f * Mathf.Deg2Rad) * 10f, Time.deltaTime * 10f);
+                    this.cur_bike_angle = Mathf.Lerp(this.cur_bike_angle, target_angle + Mathf.Sin(this.drift * 360f * Mathf.Deg2Rad) * 10f, Time.deltaTime * 10f);
                 }
                 else
                 {
                     // The drifting boat turns slowly (2.5 per second) toward a quarter of the
                     // drift angle.
-                    this.cur_bike_angle = Mathf.Lerp(this.cur_bike_angle, num3 * 0.25f + Mathf.Sin(this.drift * 360f * Mathf.Deg2Rad) * 0.5f * this.cur_movement_speed, Time.deltaTime * 2.5f);
+                    this.cur_bike_angle = Mathf.Lerp(this.cur_bike_angle, target_angle * 0.25f + Mathf.Sin(this.drift * 360f * Mathf.Deg2Rad) * 0.5f * this.cur_movement_speed, Time.deltaTime * 2.5f);
                 }
                 base.transform.eulerAngles = new Vector3(0f, this.cur_bike_angle, 0f);
                 Physics.Raycast(this.front_side.transform.position + new Vector3(0f, 0.75f, 0f), -Vector3.up, out this.hit_F, this.ray_length());
@@ -1104,7 +1104,7 @@ public class bike : MonoBehaviour
                 if (this.hit_B.transform & this.hit_F.transform)
                 {
                     this.pitch = Mathf.Clamp(90f - Mathf.Atan2(this.hit_F.point.x - this.hit_B.point.x, this.hit_F.point.y - this.hit_B.point.y) * 57.29578f, -45f, 45f);
-                    num = (this.hit_B.point.y + this.hit_F.point.y) * 0.5f - Mathf.Sin(this.pitch * Mathf.Deg2Rad) * 0.2f;
+                    ride_height = (this.hit_B.point.y + this.hit_F.point.y) * 0.5f - Mathf.Sin(this.pitch * Mathf.Deg2Rad) * 0.2f;
                 }
                 if (this.hit_B.transform & !this.hit_F.transform)
                 {
@@ -1113,7 +1113,7 @@ public class bike : MonoBehaviour
                     {
                         this.pitch = this.hit_B.normal.x * -90f;
                     }
-                    num = this.hit_B.point.y + Mathf.Sin(this.pitch * Mathf.Deg2Rad) * 0.3f;
+                    ride_height = this.hit_B.point.y + Mathf.Sin(this.pitch * Mathf.Deg2Rad) * 0.3f;
                 }
                 if ((this.hit_B.transform && !this.hit_F.transform && this.hit_B.transform.gameObject.name != "gaz_crash") || (!this.hit_B.transform && this.hit_F.transform && this.hit_F.transform.gameObject.name != "gaz_crash"))
                 {
@@ -1130,12 +1130,12 @@ public class bike : MonoBehaviour
                     {
                         this.pitch = this.hit_F.normal.x * -90f;
                     }
-                    num = this.hit_F.point.y - Mathf.Sin(this.pitch * Mathf.Deg2Rad) * 0.3f;
+                    ride_height = this.hit_F.point.y - Mathf.Sin(this.pitch * Mathf.Deg2Rad) * 0.3f;
                 }
                 if (!this.hit_B.transform && !this.hit_F.transform)
                 {
                     this.pitch = Mathf.Clamp(this.pitch - Time.deltaTime * 10f, -45f, 45f);
-                    if (flag && this.pitch > 5f)
+                    if (was_touching && this.pitch > 5f)
                     {
                         _S.AU.play_rnd(_S.AU.BIKE.jump);
                     }
@@ -1150,18 +1150,18 @@ public class bike : MonoBehaviour
                     }
                     this.on_land = true;
                 }
-                Vector3 vector = new Vector3(0.9f, 0f, this.monocucle - this.cur_movement_angle * 0.02f + Mathf.Clamp(this.movement_angle, -1f, 1f) * 0.12f * this.drift_hold * (1f - Mathf.Clamp01(this.drift_hold * 0.5f - 0.9f))) * Time.deltaTime * this.cur_movement_speed * (1f + this.cur_speed_UP);
+                Vector3 step = new Vector3(0.9f, 0f, this.monocucle - this.cur_movement_angle * 0.02f + Mathf.Clamp(this.movement_angle, -1f, 1f) * 0.12f * this.drift_hold * (1f - Mathf.Clamp01(this.drift_hold * 0.5f - 0.9f))) * Time.deltaTime * this.cur_movement_speed * (1f + this.cur_speed_UP);
                 // Below -0.2 an airborne boat counts as floating. Only on the first frame after
                 // being airborne does it splash, lose a quarter of its speed and possibly reset a
                 // far-off wake.
                 if (!this.on_land && base.transform.position.y <= -0.2f)
                 {
-                    if (!on_land)
+                    if (!was_on_land)
                     {
-                        _S.POOL.add_splash(new Vector3(base.transform.position.x, -0.25f, base.transform.position.z) + vector.normalized * this.cur_movement_speed * 0.12f);
+                        _S.POOL.add_splash(new Vector3(base.transform.position.x, -0.25f, base.transform.position.z) + step.normalized * this.cur_movement_speed * 0.12f);
                         this.cur_movement_speed *= 0.75f;
-                        Vector3 vector2 = this.boat_wave[0].POS - new Vector3(base.transform.position.x, -0.25f, base.transform.position.z);
-                        if (vector2.magnitude > 2f)
+                        Vector3 wake_gap = this.boat_wave[0].POS - new Vector3(base.transform.position.x, -0.25f, base.transform.position.z);
+                        if (wake_gap.magnitude > 2f)
                         {
                             for (int i = 0; i < 9; i++)
                             {
@@ -1175,7 +1175,7 @@ public class bike : MonoBehaviour
                     this.jump = 0f;
                     this.on_land = true;
                     // Floating height bobs around -0.3 by ±0.1.
-                    num = Mathf.Lerp(base.transform.position.y, -0.3f + Mathf.Sin(Time.time * 5f) * 0.1f, Time.deltaTime * 5f);
+                    ride_height = Mathf.Lerp(base.transform.position.y, -0.3f + Mathf.Sin(Time.time * 5f) * 0.1f, Time.deltaTime * 5f);
                     // The bow lifts with speed: 3 degrees per unit.
                     this.pitch = Mathf.Lerp(this.pitch, this.cur_movement_speed * 3f, Time.deltaTime * 10f);
                 }
@@ -1184,10 +1184,10 @@ public class bike : MonoBehaviour
                 this.body_angles = Vector3.Lerp(this.body_angles, new Vector3(Mathf.Clamp((this.cur_movement_angle - this.movement_angle) * 0.75f, -45f, 45f) + Mathf.Sin(drift * 360f * Mathf.Deg2Rad) * 1f * cur_movement_speed, this.body_angles.y, this.body_angles.z), Time.deltaTime * 15f);
                 this.back_side.transform.localEulerAngles = this.bike_angles;
                 this.root_body.transform.localEulerAngles = this.body_angles;
-                base.transform.position += vector;
+                base.transform.position += step;
                 if (this.on_land)
                 {
-                    base.transform.position = new Vector3(base.transform.position.x, num, base.transform.position.z);
+                    base.transform.position = new Vector3(base.transform.position.x, ride_height, base.transform.position.z);
                     if (this.parachute)
                     {
                         this.parachute.transform.parent = null;
@@ -1204,25 +1204,25 @@ public class bike : MonoBehaviour
                     base.transform.position += new Vector3(0f, this.jump, 0f) * Time.deltaTime;
                 }
                 this.bike_velocity = new Vector3(0.9f, this.jump * 0.1f, -this.cur_movement_angle * 0.02f) * this.cur_movement_speed;
-                bool flag2 = false;
-                bool flag3 = false;
+                bool front_wall = false;
+                bool back_wall = false;
                 if ((this.hit_F.transform && this.hit_F.transform.name == "wall") || (this.hit_F.transform && this.hit_F.transform.name == "wall_hit"))
                 {
                     if (this.hit_F.transform.gameObject.tag != "crash_fall")
                     {
-                        flag2 = true;
+                        front_wall = true;
                     }
                 }
                 if ((this.hit_B.transform && this.hit_B.transform.name == "wall") || (this.hit_B.transform && this.hit_B.transform.name == "wall_hit"))
                 {
                     if (this.hit_B.transform.gameObject.tag != "crash_fall")
                     {
-                        flag3 = true;
+                        back_wall = true;
                     }
                 }
-                if (flag2 || flag3)
+                if (front_wall || back_wall)
                 {
-                    if (flag2 && !this.god)
+                    if (front_wall && !this.god)
                     {
                         // Same life rule as on ground, but the hero is matched through HeroBikeT.
                         if ((_S.PL.Hero && _S.PL.HeroBikeT.gameObject == base.gameObject && _S.PL.hero_lifes.Count > 0) || this.god_culldown > 0f)
