@@ -1307,28 +1307,28 @@ public class bike : MonoBehaviour
                 {
                     this.movement_enable = false;
                 }
-                angar angar = null;
+                angar hangar = null;
                 if (_S.POOL.flight_mission_angar.gameObject.activeSelf)
                 {
-                    angar = _S.POOL.flight_mission_angar;
+                    hangar = _S.POOL.flight_mission_angar;
                 }
-                float num = this.plane_land;
+                float old_plane_land = this.plane_land;
                 this.plane_land = 0f;
-                if (angar)
+                if (hangar)
                 {
-                    GameObject gameObject = angar.gameObject;
+                    GameObject hangar_go = hangar.gameObject;
                     // Landing progress from the hangar's x distance: 1 within 2.5 units, falling
                     // to 0 at 12.5.
-                    this.plane_land = 1f - Mathf.Clamp01(Mathf.Abs(gameObject.transform.position.x - base.transform.position.x) * 0.1f - 0.25f);
+                    this.plane_land = 1f - Mathf.Clamp01(Mathf.Abs(hangar_go.transform.position.x - base.transform.position.x) * 0.1f - 0.25f);
                     // Reaching full landing more than 1.5 off the hangar in z blows the plane up.
-                    if (Mathf.Abs(base.transform.position.z - gameObject.transform.position.z) > 1.5f && this.plane_land > 0.99f)
+                    if (Mathf.Abs(base.transform.position.z - hangar_go.transform.position.z) > 1.5f && this.plane_land > 0.99f)
                     {
                         _S.POOL.add_bang(base.transform.position, true, false);
                         this.show_meshs(false);
                     }
                 }
                 // The landing sound plays only on the frame approach begins.
-                if (num == 0f && this.plane_land > 0f)
+                if (old_plane_land == 0f && this.plane_land > 0f)
                 {
                     _S.AU.play(_S.AU.BIKE.plane_landing);
                 }
@@ -1354,24 +1354,24 @@ public class bike : MonoBehaviour
                 {
                     GameObject[] array = this.wing_trails;
                     int i = 0;
-                    int num2 = array.Length;
-                    while (i < num2)
+                    int count = array.Length;
+                    while (i < count)
                     {
-                        GameObject gameObject2 = array[i];
-                        if (gameObject2.transform.childCount == 0)
+                        GameObject wing = array[i];
+                        if (wing.transform.childCount == 0)
                         {
                             // A wing trail spawns on the outer wing when turning more than 15
                             // degrees off the lane.
-                            if (Mathf.Abs(this.cur_movement_angle - this.movement_angle) > 15f && ((gameObject2.transform.localPosition.y > 0f && this.movement_angle < 0f) || (gameObject2.transform.localPosition.y < 0f && this.movement_angle > 0f)))
+                            if (Mathf.Abs(this.cur_movement_angle - this.movement_angle) > 15f && ((wing.transform.localPosition.y > 0f && this.movement_angle < 0f) || (wing.transform.localPosition.y < 0f && this.movement_angle > 0f)))
                             {
-                                GameObject gameObject3 = UnityEngine.Object.Instantiate(_S.IC.effects.wing_trail, default(Vector3), Quaternion.Euler(0f, base.transform.eulerAngles.y + 180f, 0f)) as GameObject;
-                                gameObject3.transform.parent = gameObject2.transform;
-                                gameObject3.transform.localPosition = default(Vector3);
+                                GameObject trail = UnityEngine.Object.Instantiate(_S.IC.effects.wing_trail, default(Vector3), Quaternion.Euler(0f, base.transform.eulerAngles.y + 180f, 0f)) as GameObject;
+                                trail.transform.parent = wing.transform;
+                                trail.transform.localPosition = default(Vector3);
                             }
                         }
-                        else if ((gameObject2.transform.localPosition.y < 0f && this.movement_angle < 0f) || (gameObject2.transform.localPosition.y > 0f && this.movement_angle > 0f) || Mathf.Abs(this.cur_movement_angle - this.movement_angle) < 5f)
+                        else if ((wing.transform.localPosition.y < 0f && this.movement_angle < 0f) || (wing.transform.localPosition.y > 0f && this.movement_angle > 0f) || Mathf.Abs(this.cur_movement_angle - this.movement_angle) < 5f)
                         {
-                            gameObject2.transform.GetChild(0).parent = null;
+                            wing.transform.GetChild(0).parent = null;
                         }
                         i++;
                     }
@@ -1380,7 +1380,7 @@ public class bike : MonoBehaviour
                 {
                     this.set_autodrift(true);
                 }
-                bool flag = false;
+                bool drift_state = false;
                 if (!_S.NUI.pause && Mathf.Abs(this.movement_angle - this.cur_movement_angle) < 5f && _S.PL.Hero && _S.PL.controlable && _S.PL.Hero_biker.bike == base.gameObject && Input.GetMouseButton(0) && this.cur_movement_speed + this.max_speed * 0.8f > this.max_speed && this.cur_movement_speed + this.max_speed * 0.7f < this.max_speed)
                 {
                     this.drift_hold = 10f;
@@ -1396,7 +1396,7 @@ public class bike : MonoBehaviour
                     if (this.drift_hold >= 1f)
                     {
                         this.drift = Mathf.Repeat(this.drift + Mathf.Clamp(this.movement_angle, -1f, 1f) * Time.deltaTime, 1f);
-                        flag = true;
+                        drift_state = true;
                     }
                 }
                 else
@@ -1404,7 +1404,7 @@ public class bike : MonoBehaviour
                     this.drift_hold = Mathf.Clamp(this.drift_hold - Time.deltaTime * 25f, -0.3f, 10f);
                     this.drift = Mathf.Lerp(this.drift, 0f, Time.deltaTime * 10f);
                 }
-                if (!flag)
+                if (!drift_state)
                 {
                     this.cur_movement_angle = Mathf.Clamp(this.cur_movement_angle + Time.deltaTime * this.turn_speed * (float)this.cur_move_ang_move_ang_sign(), -45f, 45f);
                 }
@@ -1429,20 +1429,20 @@ public class bike : MonoBehaviour
                 }
                 this.cur_speed_UP = Mathf.Clamp(Mathf.Lerp(this.cur_speed_UP, this.speed_UP, Time.deltaTime * 5f), -0.75f, 0.75f);
                 this.cur_movement_speed = Mathf.Clamp(this.cur_movement_speed + Time.deltaTime * 5f * (float)this.movement_enable_sign(), 0f, this.max_speed);
-                float num3 = this.movement_angle;
-                if (!flag)
+                float target_angle = this.movement_angle;
+                if (!drift_state)
                 {
-                    this.cur_bike_angle = Mathf.Lerp(this.cur_bike_angle, num3 + Mathf.Sin(this.drift * 360f * Mathf.Deg2Rad) * 10f, Time.deltaTime * 2.5f);
+                    this.cur_bike_angle = Mathf.Lerp(this.cur_bike_angle, target_angle + Mathf.Sin(this.drift * 360f * Mathf.Deg2Rad) * 10f, Time.deltaTime * 2.5f);
                 }
                 else
                 {
-                    this.cur_bike_angle = Mathf.Lerp(this.cur_bike_angle, num3 * 0.2f + Mathf.Cos(this.drift * 360f * Mathf.Deg2Rad) * 2f * this.cur_movement_speed, Time.deltaTime * 2.5f);
+                    this.cur_bike_angle = Mathf.Lerp(this.cur_bike_angle, target_angle * 0.2f + Mathf.Cos(this.drift * 360f * Mathf.Deg2Rad) * 2f * this.cur_movement_speed, Time.deltaTime * 2.5f);
                 }
                 // The root never yaws in the air. The heading only shows through body roll and
                 // sideways motion.
                 base.transform.eulerAngles = new Vector3(0f, 0f, 0f);
                 this.bike_angles = Vector3.Lerp(this.bike_angles, new Vector3(0f, this.bike_angles.y, Mathf.Clamp(Mathf.Clamp01(this.plane_land - 0.5f) * 90f, 0f, 25f)), Time.deltaTime * 10f);
-                if (!flag)
+                if (!drift_state)
                 {
                     this.body_angles = Vector3.Lerp(this.body_angles, new Vector3(Mathf.Clamp(-this.movement_angle, -45f, 45f) * (1f - this.plane_land) + Mathf.Sin(Time.time * 360f * Mathf.Deg2Rad) * this.cur_movement_speed * (1f - this.plane_land), this.body_angles.y, this.body_angles.z), Time.deltaTime * 5f);
                 }
@@ -1454,8 +1454,8 @@ public class bike : MonoBehaviour
                 this.root_body.transform.localEulerAngles = this.body_angles;
                 // Closer to landing, the sideways motion is damped down to 35% (at plane_land
                 // 0.325 and above). The drift push fades between drift_hold 3 and 4.
-                Vector3 b = new Vector3(0.9f, 0f, (1f - Mathf.Clamp(this.plane_land * 2f, 0f, 0.65f)) * 2f * -this.cur_movement_angle * 0.02f + (1f - Mathf.Clamp(this.plane_land * 2f, 0f, 0.65f)) * Mathf.Clamp(this.movement_angle, -1f, 1f) * 0.12f * (1f - Mathf.Clamp01(this.drift_hold - 3f))) * Time.deltaTime * this.cur_movement_speed * (1f + this.cur_speed_UP);
-                base.transform.position += b;
+                Vector3 step = new Vector3(0.9f, 0f, (1f - Mathf.Clamp(this.plane_land * 2f, 0f, 0.65f)) * 2f * -this.cur_movement_angle * 0.02f + (1f - Mathf.Clamp(this.plane_land * 2f, 0f, 0.65f)) * Mathf.Clamp(this.movement_angle, -1f, 1f) * 0.12f * (1f - Mathf.Clamp01(this.drift_hold - 3f))) * Time.deltaTime * this.cur_movement_speed * (1f + this.cur_speed_UP);
+                base.transform.position += step;
                 // Altitude comes entirely from the landing curve at the current landing progress.
                 base.transform.position = new Vector3(base.transform.position.x, _S.PL.plane_landing.Evaluate(this.plane_land), base.transform.position.z);
                 this.bike_velocity = new Vector3(0.9f, 0f, -this.cur_movement_angle * 0.02f) * this.cur_movement_speed;
