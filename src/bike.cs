@@ -70,8 +70,7 @@ public class bike : MonoBehaviour
         // lift makes sure the rays miss the ground that frame.
         _S.PL.Hero_bike.jump = 50f;
         _S.PL.Hero_bike.pitch = 35f;
-        Transform heroBikeT = _S.PL.HeroBikeT;
-        heroBikeT.position += new Vector3(0f, 0.2f, 0f);
+        _S.PL.HeroBikeT.position += new Vector3(0f, 0.2f, 0f);
         _S.PL.Hero_bike.on_land = false;
     }
 
@@ -111,8 +110,7 @@ public class bike : MonoBehaviour
         int num = meshs.Length;
         while (i < num)
         {
-            GameObject obj = meshs[i];
-            obj.GetComponent<MeshRenderer>().material.SetColor("_TintColor", white);
+            meshs[i].GetComponent<MeshRenderer>().material.SetColor("_TintColor", white);
             i++;
         }
         // Resets the tint to plain white on the bike meshes and on the rider found by
@@ -157,8 +155,7 @@ public class bike : MonoBehaviour
             int num = meshs.Length;
             while (i < num)
             {
-                GameObject obj = meshs[i];
-                obj.GetComponent<MeshRenderer>().material.SetColor("_TintColor", white);
+                meshs[i].GetComponent<MeshRenderer>().material.SetColor("_TintColor", white);
                 i++;
             }
             GameObject gameObject = quavevan.bbiker(base.gameObject);
@@ -498,12 +495,11 @@ public class bike : MonoBehaviour
         // Distance along x to the nearest ene_target ahead of the bike. 10000 stands for no target
         // ahead, which keeps firing off.
         float num3 = 10000f;
-        GameObject[] array2 = array;
         int j = 0;
-        int num4 = array2.Length;
+        int num4 = array.Length;
         while (j < num4)
         {
-            GameObject gameObject = array2[j];
+            GameObject gameObject = array[j];
             if (base.transform.position.x < gameObject.transform.position.x & gameObject.transform.position.x - base.transform.position.x < num3)
             {
                 num3 = gameObject.transform.position.x - base.transform.position.x;
@@ -1484,8 +1480,7 @@ public class bike : MonoBehaviour
         int num = meshs.Length;
         while (i < num)
         {
-            GameObject gameObject = meshs[i];
-            MeshRenderer component = gameObject.GetComponent<MeshRenderer>();
+            MeshRenderer component = meshs[i].GetComponent<MeshRenderer>();
             if (component)
             {
                 component.enabled = enabled;
@@ -1536,7 +1531,7 @@ public class bike : MonoBehaviour
                     component.biker_do = biker._biker_do.crash;
                     component.biker_crash_timer = 0f;
                     component.biker_angvelocity = new Vector3(UnityEngine.Random.Range(-1f, 1f), UnityEngine.Random.Range(-1f, 1f), UnityEngine.Random.Range(-1f, 1f)) * 2f;
-                    component.biker_euler = transform.transform.eulerAngles;
+                    component.biker_euler = transform.eulerAngles;
                     transform.position += new Vector3(0f, 0.2f, 0f);
                     transform.parent = null;
                     Rigidbody component2 = component.phus_ball.GetComponent<Rigidbody>();
