@@ -107,18 +107,18 @@ public class bike : MonoBehaviour
         Color white = Color.white;
         GameObject[] meshs = this.Meshs;
         int i = 0;
-        int num = meshs.Length;
-        while (i < num)
+        int count = meshs.Length;
+        while (i < count)
         {
             meshs[i].GetComponent<MeshRenderer>().material.SetColor("_TintColor", white);
             i++;
         }
         // Resets the tint to plain white on the bike meshes and on the rider found by
         // quavevan.bbiker, ending the blink at once.
-        GameObject gameObject = quavevan.bbiker(base.gameObject);
-        if (gameObject)
+        GameObject rider = quavevan.bbiker(base.gameObject);
+        if (rider)
         {
-            gameObject.GetComponent<biker>().MeshR.material.SetColor("_TintColor", white);
+            rider.GetComponent<biker>().MeshR.material.SetColor("_TintColor", white);
         }
     }
 
@@ -135,33 +135,33 @@ public class bike : MonoBehaviour
                 // the default color on the next frame.
                 this.god_culldown = 0f;
             }
-            Color white = Color.white;
+            Color tint = Color.white;
             // Blink phase for the invulnerability flicker. god_culldown falls by 0.4 per second,
             // so the sine argument moves 1200 degrees per second, about 3.3 on/off cycles per
             // second. Each cycle spends half its time in culldown_color and half in white.
             if (Mathf.Sin(this.god_culldown * 3000f * Mathf.Deg2Rad) > 0f)
             {
-                white = this.culldown_color;
+                tint = this.culldown_color;
             }
             // culldown_color is reset to white*3 (r == 3), which does not pass this test. Only a
             // color brighter than that replaces the blink with a steady glow that follows
             // cur_speed_UP: 1x white at no speed-up, up to 3x from cur_speed_UP 0.2.
             if (this.culldown_color.r > 3f)
             {
-                white = Color.white * (1f + 2f * Mathf.Clamp01(this.cur_speed_UP * 5f));
+                tint = Color.white * (1f + 2f * Mathf.Clamp01(this.cur_speed_UP * 5f));
             }
             GameObject[] meshs = this.Meshs;
             int i = 0;
-            int num = meshs.Length;
-            while (i < num)
+            int count = meshs.Length;
+            while (i < count)
             {
-                meshs[i].GetComponent<MeshRenderer>().material.SetColor("_TintColor", white);
+                meshs[i].GetComponent<MeshRenderer>().material.SetColor("_TintColor", tint);
                 i++;
             }
-            GameObject gameObject = quavevan.bbiker(base.gameObject);
-            if (gameObject)
+            GameObject rider = quavevan.bbiker(base.gameObject);
+            if (rider)
             {
-                gameObject.GetComponent<biker>().MeshR.material.SetColor("_TintColor", white);
+                rider.GetComponent<biker>().MeshR.material.SetColor("_TintColor", tint);
             }
         }
         else
@@ -238,21 +238,21 @@ public class bike : MonoBehaviour
         // Dirt needs the trail hold to be over and no speed-up fire attached.
         if (this.hold_trail <= 0 & !this.cur_speed_up_fire)
         {
-            bool flag = false;
+            bool throw_dirt = false;
             if (this.Ttype != bike._Ttype.water)
             {
                 // Ground dirt is thrown only when turning hard (more than 25 degrees off the lane
                 // angle) or boosting.
                 if (this.cur_movement_speed > 0f && (Mathf.Abs(this.cur_movement_angle - this.movement_angle) > 25f || this.cur_speed_UP > 0.1f))
                 {
-                    flag = true;
+                    throw_dirt = true;
                 }
                 // Sliding on ice suppresses dirt entirely.
                 if (this.instability_timer > 0f & this.cur_movement_speed > 0f && _S.LVLS.cur_zone_type == levels.zones_types.ice)
                 {
                     return;
                 }
-                if (flag)
+                if (throw_dirt)
                 {
                     if (this.hit_B.transform)
                     {
@@ -269,7 +269,7 @@ public class bike : MonoBehaviour
             }
             else if (this.cur_movement_speed > 0f)
             {
-                flag = true;
+                throw_dirt = true;
                 if (this.drift_hold > 0.75f & base.transform.position.y < 0f)
                 {
                     // On water the spray is offset 0.3 to the side opposite the yaw sign.
@@ -340,12 +340,12 @@ public class bike : MonoBehaviour
 
     private void control_trails()
     {
-        bool flag = true;
+        bool show = true;
         // Wheel trails are drawn only while the bike sits within 0.1 of y = 0 and is not crashed,
         // held, sliding or boosting.
         if (this.crashed() || base.transform.position.y > 0.1f || base.transform.position.y < -0.1f || this.hold_trail > 0 || this.instability_timer > 0f || this.cur_speed_up_fire)
         {
-            flag = false;
+            show = false;
         }
         // hold_trail counts frames. On water it is also decremented in LateUpdate, so it runs down
         // twice as fast there.
@@ -353,29 +353,29 @@ public class bike : MonoBehaviour
         {
             this.hold_trail--;
         }
-        this.set_trails(flag);
+        this.set_trails(show);
     }
 
     private void set_trails(bool enable)
     {
         bike._wheels[] array = this.wheels;
         int i = 0;
-        int num = array.Length;
-        while (i < num)
+        int count = array.Length;
+        while (i < count)
         {
-            bike._wheels wheels = array[i];
-            if (!wheels.trail & enable & wheels.enable_trail)
+            bike._wheels wheel = array[i];
+            if (!wheel.trail & enable & wheel.enable_trail)
             {
-                GameObject gameObject = UnityEngine.Object.Instantiate(_S.IC.effects.wheel_trail, wheels.GO.transform.position - new Vector3(0f, 0.1f, 0f), Quaternion.identity) as GameObject;
-                wheels.trail = gameObject.transform;
-                wheels.trail.parent = wheels.GO.transform;
+                GameObject trail_go = UnityEngine.Object.Instantiate(_S.IC.effects.wheel_trail, wheel.GO.transform.position - new Vector3(0f, 0.1f, 0f), Quaternion.identity) as GameObject;
+                wheel.trail = trail_go.transform;
+                wheel.trail.parent = wheel.GO.transform;
             }
             // A disabled trail is detached rather than destroyed, so the drawn streak stays in the
             // world.
-            if (wheels.trail && !enable)
+            if (wheel.trail && !enable)
             {
-                wheels.trail.parent = null;
-                wheels.trail = null;
+                wheel.trail.parent = null;
+                wheel.trail = null;
             }
             i++;
         }
@@ -423,7 +423,7 @@ public class bike : MonoBehaviour
             }
             if (this.plane_shot_enable)
             {
-                float num = this.plane_shot_phase;
+                float old_phase = this.plane_shot_phase;
                 // One full cycle takes 1 / plane_shot_speed seconds, e.g. 1 s at the default speed
                 // of 1.
                 this.plane_shot_phase += Time.deltaTime * this.plane_shot_speed;
@@ -433,7 +433,7 @@ public class bike : MonoBehaviour
                     // On wrap the previous phase is treated as 0, so thresholds between 0 and the
                     // new phase still count as crossed. This lets gun 0 fire on the wrapping
                     // frame.
-                    num = 0f;
+                    old_phase = 0f;
                 }
                 for (int i = 0; i < this.plane_guns.Length; i++)
                 {
@@ -441,8 +441,8 @@ public class bike : MonoBehaviour
                     // the guns fire in turn, one shot each per cycle. With 4 guns the thresholds
                     // are 0.0025, 0.2525, 0.5025 and 0.7525, and the 0.01 keeps gun 0 above a
                     // phase of exactly 0.
-                    float num2 = ((float)i + 0.01f) / (float)this.plane_guns.Length;
-                    if (num <= num2 && this.plane_shot_phase >= num2)
+                    float threshold = ((float)i + 0.01f) / (float)this.plane_guns.Length;
+                    if (old_phase <= threshold && this.plane_shot_phase >= threshold)
                     {
                         _S.POOL.add_plane_shot_trail(new Vector3(this.plane_guns[i].transform.position.x, 0f, this.plane_guns[i].transform.position.z), this.plane_guns[i].transform.eulerAngles);
                     }
@@ -491,25 +491,25 @@ public class bike : MonoBehaviour
         }
         // Every frame looks up all tagged targets, so the cost grows with the number of live
         // targets.
-        GameObject[] array = GameObject.FindGameObjectsWithTag("ene_target");
+        GameObject[] targets = GameObject.FindGameObjectsWithTag("ene_target");
         // Distance along x to the nearest ene_target ahead of the bike. 10000 stands for no target
         // ahead, which keeps firing off.
-        float num3 = 10000f;
+        float nearest_ahead = 10000f;
         int j = 0;
-        int num4 = array.Length;
-        while (j < num4)
+        int count = targets.Length;
+        while (j < count)
         {
-            GameObject gameObject = array[j];
-            if (base.transform.position.x < gameObject.transform.position.x & gameObject.transform.position.x - base.transform.position.x < num3)
+            GameObject target = targets[j];
+            if (base.transform.position.x < target.transform.position.x & target.transform.position.x - base.transform.position.x < nearest_ahead)
             {
-                num3 = gameObject.transform.position.x - base.transform.position.x;
+                nearest_ahead = target.transform.position.x - base.transform.position.x;
             }
             // Any target within hit_ene_range in 3D is killed on contact, whatever the mode. Its
             // parent must carry npc_life. death_vel points away from the bike.
-            if ((gameObject.transform.position - base.transform.position).magnitude < this.hit_ene_range)
+            if ((target.transform.position - base.transform.position).magnitude < this.hit_ene_range)
             {
-                gameObject.transform.parent.GetComponent<npc_life>().life = 0f;
-                gameObject.transform.parent.GetComponent<npc_life>().death_vel = (gameObject.transform.position - base.transform.position).normalized;
+                target.transform.parent.GetComponent<npc_life>().life = 0f;
+                target.transform.parent.GetComponent<npc_life>().death_vel = (target.transform.position - base.transform.position).normalized;
             }
             j++;
         }
@@ -519,13 +519,13 @@ public class bike : MonoBehaviour
             {
                 // Hysteresis: firing starts below 12 units to the nearest target ahead and stops
                 // only above 13. This stops the guns toggling every frame at the edge.
-                if (num3 < 12f)
+                if (nearest_ahead < 12f)
                 {
                     this.plane_shot_enable = true;
                     return;
                 }
             }
-            else if (num3 > 13f)
+            else if (nearest_ahead > 13f)
             {
                 this.plane_shot_enable = false;
             }
@@ -1477,13 +1477,13 @@ public class bike : MonoBehaviour
         this.MeshsOn = enabled;
         GameObject[] meshs = this.Meshs;
         int i = 0;
-        int num = meshs.Length;
-        while (i < num)
+        int count = meshs.Length;
+        while (i < count)
         {
-            MeshRenderer component = meshs[i].GetComponent<MeshRenderer>();
-            if (component)
+            MeshRenderer mesh_renderer = meshs[i].GetComponent<MeshRenderer>();
+            if (mesh_renderer)
             {
-                component.enabled = enabled;
+                mesh_renderer.enabled = enabled;
             }
             i++;
         }
@@ -1492,9 +1492,9 @@ public class bike : MonoBehaviour
         {
             this.RB.isKinematic = true;
         }
-        foreach (Transform transform in this.hero_place.transform)
+        foreach (Transform rider in this.hero_place.transform)
         {
-            transform.gameObject.SetActive(enabled);
+            rider.gameObject.SetActive(enabled);
         }
     }
 
@@ -1525,29 +1525,29 @@ public class bike : MonoBehaviour
                     _S.NUI.open_dead_screen();
                 }
                 // A copy of the list: each rider is unparented below, which would shift the rest.
-                foreach (Transform transform in this.hero_place.transform.Cast<Transform>().ToArray())
+                foreach (Transform rider_t in this.hero_place.transform.Cast<Transform>().ToArray())
                 {
-                    biker component = transform.GetComponent<biker>();
-                    component.biker_do = biker._biker_do.crash;
-                    component.biker_crash_timer = 0f;
-                    component.biker_angvelocity = new Vector3(UnityEngine.Random.Range(-1f, 1f), UnityEngine.Random.Range(-1f, 1f), UnityEngine.Random.Range(-1f, 1f)) * 2f;
-                    component.biker_euler = transform.eulerAngles;
-                    transform.position += new Vector3(0f, 0.2f, 0f);
-                    transform.parent = null;
-                    Rigidbody component2 = component.phus_ball.GetComponent<Rigidbody>();
-                    component.phus_ball.gameObject.SetActive(true);
-                    component.phus_ball.transform.position = transform.position + new Vector3(0f, 0.15f, 0f);
-                    component2.position = transform.position + new Vector3(0f, 0.15f, 0f);
-                    component2.rotation = Quaternion.identity;
-                    component2.angularVelocity = new Vector3(UnityEngine.Random.Range(-1f, 1f), UnityEngine.Random.Range(-1f, 1f), UnityEngine.Random.Range(-1f, 1f)) * 20f;
+                    biker rider = rider_t.GetComponent<biker>();
+                    rider.biker_do = biker._biker_do.crash;
+                    rider.biker_crash_timer = 0f;
+                    rider.biker_angvelocity = new Vector3(UnityEngine.Random.Range(-1f, 1f), UnityEngine.Random.Range(-1f, 1f), UnityEngine.Random.Range(-1f, 1f)) * 2f;
+                    rider.biker_euler = rider_t.eulerAngles;
+                    rider_t.position += new Vector3(0f, 0.2f, 0f);
+                    rider_t.parent = null;
+                    Rigidbody ball = rider.phus_ball.GetComponent<Rigidbody>();
+                    rider.phus_ball.gameObject.SetActive(true);
+                    rider.phus_ball.transform.position = rider_t.position + new Vector3(0f, 0.15f, 0f);
+                    ball.position = rider_t.position + new Vector3(0f, 0.15f, 0f);
+                    ball.rotation = Quaternion.identity;
+                    ball.angularVelocity = new Vector3(UnityEngine.Random.Range(-1f, 1f), UnityEngine.Random.Range(-1f, 1f), UnityEngine.Random.Range(-1f, 1f)) * 20f;
                     // Riders are thrown with the bike's velocity plus 5 upward.
-                    component2.velocity = veloc + new Vector3(0f, 5f, 0f);
+                    ball.velocity = veloc + new Vector3(0f, 5f, 0f);
                     if (this.Ttype == bike._Ttype.air)
                     {
-                        component2.velocity = veloc + new Vector3(0f, 5f, 0f);
+                        ball.velocity = veloc + new Vector3(0f, 5f, 0f);
                     }
-                    component.phus_ball.gameObject.SetActive(true);
-                    transform.GetComponent<Animation>().Play("crash_falling");
+                    rider.phus_ball.gameObject.SetActive(true);
+                    rider_t.GetComponent<Animation>().Play("crash_falling");
                 }
             }
             // The collider becomes solid before physics takes over, so the wreck collides instead
@@ -1568,20 +1568,20 @@ public class bike : MonoBehaviour
     private void control_wheels()
     {
         // Front wheels steer by 1.5x the heading error, clamped to ±35 degrees.
-        float num = (this.movement_angle - this.cur_movement_angle) * 1.5f;
-        if (num > 35f)
+        float steer = (this.movement_angle - this.cur_movement_angle) * 1.5f;
+        if (steer > 35f)
         {
-            num = 35f;
+            steer = 35f;
         }
-        if (num < -35f)
+        if (steer < -35f)
         {
-            num = -35f;
+            steer = -35f;
         }
         for (int i = 0; i < this.wheels.Length; i++)
         {
             if (this.wheels[i].type == bike.wheel_type.avto_turn)
             {
-                this.wheels[i].GO.transform.localEulerAngles = new Vector3(this.wheels[i].GO.transform.localEulerAngles.x, num, this.wheels[i].GO.transform.localEulerAngles.z);
+                this.wheels[i].GO.transform.localEulerAngles = new Vector3(this.wheels[i].GO.transform.localEulerAngles.x, steer, this.wheels[i].GO.transform.localEulerAngles.z);
             }
         }
     }
@@ -1606,16 +1606,16 @@ public class bike : MonoBehaviour
         this.hero_place.transform.position = base.transform.position;
         this.hero_place.transform.eulerAngles = base.transform.eulerAngles;
         this.hero_place.transform.parent = this.root_body.transform;
-        int num = 0;
-        int num2 = this.wheels.Length;
-        while (num < num2)
+        int i = 0;
+        int count = this.wheels.Length;
+        while (i < count)
         {
             // Car wheels are moved under back_side so they tilt with the chassis.
-            if (this.wheels[num].type == bike.wheel_type.avto || this.wheels[num].type == bike.wheel_type.avto_prts || this.wheels[num].type == bike.wheel_type.avto_turn)
+            if (this.wheels[i].type == bike.wheel_type.avto || this.wheels[i].type == bike.wheel_type.avto_prts || this.wheels[i].type == bike.wheel_type.avto_turn)
             {
-                this.wheels[num].GO.transform.parent = this.back_side.transform;
+                this.wheels[i].GO.transform.parent = this.back_side.transform;
             }
-            num++;
+            i++;
         }
     }
 
@@ -1641,9 +1641,9 @@ public class bike : MonoBehaviour
         }
         if (this.Ttype != bike._Ttype.air)
         {
-            GameObject gameObject = UnityEngine.Object.Instantiate(_S.IC.specials.bike_reflect, base.transform.position, Quaternion.identity) as GameObject;
-            gameObject.GetComponent<npc_reflect>().obj = this.bike_body.transform;
-            gameObject.GetComponent<npc_reflect>().scale_source = base.transform;
+            GameObject reflect = UnityEngine.Object.Instantiate(_S.IC.specials.bike_reflect, base.transform.position, Quaternion.identity) as GameObject;
+            reflect.GetComponent<npc_reflect>().obj = this.bike_body.transform;
+            reflect.GetComponent<npc_reflect>().scale_source = base.transform;
         }
     }
 
