@@ -441,7 +441,7 @@ public class bike : MonoBehaviour
                     // the guns fire in turn, one shot each per cycle. With 4 guns the thresholds
                     // are 0.0025, 0.2525, 0.5025 and 0.7525, and the 0.01 keeps gun 0 above a
                     // phase of exactly 0.
-                    float threshold = ((float)i + 0.01f) / (float)this.plane_guns.Length;
+                    float threshold = (i + 0.01f) / this.plane_guns.Length;
                     if (old_phase <= threshold && this.plane_shot_phase >= threshold)
                     {
                         _S.POOL.add_plane_shot_trail(new Vector3(this.plane_guns[i].transform.position.x, 0f, this.plane_guns[i].transform.position.z), this.plane_guns[i].transform.eulerAngles);
@@ -651,7 +651,7 @@ public class bike : MonoBehaviour
                         // Normal steering turns toward movement_angle at turn_speed degrees per
                         // second. On oil (instability) this is cut by up to half: instability 0.1
                         // or more halves the rate.
-                        this.cur_movement_angle = Mathf.Clamp(this.cur_movement_angle + Time.deltaTime * this.turn_speed * (float)this.cur_move_ang_move_ang_sign() * (1f - Mathf.Clamp(this.instability * 5f, 0f, 0.5f)), -45f, 45f);
+                        this.cur_movement_angle = Mathf.Clamp(this.cur_movement_angle + Time.deltaTime * this.turn_speed * this.cur_move_ang_move_ang_sign() * (1f - Mathf.Clamp(this.instability * 5f, 0f, 0.5f)), -45f, 45f);
                     }
                     else
                     {
@@ -683,7 +683,7 @@ public class bike : MonoBehaviour
                 float old_speed = this.cur_movement_speed;
                 // The bike accelerates (or brakes, when disabled or under a parachute) at 5 units
                 // per second². From rest it reaches the default 5.5 in 1.1 s.
-                this.cur_movement_speed = Mathf.Clamp(this.cur_movement_speed + Time.deltaTime * 5f * (float)this.movement_enable_sign(), 0f, this.max_speed);
+                this.cur_movement_speed = Mathf.Clamp(this.cur_movement_speed + Time.deltaTime * 5f * this.movement_enable_sign(), 0f, this.max_speed);
                 // The start sound plays only on the frame speed leaves zero and only when the
                 // shared audio cool-down is idle. This prevents overlapping start sounds.
                 if (old_speed == 0f & this.cur_movement_speed > 0f & _S.AU.bike_start_cull_down == 0f)
@@ -1044,7 +1044,7 @@ public class bike : MonoBehaviour
                 {
                     if (!drift_state)
                     {
-                        this.cur_movement_angle = Mathf.Clamp(this.cur_movement_angle + Time.deltaTime * this.turn_speed * (float)this.cur_move_ang_move_ang_sign(), -45f, 45f);
+                        this.cur_movement_angle = Mathf.Clamp(this.cur_movement_angle + Time.deltaTime * this.turn_speed * this.cur_move_ang_move_ang_sign(), -45f, 45f);
                     }
                     else
                     {
@@ -1068,7 +1068,7 @@ public class bike : MonoBehaviour
                 }
                 this.cur_speed_UP = Mathf.Clamp(Mathf.Lerp(this.cur_speed_UP, this.speed_UP, Time.deltaTime * 5f), -0.75f, 0.75f);
                 float old_speed = this.cur_movement_speed;
-                this.cur_movement_speed = Mathf.Clamp(this.cur_movement_speed + Time.deltaTime * 5f * (float)this.movement_enable_sign(), 0f, this.max_speed);
+                this.cur_movement_speed = Mathf.Clamp(this.cur_movement_speed + Time.deltaTime * 5f * this.movement_enable_sign(), 0f, this.max_speed);
                 if (old_speed == 0f & this.cur_movement_speed > 0f & _S.AU.bike_start_cull_down == 0f)
                 {
                     _S.AU.play(_S.AU.BIKE.start);
@@ -1402,7 +1402,7 @@ public class bike : MonoBehaviour
                 }
                 if (!drift_state)
                 {
-                    this.cur_movement_angle = Mathf.Clamp(this.cur_movement_angle + Time.deltaTime * this.turn_speed * (float)this.cur_move_ang_move_ang_sign(), -45f, 45f);
+                    this.cur_movement_angle = Mathf.Clamp(this.cur_movement_angle + Time.deltaTime * this.turn_speed * this.cur_move_ang_move_ang_sign(), -45f, 45f);
                 }
                 else
                 {
@@ -1424,7 +1424,7 @@ public class bike : MonoBehaviour
                     this.speed_UP = Mathf.Clamp(this.speed_UP + Time.deltaTime, -1f, 0f);
                 }
                 this.cur_speed_UP = Mathf.Clamp(Mathf.Lerp(this.cur_speed_UP, this.speed_UP, Time.deltaTime * 5f), -0.75f, 0.75f);
-                this.cur_movement_speed = Mathf.Clamp(this.cur_movement_speed + Time.deltaTime * 5f * (float)this.movement_enable_sign(), 0f, this.max_speed);
+                this.cur_movement_speed = Mathf.Clamp(this.cur_movement_speed + Time.deltaTime * 5f * this.movement_enable_sign(), 0f, this.max_speed);
                 float target_angle = this.movement_angle;
                 if (!drift_state)
                 {

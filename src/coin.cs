@@ -172,7 +172,7 @@ public class coin : MonoBehaviour
         
         var size = new Vector2 (1.0f / uvAnimationTileX, 1.0f / uvAnimationTileY);
         var uIndex = texIndex % uvAnimationTileX;
-        var vIndex = (texIndex / (int)uvAnimationTileX);
+        var vIndex = (texIndex / uvAnimationTileX);
         var offset = new Vector2 (uIndex * size.x, 1.0f - vIndex * size.y - size.y);
         MeshR.material.SetTextureOffset("_MainTex", offset);
         MeshR.material.SetTextureScale("_MainTex", size);           
