@@ -86,14 +86,14 @@ public class bomb : MonoBehaviour {
 	
 	void Update () {
 
-        float re = 0;
+        float pulse = 0;
         if (megabomb)
             {
             // Pulse value from 0 to 1 on unscaled time, so the megabomb keeps flashing during slow
             // motion. Red climbs to 6 and green and blue drop to 0.5 at the peak. It stays 0 for
             // normal bombs.
-            re = (Mathf.Sin(Time.unscaledTime * 10) + 1) * 0.5f;
-            MR.material.SetColor("_TintColor", new Color(1 + re * 5, 1 - re * 0.5f, 1 - re * 0.5f, 1));
+            pulse = (Mathf.Sin(Time.unscaledTime * 10) + 1) * 0.5f;
+            MR.material.SetColor("_TintColor", new Color(1 + pulse * 5, 1 - pulse * 0.5f, 1 - pulse * 0.5f, 1));
             }
 
 
@@ -128,7 +128,7 @@ public class bomb : MonoBehaviour {
 
         float s = transform.localScale.x;
         // Eases toward scale 1, or up to 1.5 with the megabomb pulse.
-        s = Mathf.Lerp(s, 1 + re * 0.5f, Time.unscaledDeltaTime * 10);
+        s = Mathf.Lerp(s, 1 + pulse * 0.5f, Time.unscaledDeltaTime * 10);
         transform.localScale = new Vector3(s, s, s);
 
         // The root only follows camera yaw. The spin goes on child 0, so turning does not disturb
@@ -145,7 +145,7 @@ public class bomb : MonoBehaviour {
 
             // Life before this frame's decrease, used to detect a threshold being crossed exactly
             // once.
-            float _life = life;
+            float old_life = life;
 
             life -= Time.deltaTime;
 
@@ -195,7 +195,7 @@ public class bomb : MonoBehaviour {
                 if (_S.LVLS.cur_zone_type == levels.zones_types.river)
                     {
                     // True only in the frame life passes 1.525, so one splash per bomb.
-                    if (_life >= 1.525f & life <= 1.525f)
+                    if (old_life >= 1.525f & life <= 1.525f)
                         {
                         _S.POOL.add_splash(new Vector3(direct.x, -0.65f, direct.z));
                         }
