@@ -50,12 +50,12 @@ public class shot_place : MonoBehaviour {
         {
             if (_S.PL.Hero.transform.position.x + 10f > this.transform.position.x)
             {
-                float foo = this.transform.localScale.x;
+                float old_scale = this.transform.localScale.x;
                 float sz = Mathf.Clamp01(this.transform.localScale.x + Time.unscaledDeltaTime * 5f);
                 this.transform.localScale = new Vector3(sz, sz, sz);
                 // Fires once, on the frame the scale crosses 0.5 while growing, and only until the
                 // help flag is saved.
-                if (!_S.PL.help.first_shot_place & foo <= 0.5f & sz >= 0.5f)
+                if (!_S.PL.help.first_shot_place & old_scale <= 0.5f & sz >= 0.5f)
                 {
                     _S.NUI.call_plane_girl_str("kiwi_mt08_shot_p", NUI_menu._plane_girl_mode.online_message, NUI_kiwi._Atype.simple);
                     _S.POOL.get_help_arrow(this.transform.position);
@@ -98,16 +98,16 @@ public class shot_place : MonoBehaviour {
             effect_time += Time.unscaledDeltaTime * 0.25f;
 
             _S.PL.shot_target.gameObject.active = true;
-            float special_time = shot_line.Evaluate(effect_time);
-            _S.PL.shot_target.transform.localScale = new Vector3(special_time, special_time, special_time);
+            float scale = shot_line.Evaluate(effect_time);
+            _S.PL.shot_target.transform.localScale = new Vector3(scale, scale, scale);
 
             _S.PL.shot_target.transform.eulerAngles = new Vector3(0, _S.cam_root.transform.eulerAngles.y, 0);
-            Vector3 _S_point = target.position - _S.PL.HeroBikeT.position;
+            Vector3 to_target = target.position - _S.PL.HeroBikeT.position;
             // Aim angle toward the target plus a sine sway of up to 0.45 radians, so the crosshair
             // swings across the target and the tap must be timed.
-            float sin_01 = Mathf.Atan2(_S_point.x, _S_point.z) + Mathf.Sin(((effect_time*360f)*2.5f-60f) * Mathf.Deg2Rad) * 0.45f;
-            Vector3 _S_point2 = _S.PL.HeroBikeT.position + new Vector3(Mathf.Sin(sin_01), 0f, Mathf.Cos(sin_01))*_S_point.magnitude*0.8f;
-            _S.PL.shot_target.transform.position = _S_point2 + _S.cam_root_s.wiev_vec * 10f;
+            float aim_angle = Mathf.Atan2(to_target.x, to_target.z) + Mathf.Sin(((effect_time*360f)*2.5f-60f) * Mathf.Deg2Rad) * 0.45f;
+            Vector3 aim_point = _S.PL.HeroBikeT.position + new Vector3(Mathf.Sin(aim_angle), 0f, Mathf.Cos(aim_angle))*to_target.magnitude*0.8f;
+            _S.PL.shot_target.transform.position = aim_point + _S.cam_root_s.wiev_vec * 10f;
 
 
             _S.PL.Hero_bike.god_culldown = 0.6f;
