@@ -12,8 +12,8 @@ public class npc_reflect : MonoBehaviour
     public Transform scale_source;
     Vector3 offset = new Vector3(0f, 0.2f, 0f);
     float Y_clip = -0.1f;
-    levels.zones_types LZT;
-    bool enabled = true;
+    levels.zones_types zone_type;
+    bool visible = true;
     biker BR;
     bike B;
 
@@ -38,13 +38,13 @@ public class npc_reflect : MonoBehaviour
     {
         offset = new Vector3(0f, 0.2f, 0f);
         Y_clip = 0f;
-        enabled = !(B && B.Ttype == bike._Ttype.air);
-        LZT = _S.LVLS.cur_zone_type;
-        if (LZT == levels.zones_types.air)
+        visible = !(B && B.Ttype == bike._Ttype.air);
+        zone_type = _S.LVLS.cur_zone_type;
+        if (zone_type == levels.zones_types.air)
         {
-            enabled = false;
+            visible = false;
         }
-        if (LZT == levels.zones_types.river)
+        if (zone_type == levels.zones_types.river)
         {
             offset = new Vector3(0f, 0.5f, 0f);
         }
@@ -68,11 +68,11 @@ public class npc_reflect : MonoBehaviour
             }
             if (B && B.Ttype == bike._Ttype.air)
             {
-                enabled = false;
+                visible = false;
             }
 
 
-            if (LZT != _S.LVLS.cur_zone_type)
+            if (zone_type != _S.LVLS.cur_zone_type)
             {
                 set_zone();
             }
@@ -85,7 +85,7 @@ public class npc_reflect : MonoBehaviour
             // The negative Y scale is what flips the child upside down; the positive scale set
             // before it only affects the placement of the child.
             transform.localScale = new Vector3(W, -W, W);
-            if (reflect.position.y < Y_clip && enabled) { reflect.gameObject.active = true; }
+            if (reflect.position.y < Y_clip && visible) { reflect.gameObject.active = true; }
             // The 150-unit push along the view vector moves the copy deeper without changing where
             // it lands on screen.
             reflect.position -= _S.cam_root_s.wiev_vec * 150f;

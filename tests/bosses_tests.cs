@@ -216,7 +216,7 @@ public class bosses_tests {
 		// back on the ground, the rider's reflection is shown again
 		Host.Frames(30);
 		npc_reflect mirror = Array.Find(UnityEngine.Object.FindObjectsOfType<npc_reflect>(), r => r.obj == _S.PL.Hero.transform);
-		Assert.True(get<bool>(mirror, "enabled"));
+		Assert.True(get<bool>(mirror, "visible"));
 		Assert.Empty(Host.errors);
 	}
 	[Fact]
