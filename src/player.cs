@@ -727,17 +727,17 @@ public class player : MonoBehaviour
 				// The first heart follows the hero at a height clamped to 0..10 plus 0.25. The
 				// following hearts each chase the heart before them at full level speed, which
 				// forms a trail.
-				Vector3 Try = new Vector3(Hero.transform.position.x, Mathf.Clamp((Hero.transform.position.y), 0, 10), Hero.transform.position.z) + new Vector3(0, 0.25f, 0);
-				if(Try.y > 10)
+				Vector3 target = new Vector3(Hero.transform.position.x, Mathf.Clamp((Hero.transform.position.y), 0, 10), Hero.transform.position.z) + new Vector3(0, 0.25f, 0);
+				if(target.y > 10)
 				{
-					Try = new Vector3(Try.x, 0, Try.z);
+					target = new Vector3(target.x, 0, target.z);
 				}
 				float speed = _S.LVLS.cur_lvl_speed * 0.5f;
 				float size_new = 0.8f;
 				int count_now = hero_lifes.Count;
 				if (i != 0)
 				{
-					Try = hero_lifes[i - 1].transform.position;
+					target = hero_lifes[i - 1].transform.position;
 					speed = _S.LVLS.cur_lvl_speed;
 				}
 				bool not_mirgate_now = false;
@@ -756,24 +756,24 @@ public class player : MonoBehaviour
 						count_now -= 1;
 					}
 				}
-				bool not_if_time_scale = false;
+				bool unscaled_time = false;
 				if (not_mirgate_now == true)
 				{
 					if (i == 0 && count_now != hero_lifes.Count && (Hero_shield_active <= 0))
 					{
 						//farme only for heart_origin size
-						not_if_time_scale = true;
+						unscaled_time = true;
 						// The camera root is moved left by 10 to read a world point and then moved
 						// back by the same amount. Both Translate calls must stay paired.
 						_S.cam_root.transform.Translate(Vector3.left * 10);
 						//first heart
 						if (extra_life == true && extra_life_used == false)
 						{
-							Try = _S.cam_root_s.extralife_root.position;
+							target = _S.cam_root_s.extralife_root.position;
 						}
 						else
 						{
-							Try = new Vector3(_S.cam_root.transform.position.x, 6, _S.cam_root.transform.position.z);
+							target = new Vector3(_S.cam_root.transform.position.x, 6, _S.cam_root.transform.position.z);
 						}
 						_S.cam_root.transform.Translate(Vector3.left * -10);
 						speed = 5;
@@ -783,12 +783,12 @@ public class player : MonoBehaviour
 					{
 						//hide
 						float angle = 360 / count_now;
-						Try = new Vector3(Hero.transform.position.x, 1, Hero.transform.position.z) + new Vector3(Mathf.Sin((Time.time * 50 + i * angle) * Mathf.Deg2Rad), 0, Mathf.Cos((Time.time * 50 + i * angle) * Mathf.Deg2Rad)) * 0.75f;
+						target = new Vector3(Hero.transform.position.x, 1, Hero.transform.position.z) + new Vector3(Mathf.Sin((Time.time * 50 + i * angle) * Mathf.Deg2Rad), 0, Mathf.Cos((Time.time * 50 + i * angle) * Mathf.Deg2Rad)) * 0.75f;
 						speed = 2;
 					}
 				}
 				float delta;
-				if (not_if_time_scale == true)
+				if (unscaled_time == true)
 				{
 					delta = Time.unscaledDeltaTime;
 				}
@@ -796,7 +796,7 @@ public class player : MonoBehaviour
 				{
 					delta = Time.deltaTime;
 				}
-				hero_lifes[i].transform.position = Vector3.Lerp(hero_lifes[i].transform.position, Try, delta * speed);
+				hero_lifes[i].transform.position = Vector3.Lerp(hero_lifes[i].transform.position, target, delta * speed);
 				float size = hero_lifes[i].transform.GetChild(0).localScale.x;
 				size = Mathf.Lerp(size, size_new, delta * 3);
 				hero_lifes[i].transform.GetChild(0).localScale = new Vector3(size, size, size);
@@ -1276,7 +1276,7 @@ public class player : MonoBehaviour
 
 	/// <summary>
 	/// Respawn position is chosen in order: skeleton general, flight hangar, trick save point, a
-	/// nearby turn, the track point, race end clamp, and the last trick. no_missions stops the
+	/// nearby turn, the track point, race end clamp, and the last trick. placed stops the
 	/// later rules once one has applied.
 	/// </summary>
 	public void crash_restart(GameObject _biker, bool shield_on)
@@ -1311,8 +1311,8 @@ public class player : MonoBehaviour
 
 
 		//move on
-		bool no_missions = false;
-		if (_S.LVLS.current_mission && (_S.LVLS.current_mission.GetComponent<mt09_general_skeleton>()) && no_missions == false)
+		bool placed = false;
+		if (_S.LVLS.current_mission && (_S.LVLS.current_mission.GetComponent<mt09_general_skeleton>()) && placed == false)
 		{
 			float xg = _S.POOL.general.transform.position.x;
 			// A respawn inside the general's zone, from 10 units before to 7 after, is pushed to 7
@@ -1322,7 +1322,7 @@ public class player : MonoBehaviour
 			{
 				cam_x = xg + 7;
 			}
-			no_missions = true;
+			placed = true;
 			init_pos = quavevan.way_V3_by_X(cam_x + 2);
 			//sword
 			Vector3 spos = _S.POOL.general.sword.transform.position;
@@ -1331,23 +1331,23 @@ public class player : MonoBehaviour
 				init_pos = new Vector3(init_pos.x, init_pos.y, spos.z + Mathf.Clamp((-spos.z) * 1000, -1, 1) * 2.5f);
 			}
 		}
-		if (_S.LVLS.current_mission && (_S.LVLS.current_mission.GetComponent<mt10_flight>()) && no_missions == false && _S.LVLS.current_mission.GetComponent<mt10_flight>().change_zone_progress == 1)
+		if (_S.LVLS.current_mission && (_S.LVLS.current_mission.GetComponent<mt10_flight>()) && placed == false && _S.LVLS.current_mission.GetComponent<mt10_flight>().change_zone_progress == 1)
 		{
 			init_pos = _S.POOL.flight_mission_angar.transform.position;
 			glow_mission = true;
-			no_missions = true;
+			placed = true;
 		}
-		if (_S.LVLS.current_mission && (_S.LVLS.current_mission.GetComponent<mt03_trick>()) && no_missions == false)
+		if (_S.LVLS.current_mission && (_S.LVLS.current_mission.GetComponent<mt03_trick>()) && placed == false)
 		{
 			mt03_trick mT = _S.LVLS.current_mission.GetComponent<mt03_trick>();
 			if (mT.save_x > 1f)
 			{
 				init_pos = new Vector3(mT.save_x, 0, 0);
-				no_missions = true;
+				placed = true;
 			}
 		}
 
-		if (!no_missions)
+		if (!placed)
 		{
 			gr_pointers_turn_ground[] gr_turn = FindObjectsOfType<gr_pointers_turn_ground>();
 			bool no_turns_found = false;
@@ -1368,7 +1368,7 @@ public class player : MonoBehaviour
 							init_pos = new Vector3(gr.transform.position.x + 12.5f, 0, 0);
 						}
 						print("turn restart");
-						no_missions = true;
+						placed = true;
 						no_turns_found = true;
 						break;
 					}
@@ -1379,7 +1379,7 @@ public class player : MonoBehaviour
 				init_pos = quavevan.way_V3_by_X(cam_x + 2);
 			}
 		}
-		if (_S.LVLS.current_mission && !no_missions)
+		if (_S.LVLS.current_mission && !placed)
 		{
 			mt04_race mr = _S.LVLS.current_mission.GetComponent<mt04_race>();
 			if (mr)
@@ -1387,19 +1387,19 @@ public class player : MonoBehaviour
 				if (cam_x > mr.last_ground_X - 4)
 				{
 					init_pos = quavevan.way_V3_by_X(mr.last_ground_X - 4);
-					no_missions = true;
+					placed = true;
 				}
 			}
 		}
 
 		//mt18 with last mission
-		if (_S.LVLS.last_mission && (_S.LVLS.last_mission.GetComponent<mt03_trick>()) && no_missions == false)
+		if (_S.LVLS.last_mission && (_S.LVLS.last_mission.GetComponent<mt03_trick>()) && placed == false)
 		{
 			mt03_trick mT = _S.LVLS.last_mission.GetComponent<mt03_trick>();
 			if (mT.save_x > 1f && init_pos.x < mT.save_x)
 			{
 				init_pos = quavevan.way_V3_by_X(mT.save_x);
-				no_missions = true;
+				placed = true;
 			}
 		}
 		// The z of the track 2 units ahead is used to start heading toward the path. If the spawn
