@@ -44,7 +44,7 @@ public class bike : MonoBehaviour
     internal float drift_hold;
     internal bool auto_drift;
     public bike._boat_wave[] boat_wave;
-    private float boatF;
+    private float rudder_swing;
     public GameObject boat_rul;
     public float hit_ene_range = 1f;
     public float movement_angle = -45f;
@@ -175,8 +175,8 @@ public class bike : MonoBehaviour
         if (this.Ttype == bike._Ttype.water)
         {
             // The rudder swing eases toward the steering error and follows it at 10 per second.
-            this.boatF = Mathf.Lerp(this.boatF, this.movement_angle - this.cur_movement_angle, Time.deltaTime * 10f);
-            this.boat_rul.transform.localPosition = new Vector3(0.725f - this.bike_angles.z * 0.0125f - Mathf.Abs(this.boatF * 0.002f), 0.2f, this.boatF * 0.008f);
+            this.rudder_swing = Mathf.Lerp(this.rudder_swing, this.movement_angle - this.cur_movement_angle, Time.deltaTime * 10f);
+            this.boat_rul.transform.localPosition = new Vector3(0.725f - this.bike_angles.z * 0.0125f - Mathf.Abs(this.rudder_swing * 0.002f), 0.2f, this.rudder_swing * 0.008f);
             // hold_trail == 1 is the last held frame. If the wake is over 2 units away (e.g. after
             // a respawn), all segments snap to the bike instead of streaking across.
             if (this.hold_trail == 1)
