@@ -39,13 +39,13 @@ public class speed_up_long : MonoBehaviour {
         speed_up_prts.active = false;
         speed_down_prts.active = false;
         sc = 0;
-        foreach (Transform PP in CHS)
+        foreach (Transform chevron in CHS)
         {
-            Mat = PP.GetComponent<MeshRenderer>().material;
+            Mat = chevron.GetComponent<MeshRenderer>().material;
             // Tint is the pad colour scaled by 3.5, so channels above 1 brighten the shader tint.
             if (!speed_down) { Mat.SetColor("_TintColor", UP * 3.5f); }
             else { Mat.SetColor("_TintColor", DOWN * 3.5f); }
-            PP.transform.localScale = Vector3.zero;
+            chevron.transform.localScale = Vector3.zero;
         }
 
     }
@@ -55,12 +55,12 @@ public class speed_up_long : MonoBehaviour {
         // TT2 cycles 0..1 every 1.33 seconds at this rate but nothing below reads it.
         float TT2 = Mathf.Repeat(Time.time * 0.75f, 1);
 
-        foreach (Transform PP in CHS)
+        foreach (Transform chevron in CHS)
         {
             // sc can go negative while fading out; Berp01 gets that value as is, so the chevron
             // scale follows whatever Berp01 returns below zero.
-            float GG = quavevan.Berp01(sc) * 1.15f;
-            PP.transform.localScale = new Vector3(GG, GG, GG);
+            float scale = quavevan.Berp01(sc) * 1.15f;
+            chevron.transform.localScale = new Vector3(scale, scale, scale);
 
 
         }
