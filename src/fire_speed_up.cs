@@ -3,7 +3,7 @@ using UnityEngine;
 public class fire_speed_up : MonoBehaviour {
 	internal	bike	HB;
 	GameObject	camera;
-	float YZ;
+	float yaw;
 	internal float	offset;
 	public SkinnedMeshRenderer[]	SMR;
 	public ParticleSystem	PS;
@@ -46,9 +46,9 @@ public class fire_speed_up : MonoBehaviour {
 			pos= Vector3.Lerp(pos, sp_pos, Time.deltaTime*5);
 			// The trail point stays between 2 and 0.1 units behind the bike on x.
 			pos = new Vector3(Mathf.Clamp(pos.x, HB.transform.position.x-2, HB.transform.position.x-0.1f), pos.y, pos.z);
-			YZ = Mathf.Lerp(YZ,HB.movement_angle,Time.deltaTime*15);
+			yaw = Mathf.Lerp(yaw,HB.movement_angle,Time.deltaTime*15);
 			transform.position = sp_pos;
-			transform.eulerAngles = new Vector3(0,YZ,0);
+			transform.eulerAngles = new Vector3(0,yaw,0);
 			trail.position = pos;
 			trail.LookAt(HB.transform.position);
 			trail.eulerAngles-=new Vector3(90,90,0);
