@@ -11,7 +11,7 @@ public class bike_collider : MonoBehaviour
     {
        
         bike B = transform.parent.parent.GetComponent<bike>();
-        GameObject BB = transform.parent.parent.gameObject;
+        GameObject bike_go = transform.parent.parent.gameObject;
         if (other.gameObject.tag == "crash_fall" && !B.crashed())
         {
             print("bike_collider: crash_fall trigger");
@@ -49,17 +49,17 @@ public class bike_collider : MonoBehaviour
                 // Each smashed wall raises speed_UP by 1, capped at 2, and resets cur_speed_UP.
                 B.cur_speed_UP = 0f; B.speed_UP = Mathf.Clamp(B.speed_UP + 1f, 0f, 2f);
                 
-                if (quavevan.bbiker(BB) == _S.PL.Hero)
+                if (quavevan.bbiker(bike_go) == _S.PL.Hero)
                 {
                     if (_S.LVLS) { if (_S.LVLS.current_mission) { if (_S.LVLS.current_mission.GetComponent<mt06_bonus>())
                     {
                         _S.NUI.elements.indicators[0].press_this();
 
-                            mt06_bonus MMM = _S.LVLS.current_mission.GetComponent<mt06_bonus>();
-                            MMM.cur_wall++;
+                            mt06_bonus bonus = _S.LVLS.current_mission.GetComponent<mt06_bonus>();
+                            bonus.cur_wall++;
                             // The bonus shot is prepared only while more than two walls remain
                             // before need_wall; with 15, that is up to wall 12.
-                            if (MMM.cur_wall < MMM.need_wall - 2f) { _S.PC.prepare_shot("bonus"); }
+                            if (bonus.cur_wall < bonus.need_wall - 2f) { _S.PC.prepare_shot("bonus"); }
 
                         }
                     } } 
