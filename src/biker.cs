@@ -609,17 +609,17 @@ public class biker : MonoBehaviour
 	
 		// The bike is kept 1.75 units from anything hit straight ahead or behind along world Z;
 		// other directions are not checked.
-		float yard_mesh = 1.75f;
+		float gap = 1.75f;
 		
 		RaycastHit hit;
-		if (Physics.Raycast(bike.transform.position, new Vector3(0, 0, 1).normalized, out hit, yard_mesh))
+		if (Physics.Raycast(bike.transform.position, new Vector3(0, 0, 1).normalized, out hit, gap))
 		{
-			bike.transform.position = hit.point - new Vector3(0, 0, yard_mesh);
+			bike.transform.position = hit.point - new Vector3(0, 0, gap);
 		}
 		
-		if (Physics.Raycast(bike.transform.position, new Vector3(0, 0, -1).normalized, out hit, yard_mesh))
+		if (Physics.Raycast(bike.transform.position, new Vector3(0, 0, -1).normalized, out hit, gap))
 		{
-			bike.transform.position = hit.point + new Vector3(0, 0, yard_mesh);
+			bike.transform.position = hit.point + new Vector3(0, 0, gap);
 		}
 	
 	
