@@ -23,13 +23,13 @@ public class air_box_2 : MonoBehaviour {
 	
 	private float minY;
 	
-	internal float RA;
+	internal float spin;
 	
 	void Start () {
 		if (water)
 			water.active = false;
 	
-		RA = Random.Range(-100,100f);
+		spin = Random.Range(-100,100f);
 	}
 
 	void Update () {
@@ -44,7 +44,7 @@ public class air_box_2 : MonoBehaviour {
 				transform.position-= new Vector3(0,3.5f,0)*Time.deltaTime;
 				root.localEulerAngles = new Vector3(270+Mathf.Sin(Time.time*5f)*5,0,0);
 				
-				transform.eulerAngles+=new Vector3(0,RA,0)*Time.deltaTime;
+				transform.eulerAngles+=new Vector3(0,spin,0)*Time.deltaTime;
 
 				// On reaching ground level the parachute is detached and the crate is levelled.
 				if (minY > transform.position.y)
