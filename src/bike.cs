@@ -551,17 +551,17 @@ public class bike : MonoBehaviour
     {
         if (this.Ttype == bike._Ttype.ground)
         {
-            RaycastHit raycastHit;
-            Physics.Raycast(base.transform.position + new Vector3(0f, 10f, 0f), -Vector3.up, out raycastHit, 20f);
+            RaycastHit ground_hit;
+            Physics.Raycast(base.transform.position + new Vector3(0f, 10f, 0f), -Vector3.up, out ground_hit, 20f);
             // Below -0.5 a live bike with ground under it is lifted 0.5 above it. With nothing
             // under it the bike is lost in the water: splash, weapon dropped, meshes hidden.
             if (base.transform.position.y < -0.5f & this.MeshsOn)
             {
                 bool lifted = false;
-                if (!this.RB.isKinematic && base.transform.GetComponent<Collider>().enabled && raycastHit.transform)
+                if (!this.RB.isKinematic && base.transform.GetComponent<Collider>().enabled && ground_hit.transform)
                 {
                     lifted = true;
-                    base.transform.position = new Vector3(base.transform.position.x, raycastHit.point.y + 0.5f, base.transform.position.z);
+                    base.transform.position = new Vector3(base.transform.position.x, ground_hit.point.y + 0.5f, base.transform.position.z);
                 }
                 if (!lifted)
                 {
@@ -1348,12 +1348,12 @@ public class bike : MonoBehaviour
                 }
                 if (this.wing_trails.Length > 0)
                 {
-                    GameObject[] array = this.wing_trails;
+                    GameObject[] wings = this.wing_trails;
                     int i = 0;
-                    int count = array.Length;
+                    int count = wings.Length;
                     while (i < count)
                     {
-                        GameObject wing = array[i];
+                        GameObject wing = wings[i];
                         if (wing.transform.childCount == 0)
                         {
                             // A wing trail spawns on the outer wing when turning more than 15
