@@ -25,7 +25,7 @@ public class bike : MonoBehaviour
     public float instability;
     public float instability_timer;
     internal GameObject parachute;
-    internal float cren;
+    internal float pitch;
     public bike._wheels[] wheels;
     private float monocucle;
     private float dirt_timer;
@@ -44,7 +44,7 @@ public class bike : MonoBehaviour
     internal float drift_hold;
     internal bool auto_drift;
     public bike._boat_wave[] boat_wave;
-    private float boatF;
+    private float rudder_swing;
     public GameObject boat_rul;
     public float hit_ene_range = 1f;
     public float movement_angle = -45f;
@@ -69,9 +69,8 @@ public class bike : MonoBehaviour
         // Forces a jump: vertical speed 50 (clamped to 7 on the next air step), nose-up 35. A 0.2
         // lift makes sure the rays miss the ground that frame.
         _S.PL.Hero_bike.jump = 50f;
-        _S.PL.Hero_bike.cren = 35f;
-        Transform heroBikeT = _S.PL.HeroBikeT;
-        heroBikeT.position += new Vector3(0f, 0.2f, 0f);
+        _S.PL.Hero_bike.pitch = 35f;
+        _S.PL.HeroBikeT.position += new Vector3(0f, 0.2f, 0f);
         _S.PL.Hero_bike.on_land = false;
     }
 
@@ -108,19 +107,18 @@ public class bike : MonoBehaviour
         Color white = Color.white;
         GameObject[] meshs = this.Meshs;
         int i = 0;
-        int num = meshs.Length;
-        while (i < num)
+        int count = meshs.Length;
+        while (i < count)
         {
-            GameObject obj = meshs[i];
-            obj.GetComponent<MeshRenderer>().material.SetColor("_TintColor", white);
+            meshs[i].GetComponent<MeshRenderer>().material.SetColor("_TintColor", white);
             i++;
         }
         // Resets the tint to plain white on the bike meshes and on the rider found by
         // quavevan.bbiker, ending the blink at once.
-        GameObject gameObject = quavevan.bbiker(base.gameObject);
-        if (gameObject)
+        GameObject rider = quavevan.bbiker(base.gameObject);
+        if (rider)
         {
-            gameObject.GetComponent<biker>().MeshR.material.SetColor("_TintColor", white);
+            rider.GetComponent<biker>().MeshR.material.SetColor("_TintColor", white);
         }
     }
 
@@ -137,34 +135,33 @@ public class bike : MonoBehaviour
                 // the default color on the next frame.
                 this.god_culldown = 0f;
             }
-            Color white = Color.white;
+            Color tint = Color.white;
             // Blink phase for the invulnerability flicker. god_culldown falls by 0.4 per second,
             // so the sine argument moves 1200 degrees per second, about 3.3 on/off cycles per
             // second. Each cycle spends half its time in culldown_color and half in white.
-            if (Mathf.Sin(this.god_culldown * 3000f * 0.0174532924f) > 0f)
+            if (Mathf.Sin(this.god_culldown * 3000f * Mathf.Deg2Rad) > 0f)
             {
-                white = this.culldown_color;
+                tint = this.culldown_color;
             }
             // culldown_color is reset to white*3 (r == 3), which does not pass this test. Only a
             // color brighter than that replaces the blink with a steady glow that follows
             // cur_speed_UP: 1x white at no speed-up, up to 3x from cur_speed_UP 0.2.
             if (this.culldown_color.r > 3f)
             {
-                white = Color.white * (1f + 2f * Mathf.Clamp01(this.cur_speed_UP * 5f));
+                tint = Color.white * (1f + 2f * Mathf.Clamp01(this.cur_speed_UP * 5f));
             }
             GameObject[] meshs = this.Meshs;
             int i = 0;
-            int num = meshs.Length;
-            while (i < num)
+            int count = meshs.Length;
+            while (i < count)
             {
-                GameObject obj = meshs[i];
-                obj.GetComponent<MeshRenderer>().material.SetColor("_TintColor", white);
+                meshs[i].GetComponent<MeshRenderer>().material.SetColor("_TintColor", tint);
                 i++;
             }
-            GameObject gameObject = quavevan.bbiker(base.gameObject);
-            if (gameObject)
+            GameObject rider = quavevan.bbiker(base.gameObject);
+            if (rider)
             {
-                gameObject.GetComponent<biker>().MeshR.material.SetColor("_TintColor", white);
+                rider.GetComponent<biker>().MeshR.material.SetColor("_TintColor", tint);
             }
         }
         else
@@ -178,14 +175,14 @@ public class bike : MonoBehaviour
         if (this.Ttype == bike._Ttype.water)
         {
             // The rudder swing eases toward the steering error and follows it at 10 per second.
-            this.boatF = Mathf.Lerp(this.boatF, this.movement_angle - this.cur_movement_angle, Time.deltaTime * 10f);
-            this.boat_rul.transform.localPosition = new Vector3(0.725f - this.bike_angles.z * 0.0125f - Mathf.Abs(this.boatF * 0.002f), 0.2f, this.boatF * 0.008f);
+            this.rudder_swing = Mathf.Lerp(this.rudder_swing, this.movement_angle - this.cur_movement_angle, Time.deltaTime * 10f);
+            this.boat_rul.transform.localPosition = new Vector3(0.725f - this.bike_angles.z * 0.0125f - Mathf.Abs(this.rudder_swing * 0.002f), 0.2f, this.rudder_swing * 0.008f);
             // hold_trail == 1 is the last held frame. If the wake is over 2 units away (e.g. after
             // a respawn), all segments snap to the bike instead of streaking across.
             if (this.hold_trail == 1)
             {
-                Vector3 vector = this.boat_wave[0].POS - new Vector3(base.transform.position.x, -0.25f, base.transform.position.z);
-                if (vector.magnitude > 2f)
+                Vector3 wake_gap = this.boat_wave[0].POS - new Vector3(base.transform.position.x, -0.25f, base.transform.position.z);
+                if (wake_gap.magnitude > 2f)
                 {
                     for (int i = 0; i < 9; i++)
                     {
@@ -241,21 +238,21 @@ public class bike : MonoBehaviour
         // Dirt needs the trail hold to be over and no speed-up fire attached.
         if (this.hold_trail <= 0 & !this.cur_speed_up_fire)
         {
-            bool flag = false;
+            bool throw_dirt = false;
             if (this.Ttype != bike._Ttype.water)
             {
                 // Ground dirt is thrown only when turning hard (more than 25 degrees off the lane
                 // angle) or boosting.
                 if (this.cur_movement_speed > 0f && (Mathf.Abs(this.cur_movement_angle - this.movement_angle) > 25f || this.cur_speed_UP > 0.1f))
                 {
-                    flag = true;
+                    throw_dirt = true;
                 }
                 // Sliding on ice suppresses dirt entirely.
                 if (this.instability_timer > 0f & this.cur_movement_speed > 0f && _S.LVLS.cur_zone_type == levels.zones_types.ice)
                 {
                     return;
                 }
-                if (flag)
+                if (throw_dirt)
                 {
                     if (this.hit_B.transform)
                     {
@@ -272,7 +269,7 @@ public class bike : MonoBehaviour
             }
             else if (this.cur_movement_speed > 0f)
             {
-                flag = true;
+                throw_dirt = true;
                 if (this.drift_hold > 0.75f & base.transform.position.y < 0f)
                 {
                     // On water the spray is offset 0.3 to the side opposite the yaw sign.
@@ -343,12 +340,12 @@ public class bike : MonoBehaviour
 
     private void control_trails()
     {
-        bool flag = true;
+        bool show = true;
         // Wheel trails are drawn only while the bike sits within 0.1 of y = 0 and is not crashed,
         // held, sliding or boosting.
         if (this.crashed() || base.transform.position.y > 0.1f || base.transform.position.y < -0.1f || this.hold_trail > 0 || this.instability_timer > 0f || this.cur_speed_up_fire)
         {
-            flag = false;
+            show = false;
         }
         // hold_trail counts frames. On water it is also decremented in LateUpdate, so it runs down
         // twice as fast there.
@@ -356,29 +353,29 @@ public class bike : MonoBehaviour
         {
             this.hold_trail--;
         }
-        this.set_trails(flag);
+        this.set_trails(show);
     }
 
     private void set_trails(bool enable)
     {
         bike._wheels[] array = this.wheels;
         int i = 0;
-        int num = array.Length;
-        while (i < num)
+        int count = array.Length;
+        while (i < count)
         {
-            bike._wheels wheels = array[i];
-            if (!wheels.trail & enable & wheels.enable_trail)
+            bike._wheels wheel = array[i];
+            if (!wheel.trail & enable & wheel.enable_trail)
             {
-                GameObject gameObject = UnityEngine.Object.Instantiate(_S.IC.effects.wheel_trail, wheels.GO.transform.position - new Vector3(0f, 0.1f, 0f), Quaternion.identity) as GameObject;
-                wheels.trail = gameObject.transform;
-                wheels.trail.parent = wheels.GO.transform;
+                GameObject trail_go = UnityEngine.Object.Instantiate(_S.IC.effects.wheel_trail, wheel.GO.transform.position - new Vector3(0f, 0.1f, 0f), Quaternion.identity) as GameObject;
+                wheel.trail = trail_go.transform;
+                wheel.trail.parent = wheel.GO.transform;
             }
             // A disabled trail is detached rather than destroyed, so the drawn streak stays in the
             // world.
-            if (wheels.trail && !enable)
+            if (wheel.trail && !enable)
             {
-                wheels.trail.parent = null;
-                wheels.trail = null;
+                wheel.trail.parent = null;
+                wheel.trail = null;
             }
             i++;
         }
@@ -426,7 +423,7 @@ public class bike : MonoBehaviour
             }
             if (this.plane_shot_enable)
             {
-                float num = this.plane_shot_phase;
+                float old_phase = this.plane_shot_phase;
                 // One full cycle takes 1 / plane_shot_speed seconds, e.g. 1 s at the default speed
                 // of 1.
                 this.plane_shot_phase += Time.deltaTime * this.plane_shot_speed;
@@ -436,7 +433,7 @@ public class bike : MonoBehaviour
                     // On wrap the previous phase is treated as 0, so thresholds between 0 and the
                     // new phase still count as crossed. This lets gun 0 fire on the wrapping
                     // frame.
-                    num = 0f;
+                    old_phase = 0f;
                 }
                 for (int i = 0; i < this.plane_guns.Length; i++)
                 {
@@ -444,8 +441,8 @@ public class bike : MonoBehaviour
                     // the guns fire in turn, one shot each per cycle. With 4 guns the thresholds
                     // are 0.0025, 0.2525, 0.5025 and 0.7525, and the 0.01 keeps gun 0 above a
                     // phase of exactly 0.
-                    float num2 = ((float)i + 0.01f) / (float)this.plane_guns.Length;
-                    if (num <= num2 && this.plane_shot_phase >= num2)
+                    float threshold = (i + 0.01f) / this.plane_guns.Length;
+                    if (old_phase <= threshold && this.plane_shot_phase >= threshold)
                     {
                         _S.POOL.add_plane_shot_trail(new Vector3(this.plane_guns[i].transform.position.x, 0f, this.plane_guns[i].transform.position.z), this.plane_guns[i].transform.eulerAngles);
                     }
@@ -494,26 +491,25 @@ public class bike : MonoBehaviour
         }
         // Every frame looks up all tagged targets, so the cost grows with the number of live
         // targets.
-        GameObject[] array = GameObject.FindGameObjectsWithTag("ene_target");
+        GameObject[] targets = GameObject.FindGameObjectsWithTag("ene_target");
         // Distance along x to the nearest ene_target ahead of the bike. 10000 stands for no target
         // ahead, which keeps firing off.
-        float num3 = 10000f;
-        GameObject[] array2 = array;
+        float nearest_ahead = 10000f;
         int j = 0;
-        int num4 = array2.Length;
-        while (j < num4)
+        int count = targets.Length;
+        while (j < count)
         {
-            GameObject gameObject = array2[j];
-            if (base.transform.position.x < gameObject.transform.position.x & gameObject.transform.position.x - base.transform.position.x < num3)
+            GameObject target = targets[j];
+            if (base.transform.position.x < target.transform.position.x & target.transform.position.x - base.transform.position.x < nearest_ahead)
             {
-                num3 = gameObject.transform.position.x - base.transform.position.x;
+                nearest_ahead = target.transform.position.x - base.transform.position.x;
             }
             // Any target within hit_ene_range in 3D is killed on contact, whatever the mode. Its
             // parent must carry npc_life. death_vel points away from the bike.
-            if ((gameObject.transform.position - base.transform.position).magnitude < this.hit_ene_range)
+            if ((target.transform.position - base.transform.position).magnitude < this.hit_ene_range)
             {
-                gameObject.transform.parent.GetComponent<npc_life>().life = 0f;
-                gameObject.transform.parent.GetComponent<npc_life>().death_vel = (gameObject.transform.position - base.transform.position).normalized;
+                target.transform.parent.GetComponent<npc_life>().life = 0f;
+                target.transform.parent.GetComponent<npc_life>().death_vel = (target.transform.position - base.transform.position).normalized;
             }
             j++;
         }
@@ -523,13 +519,13 @@ public class bike : MonoBehaviour
             {
                 // Hysteresis: firing starts below 12 units to the nearest target ahead and stops
                 // only above 13. This stops the guns toggling every frame at the edge.
-                if (num3 < 12f)
+                if (nearest_ahead < 12f)
                 {
                     this.plane_shot_enable = true;
                     return;
                 }
             }
-            else if (num3 > 13f)
+            else if (nearest_ahead > 13f)
             {
                 this.plane_shot_enable = false;
             }
@@ -555,19 +551,19 @@ public class bike : MonoBehaviour
     {
         if (this.Ttype == bike._Ttype.ground)
         {
-            RaycastHit raycastHit;
-            Physics.Raycast(base.transform.position + new Vector3(0f, 10f, 0f), -Vector3.up, out raycastHit, 20f);
+            RaycastHit ground_hit;
+            Physics.Raycast(base.transform.position + new Vector3(0f, 10f, 0f), -Vector3.up, out ground_hit, 20f);
             // Below -0.5 a live bike with ground under it is lifted 0.5 above it. With nothing
             // under it the bike is lost in the water: splash, weapon dropped, meshes hidden.
             if (base.transform.position.y < -0.5f & this.MeshsOn)
             {
-                bool flag = false;
-                if (!this.RB.isKinematic && base.transform.GetComponent<Collider>().enabled && raycastHit.transform)
+                bool lifted = false;
+                if (!this.RB.isKinematic && base.transform.GetComponent<Collider>().enabled && ground_hit.transform)
                 {
-                    flag = true;
-                    base.transform.position = new Vector3(base.transform.position.x, raycastHit.point.y + 0.5f, base.transform.position.z);
+                    lifted = true;
+                    base.transform.position = new Vector3(base.transform.position.x, ground_hit.point.y + 0.5f, base.transform.position.z);
                 }
-                if (!flag)
+                if (!lifted)
                 {
                     _S.POOL.add_splash(new Vector3(base.transform.position.x, -0.25f, base.transform.position.z));
                     if (_S.PL.Hero && quavevan.bbike(_S.PL.Hero) == base.gameObject)
@@ -600,7 +596,7 @@ public class bike : MonoBehaviour
                 {
                     this.set_autodrift(true);
                 }
-                bool flag2 = false;
+                bool drift_state = false;
                 // The one-shot drift kick needs the bike almost settled on its lane angle (under 5
                 // degrees off) and the speed inside a narrow window: above 0.2 and below 0.3 of
                 // max_speed. At max 5.5 that is 1.1 to 1.65, which only holds briefly while
@@ -632,7 +628,7 @@ public class bike : MonoBehaviour
                         // direction of movement_angle's sign and feeds the sine wobble of the bike
                         // angle.
                         this.drift = Mathf.Repeat(this.drift + Mathf.Clamp(this.movement_angle, -1f, 1f) * Time.deltaTime, 1f);
-                        flag2 = true;
+                        drift_state = true;
                     }
                 }
                 else
@@ -647,15 +643,15 @@ public class bike : MonoBehaviour
                 // contact.
                 this.hit_B = default(RaycastHit);
                 this.hit_F = default(RaycastHit);
-                float num = -5f;
+                float ride_height = -5f;
                 if (this.on_land)
                 {
-                    if (!flag2)
+                    if (!drift_state)
                     {
                         // Normal steering turns toward movement_angle at turn_speed degrees per
                         // second. On oil (instability) this is cut by up to half: instability 0.1
                         // or more halves the rate.
-                        this.cur_movement_angle = Mathf.Clamp(this.cur_movement_angle + Time.deltaTime * this.turn_speed * (float)this.cur_move_ang_move_ang_sign() * (1f - Mathf.Clamp(this.instability * 5f, 0f, 0.5f)), -45f, 45f);
+                        this.cur_movement_angle = Mathf.Clamp(this.cur_movement_angle + Time.deltaTime * this.turn_speed * this.cur_move_ang_move_ang_sign() * (1f - Mathf.Clamp(this.instability * 5f, 0f, 0.5f)), -45f, 45f);
                     }
                     else
                     {
@@ -684,32 +680,32 @@ public class bike : MonoBehaviour
                 // The applied boost follows speed_UP smoothly and is limited to ±0.75, so forward
                 // speed ranges from 0.25x to 1.75x.
                 this.cur_speed_UP = Mathf.Clamp(Mathf.Lerp(this.cur_speed_UP, this.speed_UP, Time.deltaTime * 5f), -0.75f, 0.75f);
-                float num2 = this.cur_movement_speed;
+                float old_speed = this.cur_movement_speed;
                 // The bike accelerates (or brakes, when disabled or under a parachute) at 5 units
                 // per second². From rest it reaches the default 5.5 in 1.1 s.
-                this.cur_movement_speed = Mathf.Clamp(this.cur_movement_speed + Time.deltaTime * 5f * (float)this.movement_enable_sign(), 0f, this.max_speed);
+                this.cur_movement_speed = Mathf.Clamp(this.cur_movement_speed + Time.deltaTime * 5f * this.movement_enable_sign(), 0f, this.max_speed);
                 // The start sound plays only on the frame speed leaves zero and only when the
                 // shared audio cool-down is idle. This prevents overlapping start sounds.
-                if (num2 == 0f & this.cur_movement_speed > 0f & _S.AU.bike_start_cull_down == 0f)
+                if (old_speed == 0f & this.cur_movement_speed > 0f & _S.AU.bike_start_cull_down == 0f)
                 {
                     _S.AU.play(_S.AU.BIKE.start);
                     _S.AU.bike_start_cull_down = 1f;
                 }
-                float num3 = this.movement_angle;
-                if (flag2)
+                float target_angle = this.movement_angle;
+                if (drift_state)
                 {
-                    num3 *= 1.75f;
+                    target_angle *= 1.75f;
                 }
-                if (!flag2)
+                if (!drift_state)
                 {
                     // Target yaw: the lane angle plus a ±10 degree drift wobble plus an oil
                     // wobble. The oil wobble grows with speed up to 6 units (±36 degrees at full
                     // oil amplitude).
-                    this.cur_bike_angle = Mathf.Lerp(this.cur_bike_angle, num3 + Mathf.Sin(this.drift * 360f * 0.0174532924f) * 10f + Mathf.Sin(this.instability * 6f) * 6f * Mathf.Clamp(this.cur_movement_speed, 0f, 6f), Time.deltaTime * 10f);
+                    this.cur_bike_angle = Mathf.Lerp(this.cur_bike_angle, target_angle + Mathf.Sin(this.drift * 360f * Mathf.Deg2Rad) * 10f + Mathf.Sin(this.instability * 6f) * 6f * Mathf.Clamp(this.cur_movement_speed, 0f, 6f), Time.deltaTime * 10f);
                 }
                 else
                 {
-                    this.cur_bike_angle = Mathf.Lerp(this.cur_bike_angle, num3 + Mathf.Sin(this.drift * 360f * 0.0174532924f) * 2f * Mathf.Clamp(this.cur_movement_speed, 0f, 6f), Time.deltaTime * 10f);
+                    this.cur_bike_angle = Mathf.Lerp(this.cur_bike_angle, target_angle + Mathf.Sin(this.drift * 360f * Mathf.Deg2Rad) * 2f * Mathf.Clamp(this.cur_movement_speed, 0f, 6f), Time.deltaTime * 10f);
                 }
                 if (this.drift_hold > 0.2f & this.cur_movement_speed < this.max_speed - 0.5f)
                 {
@@ -765,32 +761,32 @@ public class bike : MonoBehaviour
                 if (this.hit_B.transform & this.hit_F.transform)
                 {
                     // Pitch from the two contact points. Atan2(dx, dy) is 90 degrees when both
-                    // ends are at the same height, so level ground gives cren 0, and the result is
+                    // ends are at the same height, so level ground gives pitch 0, and the result is
                     // clamped to ±45.
-                    this.cren = Mathf.Clamp(90f - Mathf.Atan2(this.hit_F.point.x - this.hit_B.point.x, this.hit_F.point.y - this.hit_B.point.y) * 57.29578f, -45f, 45f);
+                    this.pitch = Mathf.Clamp(90f - Mathf.Atan2(this.hit_F.point.x - this.hit_B.point.x, this.hit_F.point.y - this.hit_B.point.y) * 57.29578f, -45f, 45f);
                     // Ride height is the mean of both contacts, lowered slightly when nose-up (0.2
-                    // · sin cren) so the pivot sits on the slope.
-                    num = (this.hit_B.point.y + this.hit_F.point.y) * 0.5f - Mathf.Sin(this.cren * 0.0174532924f) * 0.2f;
+                    // · sin pitch) so the pivot sits on the slope.
+                    ride_height = (this.hit_B.point.y + this.hit_F.point.y) * 0.5f - Mathf.Sin(this.pitch * Mathf.Deg2Rad) * 0.2f;
                 }
                 if (this.hit_B.transform & !this.hit_F.transform)
                 {
                     // With only the back end grounded, the nose falls at 100 degrees per second.
                     // In the air, the surface normal sets the pitch directly instead.
-                    this.cren = Mathf.Clamp(this.cren - Time.deltaTime * 100f, -45f, 45f);
+                    this.pitch = Mathf.Clamp(this.pitch - Time.deltaTime * 100f, -45f, 45f);
                     if (!this.on_land)
                     {
-                        this.cren = this.hit_B.normal.x * -90f;
+                        this.pitch = this.hit_B.normal.x * -90f;
                     }
-                    num = this.hit_B.point.y + Mathf.Sin(this.cren * 0.0174532924f) * 0.3f;
+                    ride_height = this.hit_B.point.y + Mathf.Sin(this.pitch * Mathf.Deg2Rad) * 0.3f;
                 }
                 if (!this.hit_B.transform & this.hit_F.transform)
                 {
-                    this.cren = Mathf.Clamp(this.cren + Time.deltaTime * 100f, -45f, 45f);
+                    this.pitch = Mathf.Clamp(this.pitch + Time.deltaTime * 100f, -45f, 45f);
                     if (!this.on_land)
                     {
-                        this.cren = this.hit_F.normal.x * -90f;
+                        this.pitch = this.hit_F.normal.x * -90f;
                     }
-                    num = this.hit_F.point.y - Mathf.Sin(this.cren * 0.0174532924f) * 0.3f;
+                    ride_height = this.hit_F.point.y - Mathf.Sin(this.pitch * Mathf.Deg2Rad) * 0.3f;
                 }
                 // With exactly one end grounded (except on gaz_crash) the bike drifts sideways,
                 // depending on how the ends differ in z. With both ends grounded or both airborne
@@ -809,20 +805,20 @@ public class bike : MonoBehaviour
                     {
                         this.hit_B.point = new Vector3(this.back_side.transform.position.x, 0f, this.back_side.transform.position.z);
                         this.hit_F.point = new Vector3(this.front_side.transform.position.x, 0f, this.front_side.transform.position.z);
-                        this.cren = Mathf.Clamp(90f - Mathf.Atan2(this.hit_F.point.x - this.hit_B.point.x, this.hit_F.point.y - this.hit_B.point.y) * 57.29578f, -45f, 45f);
-                        num = (this.hit_B.point.y + this.hit_F.point.y) * 0.5f - Mathf.Sin(this.cren * 0.0174532924f) * 0.2f;
+                        this.pitch = Mathf.Clamp(90f - Mathf.Atan2(this.hit_F.point.x - this.hit_B.point.x, this.hit_F.point.y - this.hit_B.point.y) * 57.29578f, -45f, 45f);
+                        ride_height = (this.hit_B.point.y + this.hit_F.point.y) * 0.5f - Mathf.Sin(this.pitch * Mathf.Deg2Rad) * 0.2f;
                         this.on_land = true;
-                        // Take-off speed comes from the slope: cren 45 at full speed gives 9,
+                        // Take-off speed comes from the slope: pitch 45 at full speed gives 9,
                         // which the air step then clamps to max_jumping_speed (7).
-                        this.jump = this.cren * (this.cur_movement_speed / this.max_speed) * 0.2f;
+                        this.jump = this.pitch * (this.cur_movement_speed / this.max_speed) * 0.2f;
                     }
                     else
                     {
-                        this.cren = Mathf.Clamp(this.cren - Time.deltaTime * 10f, -45f, 45f);
+                        this.pitch = Mathf.Clamp(this.pitch - Time.deltaTime * 10f, -45f, 45f);
                         // The jump sound and camera shot trigger only on the frame the bike leaves
                         // the ground nose-up by more than 5 degrees. The shot also needs a height
                         // above 1.2.
-                        if (this.on_land & this.cren > 5f)
+                        if (this.on_land & this.pitch > 5f)
                         {
                             _S.AU.play_rnd(_S.AU.BIKE.jump);
                             if (base.transform.position.y > 1.2f)
@@ -842,31 +838,31 @@ public class bike : MonoBehaviour
                     this.on_land = true;
                     // Recomputed every grounded frame, so the launch speed is the one from the
                     // last slope touched.
-                    this.jump = this.cren * (this.cur_movement_speed / this.max_speed) * 0.2f;
+                    this.jump = this.pitch * (this.cur_movement_speed / this.max_speed) * 0.2f;
                 }
-                float num4 = 1f;
+                float throttle = 1f;
                 if (!this.movement_enable)
                 {
-                    num4 = 0f;
+                    throttle = 0f;
                 }
                 // Visual tilt: pitch plus a speed wheelie of sin(clamp(v·0.25 − 0.15)·180)·45.
                 // This is zero up to v = 0.6, peaks at v = 2.6 and is zero again from v = 4.6, so
                 // it shows only while accelerating. A boost adds up to 45 on top, and the whole
                 // tilt is clamped to ±45.
-                this.bike_angles = Vector3.Lerp(this.bike_angles, new Vector3(0f, this.bike_angles.y, Mathf.Clamp(this.cren + Mathf.Sin(Mathf.Clamp(Mathf.Clamp(this.cur_movement_speed, 0f, 5.5f) * 0.25f - 0.15f, 0f, 1f) * 180f * 0.0174532924f) * 45f * num4 + Mathf.Clamp(this.cur_speed_UP, 0f, 1f) * 45f, -45f, 45f)), Time.deltaTime * 20f);
+                this.bike_angles = Vector3.Lerp(this.bike_angles, new Vector3(0f, this.bike_angles.y, Mathf.Clamp(this.pitch + Mathf.Sin(Mathf.Clamp(Mathf.Clamp(this.cur_movement_speed, 0f, 5.5f) * 0.25f - 0.15f, 0f, 1f) * 180f * Mathf.Deg2Rad) * 45f * throttle + Mathf.Clamp(this.cur_speed_UP, 0f, 1f) * 45f, -45f, 45f)), Time.deltaTime * 20f);
                 this.body_angles = Vector3.Lerp(this.body_angles, new Vector3(Mathf.Clamp((this.cur_movement_angle - this.movement_angle) * 0.75f, -45f, 45f), this.body_angles.y, this.body_angles.z), Time.deltaTime * 15f);
                 this.back_side.transform.localEulerAngles = this.bike_angles;
                 this.root_body.transform.localEulerAngles = this.body_angles;
                 // The forward step is 0.9 per unit of speed along x. The sideways step comes from
                 // the heading, the monocucle offset and a drift push. The drift push grows with
                 // drift_hold but fades out between drift_hold 1.8 and 3.8.
-                Vector3 b = new Vector3(0.9f, 0f, this.monocucle - this.cur_movement_angle * 0.02f + Mathf.Clamp(this.movement_angle, -1f, 1f) * 0.12f * this.drift_hold * (1f - Mathf.Clamp01(this.drift_hold * 0.5f - 0.9f))) * Time.deltaTime * this.cur_movement_speed * (1f + this.cur_speed_UP);
-                base.transform.position += b;
+                Vector3 step = new Vector3(0.9f, 0f, this.monocucle - this.cur_movement_angle * 0.02f + Mathf.Clamp(this.movement_angle, -1f, 1f) * 0.12f * this.drift_hold * (1f - Mathf.Clamp01(this.drift_hold * 0.5f - 0.9f))) * Time.deltaTime * this.cur_movement_speed * (1f + this.cur_speed_UP);
+                base.transform.position += step;
                 // On land the height is forced to the contact height. Any parachute is released,
                 // since landing ends the glide.
                 if (this.on_land)
                 {
-                    base.transform.position = new Vector3(base.transform.position.x, num, base.transform.position.z);
+                    base.transform.position = new Vector3(base.transform.position.x, ride_height, base.transform.position.z);
                     if (this.parachute)
                     {
                         this.parachute.transform.parent = null;
@@ -881,32 +877,32 @@ public class bike : MonoBehaviour
                     base.transform.position += new Vector3(0f, this.jump, 0f) * Time.deltaTime;
                     if (this.parachute)
                     {
-                        this.cren = 30f;
+                        this.pitch = 30f;
                     }
                 }
                 this.bike_velocity = new Vector3(0.9f, this.jump * 0.1f, -this.cur_movement_angle * 0.02f) * this.cur_movement_speed;
-                bool flag3 = false;
-                bool flag4 = false;
+                bool front_wall = false;
+                bool back_wall = false;
                 // A wall hit by the front end is the one that costs a life or crashes. A back-end
                 // wall hit only pushes the bike off the wall.
                 if ((this.hit_F.transform && this.hit_F.transform.name == "wall") || (this.hit_F.transform && this.hit_F.transform.name == "wall_hit"))
                 {
                     if (this.hit_F.transform.gameObject.tag != "crash_fall")
                     {
-                        flag3 = true;
+                        front_wall = true;
                     }
                 }
                 if ((this.hit_B.transform && this.hit_B.transform.name == "wall") || (this.hit_B.transform && this.hit_B.transform.name == "wall_hit"))
                 {
                     if (this.hit_B.transform.gameObject.tag != "crash_fall")
                     {
-                        flag4 = true;
+                        back_wall = true;
                     }
                 }
-                if (flag3 || flag4)
+                if (front_wall || back_wall)
                 {
                     MonoBehaviour.print("////////////bike: crash trigger");
-                    if (flag3 && !this.god)
+                    if (front_wall && !this.god)
                     {
                         // The hero uses a spare life when one is left, and any bike in its blink
                         // cool-down absorbs the hit. Otherwise the bike crashes.
@@ -1003,7 +999,7 @@ public class bike : MonoBehaviour
                 {
                     this.movement_enable = false;
                 }
-                bool on_land = this.on_land;
+                bool was_on_land = this.on_land;
                 if (Input.GetKeyDown("space") & _S.PL.temp_hotkeys)
                 {
                     this.set_autodrift(true);
@@ -1034,21 +1030,21 @@ public class bike : MonoBehaviour
                     this.drift_hold = Mathf.Clamp(this.drift_hold - Time.deltaTime * 25f, -0.3f, 10f);
                     this.drift = Mathf.Lerp(this.drift, 0f, Time.deltaTime * 10f);
                 }
-                bool flag = false;
+                bool was_touching = false;
                 // Records whether either end touched last frame. The jump sound below uses it
                 // because on_land is overwritten by floating.
                 if (this.hit_B.transform || this.hit_F.transform)
                 {
-                    flag = true;
+                    was_touching = true;
                 }
                 this.hit_B = default(RaycastHit);
                 this.hit_F = default(RaycastHit);
-                float num = -5f;
+                float ride_height = -5f;
                 if (this.on_land)
                 {
                     if (!drift_state)
                     {
-                        this.cur_movement_angle = Mathf.Clamp(this.cur_movement_angle + Time.deltaTime * this.turn_speed * (float)this.cur_move_ang_move_ang_sign(), -45f, 45f);
+                        this.cur_movement_angle = Mathf.Clamp(this.cur_movement_angle + Time.deltaTime * this.turn_speed * this.cur_move_ang_move_ang_sign(), -45f, 45f);
                     }
                     else
                     {
@@ -1071,27 +1067,27 @@ public class bike : MonoBehaviour
                     this.speed_UP = Mathf.Clamp(this.speed_UP + Time.deltaTime, -1f, 0f);
                 }
                 this.cur_speed_UP = Mathf.Clamp(Mathf.Lerp(this.cur_speed_UP, this.speed_UP, Time.deltaTime * 5f), -0.75f, 0.75f);
-                float num2 = this.cur_movement_speed;
-                this.cur_movement_speed = Mathf.Clamp(this.cur_movement_speed + Time.deltaTime * 5f * (float)this.movement_enable_sign(), 0f, this.max_speed);
-                if (num2 == 0f & this.cur_movement_speed > 0f & _S.AU.bike_start_cull_down == 0f)
+                float old_speed = this.cur_movement_speed;
+                this.cur_movement_speed = Mathf.Clamp(this.cur_movement_speed + Time.deltaTime * 5f * this.movement_enable_sign(), 0f, this.max_speed);
+                if (old_speed == 0f & this.cur_movement_speed > 0f & _S.AU.bike_start_cull_down == 0f)
                 {
                     _S.AU.play(_S.AU.BIKE.start);
                     _S.AU.bike_start_cull_down = 1f;
                 }
-                float num3 = this.movement_angle;
+                float target_angle = this.movement_angle;
                 if (drift_state)
                 {
-                    num3 *= 1.75f;
+                    target_angle *= 1.75f;
                 }
                 if (!drift_state)
                 {
-                    this.cur_bike_angle = Mathf.Lerp(this.cur_bike_angle, num3 + Mathf.Sin(this.drift * 360f * 0.0174532924f) * 10f, Time.deltaTime * 10f);
+                    this.cur_bike_angle = Mathf.Lerp(this.cur_bike_angle, target_angle + Mathf.Sin(this.drift * 360f * Mathf.Deg2Rad) * 10f, Time.deltaTime * 10f);
                 }
                 else
                 {
                     // The drifting boat turns slowly (2.5 per second) toward a quarter of the
                     // drift angle.
-                    this.cur_bike_angle = Mathf.Lerp(this.cur_bike_angle, num3 * 0.25f + Mathf.Sin(this.drift * 360f * 0.0174532924f) * 0.5f * this.cur_movement_speed, Time.deltaTime * 2.5f);
+                    this.cur_bike_angle = Mathf.Lerp(this.cur_bike_angle, target_angle * 0.25f + Mathf.Sin(this.drift * 360f * Mathf.Deg2Rad) * 0.5f * this.cur_movement_speed, Time.deltaTime * 2.5f);
                 }
                 base.transform.eulerAngles = new Vector3(0f, this.cur_bike_angle, 0f);
                 Physics.Raycast(this.front_side.transform.position + new Vector3(0f, 0.75f, 0f), -Vector3.up, out this.hit_F, this.ray_length());
@@ -1103,17 +1099,17 @@ public class bike : MonoBehaviour
                 }
                 if (this.hit_B.transform & this.hit_F.transform)
                 {
-                    this.cren = Mathf.Clamp(90f - Mathf.Atan2(this.hit_F.point.x - this.hit_B.point.x, this.hit_F.point.y - this.hit_B.point.y) * 57.29578f, -45f, 45f);
-                    num = (this.hit_B.point.y + this.hit_F.point.y) * 0.5f - Mathf.Sin(this.cren * 0.0174532924f) * 0.2f;
+                    this.pitch = Mathf.Clamp(90f - Mathf.Atan2(this.hit_F.point.x - this.hit_B.point.x, this.hit_F.point.y - this.hit_B.point.y) * 57.29578f, -45f, 45f);
+                    ride_height = (this.hit_B.point.y + this.hit_F.point.y) * 0.5f - Mathf.Sin(this.pitch * Mathf.Deg2Rad) * 0.2f;
                 }
                 if (this.hit_B.transform & !this.hit_F.transform)
                 {
-                    this.cren = Mathf.Clamp(this.cren - Time.deltaTime * 100f, -45f, 45f);
+                    this.pitch = Mathf.Clamp(this.pitch - Time.deltaTime * 100f, -45f, 45f);
                     if (!this.on_land)
                     {
-                        this.cren = this.hit_B.normal.x * -90f;
+                        this.pitch = this.hit_B.normal.x * -90f;
                     }
-                    num = this.hit_B.point.y + Mathf.Sin(this.cren * 0.0174532924f) * 0.3f;
+                    ride_height = this.hit_B.point.y + Mathf.Sin(this.pitch * Mathf.Deg2Rad) * 0.3f;
                 }
                 if ((this.hit_B.transform && !this.hit_F.transform && this.hit_B.transform.gameObject.name != "gaz_crash") || (!this.hit_B.transform && this.hit_F.transform && this.hit_F.transform.gameObject.name != "gaz_crash"))
                 {
@@ -1125,17 +1121,17 @@ public class bike : MonoBehaviour
                 }
                 if (!this.hit_B.transform & this.hit_F.transform)
                 {
-                    this.cren = Mathf.Clamp(this.cren + Time.deltaTime * 100f, -45f, 45f);
+                    this.pitch = Mathf.Clamp(this.pitch + Time.deltaTime * 100f, -45f, 45f);
                     if (!this.on_land)
                     {
-                        this.cren = this.hit_F.normal.x * -90f;
+                        this.pitch = this.hit_F.normal.x * -90f;
                     }
-                    num = this.hit_F.point.y - Mathf.Sin(this.cren * 0.0174532924f) * 0.3f;
+                    ride_height = this.hit_F.point.y - Mathf.Sin(this.pitch * Mathf.Deg2Rad) * 0.3f;
                 }
                 if (!this.hit_B.transform && !this.hit_F.transform)
                 {
-                    this.cren = Mathf.Clamp(this.cren - Time.deltaTime * 10f, -45f, 45f);
-                    if (flag && this.cren > 5f)
+                    this.pitch = Mathf.Clamp(this.pitch - Time.deltaTime * 10f, -45f, 45f);
+                    if (was_touching && this.pitch > 5f)
                     {
                         _S.AU.play_rnd(_S.AU.BIKE.jump);
                     }
@@ -1143,25 +1139,25 @@ public class bike : MonoBehaviour
                 }
                 else
                 {
-                    this.jump = this.cren * (this.cur_movement_speed / this.max_speed) * 0.2f;
+                    this.jump = this.pitch * (this.cur_movement_speed / this.max_speed) * 0.2f;
                     if (!this.on_land)
                     {
                         _S.AU.play_rnd(_S.AU.BIKE.landing);
                     }
                     this.on_land = true;
                 }
-                Vector3 vector = new Vector3(0.9f, 0f, this.monocucle - this.cur_movement_angle * 0.02f + Mathf.Clamp(this.movement_angle, -1f, 1f) * 0.12f * this.drift_hold * (1f - Mathf.Clamp01(this.drift_hold * 0.5f - 0.9f))) * Time.deltaTime * this.cur_movement_speed * (1f + this.cur_speed_UP);
+                Vector3 step = new Vector3(0.9f, 0f, this.monocucle - this.cur_movement_angle * 0.02f + Mathf.Clamp(this.movement_angle, -1f, 1f) * 0.12f * this.drift_hold * (1f - Mathf.Clamp01(this.drift_hold * 0.5f - 0.9f))) * Time.deltaTime * this.cur_movement_speed * (1f + this.cur_speed_UP);
                 // Below -0.2 an airborne boat counts as floating. Only on the first frame after
                 // being airborne does it splash, lose a quarter of its speed and possibly reset a
                 // far-off wake.
                 if (!this.on_land && base.transform.position.y <= -0.2f)
                 {
-                    if (!on_land)
+                    if (!was_on_land)
                     {
-                        _S.POOL.add_splash(new Vector3(base.transform.position.x, -0.25f, base.transform.position.z) + vector.normalized * this.cur_movement_speed * 0.12f);
+                        _S.POOL.add_splash(new Vector3(base.transform.position.x, -0.25f, base.transform.position.z) + step.normalized * this.cur_movement_speed * 0.12f);
                         this.cur_movement_speed *= 0.75f;
-                        Vector3 vector2 = this.boat_wave[0].POS - new Vector3(base.transform.position.x, -0.25f, base.transform.position.z);
-                        if (vector2.magnitude > 2f)
+                        Vector3 wake_gap = this.boat_wave[0].POS - new Vector3(base.transform.position.x, -0.25f, base.transform.position.z);
+                        if (wake_gap.magnitude > 2f)
                         {
                             for (int i = 0; i < 9; i++)
                             {
@@ -1175,19 +1171,19 @@ public class bike : MonoBehaviour
                     this.jump = 0f;
                     this.on_land = true;
                     // Floating height bobs around -0.3 by ±0.1.
-                    num = Mathf.Lerp(base.transform.position.y, -0.3f + Mathf.Sin(Time.time * 5f) * 0.1f, Time.deltaTime * 5f);
+                    ride_height = Mathf.Lerp(base.transform.position.y, -0.3f + Mathf.Sin(Time.time * 5f) * 0.1f, Time.deltaTime * 5f);
                     // The bow lifts with speed: 3 degrees per unit.
-                    this.cren = Mathf.Lerp(this.cren, this.cur_movement_speed * 3f, Time.deltaTime * 10f);
+                    this.pitch = Mathf.Lerp(this.pitch, this.cur_movement_speed * 3f, Time.deltaTime * 10f);
                 }
-                this.bike_angles = Vector3.Lerp(this.bike_angles, new Vector3(0f, this.bike_angles.y, Mathf.Clamp(this.cren + Mathf.Sin(Mathf.Clamp(this.cur_movement_speed * 0.25f - 0.15f, 0f, 1f) * 180f * 0.0174532924f) * 45f + Mathf.Clamp(this.cur_speed_UP, 0f, 1f) * 45f, -45f, 45f)), Time.deltaTime * 20f);
+                this.bike_angles = Vector3.Lerp(this.bike_angles, new Vector3(0f, this.bike_angles.y, Mathf.Clamp(this.pitch + Mathf.Sin(Mathf.Clamp(this.cur_movement_speed * 0.25f - 0.15f, 0f, 1f) * 180f * Mathf.Deg2Rad) * 45f + Mathf.Clamp(this.cur_speed_UP, 0f, 1f) * 45f, -45f, 45f)), Time.deltaTime * 20f);
                 // The drift wobble also rolls the body, up to ±1 degree per unit of speed.
-                this.body_angles = Vector3.Lerp(this.body_angles, new Vector3(Mathf.Clamp((this.cur_movement_angle - this.movement_angle) * 0.75f, -45f, 45f) + Mathf.Sin(drift * 360f * 0.0174532924f) * 1f * cur_movement_speed, this.body_angles.y, this.body_angles.z), Time.deltaTime * 15f);
+                this.body_angles = Vector3.Lerp(this.body_angles, new Vector3(Mathf.Clamp((this.cur_movement_angle - this.movement_angle) * 0.75f, -45f, 45f) + Mathf.Sin(drift * 360f * Mathf.Deg2Rad) * 1f * cur_movement_speed, this.body_angles.y, this.body_angles.z), Time.deltaTime * 15f);
                 this.back_side.transform.localEulerAngles = this.bike_angles;
                 this.root_body.transform.localEulerAngles = this.body_angles;
-                base.transform.position += vector;
+                base.transform.position += step;
                 if (this.on_land)
                 {
-                    base.transform.position = new Vector3(base.transform.position.x, num, base.transform.position.z);
+                    base.transform.position = new Vector3(base.transform.position.x, ride_height, base.transform.position.z);
                     if (this.parachute)
                     {
                         this.parachute.transform.parent = null;
@@ -1198,31 +1194,31 @@ public class bike : MonoBehaviour
                 {
                     if (this.parachute)
                     {
-                        this.cren = 30f;
+                        this.pitch = 30f;
                     }
                     this.jump = Mathf.Clamp(this.jump - Time.deltaTime * 35f, this.max_falling_speed(), this.max_jumping_speed);
                     base.transform.position += new Vector3(0f, this.jump, 0f) * Time.deltaTime;
                 }
                 this.bike_velocity = new Vector3(0.9f, this.jump * 0.1f, -this.cur_movement_angle * 0.02f) * this.cur_movement_speed;
-                bool flag2 = false;
-                bool flag3 = false;
+                bool front_wall = false;
+                bool back_wall = false;
                 if ((this.hit_F.transform && this.hit_F.transform.name == "wall") || (this.hit_F.transform && this.hit_F.transform.name == "wall_hit"))
                 {
                     if (this.hit_F.transform.gameObject.tag != "crash_fall")
                     {
-                        flag2 = true;
+                        front_wall = true;
                     }
                 }
                 if ((this.hit_B.transform && this.hit_B.transform.name == "wall") || (this.hit_B.transform && this.hit_B.transform.name == "wall_hit"))
                 {
                     if (this.hit_B.transform.gameObject.tag != "crash_fall")
                     {
-                        flag3 = true;
+                        back_wall = true;
                     }
                 }
-                if (flag2 || flag3)
+                if (front_wall || back_wall)
                 {
-                    if (flag2 && !this.god)
+                    if (front_wall && !this.god)
                     {
                         // Same life rule as on ground, but the hero is matched through HeroBikeT.
                         if ((_S.PL.Hero && _S.PL.HeroBikeT.gameObject == base.gameObject && _S.PL.hero_lifes.Count > 0) || this.god_culldown > 0f)
@@ -1307,28 +1303,28 @@ public class bike : MonoBehaviour
                 {
                     this.movement_enable = false;
                 }
-                angar angar = null;
+                angar hangar = null;
                 if (_S.POOL.flight_mission_angar.gameObject.activeSelf)
                 {
-                    angar = _S.POOL.flight_mission_angar;
+                    hangar = _S.POOL.flight_mission_angar;
                 }
-                float num = this.plane_land;
+                float old_plane_land = this.plane_land;
                 this.plane_land = 0f;
-                if (angar)
+                if (hangar)
                 {
-                    GameObject gameObject = angar.gameObject;
+                    GameObject hangar_go = hangar.gameObject;
                     // Landing progress from the hangar's x distance: 1 within 2.5 units, falling
                     // to 0 at 12.5.
-                    this.plane_land = 1f - Mathf.Clamp01(Mathf.Abs(gameObject.transform.position.x - base.transform.position.x) * 0.1f - 0.25f);
+                    this.plane_land = 1f - Mathf.Clamp01(Mathf.Abs(hangar_go.transform.position.x - base.transform.position.x) * 0.1f - 0.25f);
                     // Reaching full landing more than 1.5 off the hangar in z blows the plane up.
-                    if (Mathf.Abs(base.transform.position.z - gameObject.transform.position.z) > 1.5f && this.plane_land > 0.99f)
+                    if (Mathf.Abs(base.transform.position.z - hangar_go.transform.position.z) > 1.5f && this.plane_land > 0.99f)
                     {
                         _S.POOL.add_bang(base.transform.position, true, false);
                         this.show_meshs(false);
                     }
                 }
                 // The landing sound plays only on the frame approach begins.
-                if (num == 0f && this.plane_land > 0f)
+                if (old_plane_land == 0f && this.plane_land > 0f)
                 {
                     _S.AU.play(_S.AU.BIKE.plane_landing);
                 }
@@ -1352,26 +1348,26 @@ public class bike : MonoBehaviour
                 }
                 if (this.wing_trails.Length > 0)
                 {
-                    GameObject[] array = this.wing_trails;
+                    GameObject[] wings = this.wing_trails;
                     int i = 0;
-                    int num2 = array.Length;
-                    while (i < num2)
+                    int count = wings.Length;
+                    while (i < count)
                     {
-                        GameObject gameObject2 = array[i];
-                        if (gameObject2.transform.childCount == 0)
+                        GameObject wing = wings[i];
+                        if (wing.transform.childCount == 0)
                         {
                             // A wing trail spawns on the outer wing when turning more than 15
                             // degrees off the lane.
-                            if (Mathf.Abs(this.cur_movement_angle - this.movement_angle) > 15f && ((gameObject2.transform.localPosition.y > 0f && this.movement_angle < 0f) || (gameObject2.transform.localPosition.y < 0f && this.movement_angle > 0f)))
+                            if (Mathf.Abs(this.cur_movement_angle - this.movement_angle) > 15f && ((wing.transform.localPosition.y > 0f && this.movement_angle < 0f) || (wing.transform.localPosition.y < 0f && this.movement_angle > 0f)))
                             {
-                                GameObject gameObject3 = UnityEngine.Object.Instantiate(_S.IC.effects.wing_trail, default(Vector3), Quaternion.Euler(0f, base.transform.eulerAngles.y + 180f, 0f)) as GameObject;
-                                gameObject3.transform.parent = gameObject2.transform;
-                                gameObject3.transform.localPosition = default(Vector3);
+                                GameObject trail = UnityEngine.Object.Instantiate(_S.IC.effects.wing_trail, default(Vector3), Quaternion.Euler(0f, base.transform.eulerAngles.y + 180f, 0f)) as GameObject;
+                                trail.transform.parent = wing.transform;
+                                trail.transform.localPosition = default(Vector3);
                             }
                         }
-                        else if ((gameObject2.transform.localPosition.y < 0f && this.movement_angle < 0f) || (gameObject2.transform.localPosition.y > 0f && this.movement_angle > 0f) || Mathf.Abs(this.cur_movement_angle - this.movement_angle) < 5f)
+                        else if ((wing.transform.localPosition.y < 0f && this.movement_angle < 0f) || (wing.transform.localPosition.y > 0f && this.movement_angle > 0f) || Mathf.Abs(this.cur_movement_angle - this.movement_angle) < 5f)
                         {
-                            gameObject2.transform.GetChild(0).parent = null;
+                            wing.transform.GetChild(0).parent = null;
                         }
                         i++;
                     }
@@ -1380,7 +1376,7 @@ public class bike : MonoBehaviour
                 {
                     this.set_autodrift(true);
                 }
-                bool flag = false;
+                bool drift_state = false;
                 if (!_S.NUI.pause && Mathf.Abs(this.movement_angle - this.cur_movement_angle) < 5f && _S.PL.Hero && _S.PL.controlable && _S.PL.Hero_biker.bike == base.gameObject && Input.GetMouseButton(0) && this.cur_movement_speed + this.max_speed * 0.8f > this.max_speed && this.cur_movement_speed + this.max_speed * 0.7f < this.max_speed)
                 {
                     this.drift_hold = 10f;
@@ -1396,7 +1392,7 @@ public class bike : MonoBehaviour
                     if (this.drift_hold >= 1f)
                     {
                         this.drift = Mathf.Repeat(this.drift + Mathf.Clamp(this.movement_angle, -1f, 1f) * Time.deltaTime, 1f);
-                        flag = true;
+                        drift_state = true;
                     }
                 }
                 else
@@ -1404,9 +1400,9 @@ public class bike : MonoBehaviour
                     this.drift_hold = Mathf.Clamp(this.drift_hold - Time.deltaTime * 25f, -0.3f, 10f);
                     this.drift = Mathf.Lerp(this.drift, 0f, Time.deltaTime * 10f);
                 }
-                if (!flag)
+                if (!drift_state)
                 {
-                    this.cur_movement_angle = Mathf.Clamp(this.cur_movement_angle + Time.deltaTime * this.turn_speed * (float)this.cur_move_ang_move_ang_sign(), -45f, 45f);
+                    this.cur_movement_angle = Mathf.Clamp(this.cur_movement_angle + Time.deltaTime * this.turn_speed * this.cur_move_ang_move_ang_sign(), -45f, 45f);
                 }
                 else
                 {
@@ -1428,34 +1424,34 @@ public class bike : MonoBehaviour
                     this.speed_UP = Mathf.Clamp(this.speed_UP + Time.deltaTime, -1f, 0f);
                 }
                 this.cur_speed_UP = Mathf.Clamp(Mathf.Lerp(this.cur_speed_UP, this.speed_UP, Time.deltaTime * 5f), -0.75f, 0.75f);
-                this.cur_movement_speed = Mathf.Clamp(this.cur_movement_speed + Time.deltaTime * 5f * (float)this.movement_enable_sign(), 0f, this.max_speed);
-                float num3 = this.movement_angle;
-                if (!flag)
+                this.cur_movement_speed = Mathf.Clamp(this.cur_movement_speed + Time.deltaTime * 5f * this.movement_enable_sign(), 0f, this.max_speed);
+                float target_angle = this.movement_angle;
+                if (!drift_state)
                 {
-                    this.cur_bike_angle = Mathf.Lerp(this.cur_bike_angle, num3 + Mathf.Sin(this.drift * 360f * 0.0174532924f) * 10f, Time.deltaTime * 2.5f);
+                    this.cur_bike_angle = Mathf.Lerp(this.cur_bike_angle, target_angle + Mathf.Sin(this.drift * 360f * Mathf.Deg2Rad) * 10f, Time.deltaTime * 2.5f);
                 }
                 else
                 {
-                    this.cur_bike_angle = Mathf.Lerp(this.cur_bike_angle, num3 * 0.2f + Mathf.Cos(this.drift * 360f * 0.0174532924f) * 2f * this.cur_movement_speed, Time.deltaTime * 2.5f);
+                    this.cur_bike_angle = Mathf.Lerp(this.cur_bike_angle, target_angle * 0.2f + Mathf.Cos(this.drift * 360f * Mathf.Deg2Rad) * 2f * this.cur_movement_speed, Time.deltaTime * 2.5f);
                 }
                 // The root never yaws in the air. The heading only shows through body roll and
                 // sideways motion.
                 base.transform.eulerAngles = new Vector3(0f, 0f, 0f);
                 this.bike_angles = Vector3.Lerp(this.bike_angles, new Vector3(0f, this.bike_angles.y, Mathf.Clamp(Mathf.Clamp01(this.plane_land - 0.5f) * 90f, 0f, 25f)), Time.deltaTime * 10f);
-                if (!flag)
+                if (!drift_state)
                 {
-                    this.body_angles = Vector3.Lerp(this.body_angles, new Vector3(Mathf.Clamp(-this.movement_angle, -45f, 45f) * (1f - this.plane_land) + Mathf.Sin(Time.time * 360f * 0.0174532924f) * this.cur_movement_speed * (1f - this.plane_land), this.body_angles.y, this.body_angles.z), Time.deltaTime * 5f);
+                    this.body_angles = Vector3.Lerp(this.body_angles, new Vector3(Mathf.Clamp(-this.movement_angle, -45f, 45f) * (1f - this.plane_land) + Mathf.Sin(Time.time * 360f * Mathf.Deg2Rad) * this.cur_movement_speed * (1f - this.plane_land), this.body_angles.y, this.body_angles.z), Time.deltaTime * 5f);
                 }
                 else
                 {
-                    this.body_angles = Vector3.Lerp(this.body_angles, new Vector3(Mathf.Clamp((this.cur_movement_angle - this.movement_angle) * 0.5f, -45f, 45f) * (1f - this.plane_land) + Mathf.Sin(Time.time * 360f * 0.0174532924f) * this.cur_movement_speed * 2f * (1f - this.plane_land), this.body_angles.y, this.body_angles.z), Time.deltaTime * 5f);
+                    this.body_angles = Vector3.Lerp(this.body_angles, new Vector3(Mathf.Clamp((this.cur_movement_angle - this.movement_angle) * 0.5f, -45f, 45f) * (1f - this.plane_land) + Mathf.Sin(Time.time * 360f * Mathf.Deg2Rad) * this.cur_movement_speed * 2f * (1f - this.plane_land), this.body_angles.y, this.body_angles.z), Time.deltaTime * 5f);
                 }
                 this.back_side.transform.localEulerAngles = this.bike_angles;
                 this.root_body.transform.localEulerAngles = this.body_angles;
                 // Closer to landing, the sideways motion is damped down to 35% (at plane_land
                 // 0.325 and above). The drift push fades between drift_hold 3 and 4.
-                Vector3 b = new Vector3(0.9f, 0f, (1f - Mathf.Clamp(this.plane_land * 2f, 0f, 0.65f)) * 2f * -this.cur_movement_angle * 0.02f + (1f - Mathf.Clamp(this.plane_land * 2f, 0f, 0.65f)) * Mathf.Clamp(this.movement_angle, -1f, 1f) * 0.12f * (1f - Mathf.Clamp01(this.drift_hold - 3f))) * Time.deltaTime * this.cur_movement_speed * (1f + this.cur_speed_UP);
-                base.transform.position += b;
+                Vector3 step = new Vector3(0.9f, 0f, (1f - Mathf.Clamp(this.plane_land * 2f, 0f, 0.65f)) * 2f * -this.cur_movement_angle * 0.02f + (1f - Mathf.Clamp(this.plane_land * 2f, 0f, 0.65f)) * Mathf.Clamp(this.movement_angle, -1f, 1f) * 0.12f * (1f - Mathf.Clamp01(this.drift_hold - 3f))) * Time.deltaTime * this.cur_movement_speed * (1f + this.cur_speed_UP);
+                base.transform.position += step;
                 // Altitude comes entirely from the landing curve at the current landing progress.
                 base.transform.position = new Vector3(base.transform.position.x, _S.PL.plane_landing.Evaluate(this.plane_land), base.transform.position.z);
                 this.bike_velocity = new Vector3(0.9f, 0f, -this.cur_movement_angle * 0.02f) * this.cur_movement_speed;
@@ -1481,14 +1477,13 @@ public class bike : MonoBehaviour
         this.MeshsOn = enabled;
         GameObject[] meshs = this.Meshs;
         int i = 0;
-        int num = meshs.Length;
-        while (i < num)
+        int count = meshs.Length;
+        while (i < count)
         {
-            GameObject gameObject = meshs[i];
-            MeshRenderer component = gameObject.GetComponent<MeshRenderer>();
-            if (component)
+            MeshRenderer mesh_renderer = meshs[i].GetComponent<MeshRenderer>();
+            if (mesh_renderer)
             {
-                component.enabled = enabled;
+                mesh_renderer.enabled = enabled;
             }
             i++;
         }
@@ -1497,9 +1492,9 @@ public class bike : MonoBehaviour
         {
             this.RB.isKinematic = true;
         }
-        foreach (Transform transform in this.hero_place.transform)
+        foreach (Transform rider in this.hero_place.transform)
         {
-            transform.gameObject.SetActive(enabled);
+            rider.gameObject.SetActive(enabled);
         }
     }
 
@@ -1530,29 +1525,29 @@ public class bike : MonoBehaviour
                     _S.NUI.open_dead_screen();
                 }
                 // A copy of the list: each rider is unparented below, which would shift the rest.
-                foreach (Transform transform in this.hero_place.transform.Cast<Transform>().ToArray())
+                foreach (Transform rider_t in this.hero_place.transform.Cast<Transform>().ToArray())
                 {
-                    biker component = transform.GetComponent<biker>();
-                    component.biker_do = biker._biker_do.crash;
-                    component.biker_crash_timer = 0f;
-                    component.biker_angvelocity = new Vector3(UnityEngine.Random.Range(-1f, 1f), UnityEngine.Random.Range(-1f, 1f), UnityEngine.Random.Range(-1f, 1f)) * 2f;
-                    component.biker_euler = transform.transform.eulerAngles;
-                    transform.position += new Vector3(0f, 0.2f, 0f);
-                    transform.parent = null;
-                    Rigidbody component2 = component.phus_ball.GetComponent<Rigidbody>();
-                    component.phus_ball.gameObject.SetActive(true);
-                    component.phus_ball.transform.position = transform.position + new Vector3(0f, 0.15f, 0f);
-                    component2.position = transform.position + new Vector3(0f, 0.15f, 0f);
-                    component2.rotation = Quaternion.identity;
-                    component2.angularVelocity = new Vector3(UnityEngine.Random.Range(-1f, 1f), UnityEngine.Random.Range(-1f, 1f), UnityEngine.Random.Range(-1f, 1f)) * 20f;
+                    biker rider = rider_t.GetComponent<biker>();
+                    rider.biker_do = biker._biker_do.crash;
+                    rider.biker_crash_timer = 0f;
+                    rider.biker_angvelocity = new Vector3(UnityEngine.Random.Range(-1f, 1f), UnityEngine.Random.Range(-1f, 1f), UnityEngine.Random.Range(-1f, 1f)) * 2f;
+                    rider.biker_euler = rider_t.eulerAngles;
+                    rider_t.position += new Vector3(0f, 0.2f, 0f);
+                    rider_t.parent = null;
+                    Rigidbody ball = rider.phus_ball.GetComponent<Rigidbody>();
+                    rider.phus_ball.gameObject.SetActive(true);
+                    rider.phus_ball.transform.position = rider_t.position + new Vector3(0f, 0.15f, 0f);
+                    ball.position = rider_t.position + new Vector3(0f, 0.15f, 0f);
+                    ball.rotation = Quaternion.identity;
+                    ball.angularVelocity = new Vector3(UnityEngine.Random.Range(-1f, 1f), UnityEngine.Random.Range(-1f, 1f), UnityEngine.Random.Range(-1f, 1f)) * 20f;
                     // Riders are thrown with the bike's velocity plus 5 upward.
-                    component2.velocity = veloc + new Vector3(0f, 5f, 0f);
+                    ball.velocity = veloc + new Vector3(0f, 5f, 0f);
                     if (this.Ttype == bike._Ttype.air)
                     {
-                        component2.velocity = veloc + new Vector3(0f, 5f, 0f);
+                        ball.velocity = veloc + new Vector3(0f, 5f, 0f);
                     }
-                    component.phus_ball.gameObject.SetActive(true);
-                    transform.GetComponent<Animation>().Play("crash_falling");
+                    rider.phus_ball.gameObject.SetActive(true);
+                    rider_t.GetComponent<Animation>().Play("crash_falling");
                 }
             }
             // The collider becomes solid before physics takes over, so the wreck collides instead
@@ -1573,20 +1568,20 @@ public class bike : MonoBehaviour
     private void control_wheels()
     {
         // Front wheels steer by 1.5x the heading error, clamped to ±35 degrees.
-        float num = (this.movement_angle - this.cur_movement_angle) * 1.5f;
-        if (num > 35f)
+        float steer = (this.movement_angle - this.cur_movement_angle) * 1.5f;
+        if (steer > 35f)
         {
-            num = 35f;
+            steer = 35f;
         }
-        if (num < -35f)
+        if (steer < -35f)
         {
-            num = -35f;
+            steer = -35f;
         }
         for (int i = 0; i < this.wheels.Length; i++)
         {
             if (this.wheels[i].type == bike.wheel_type.avto_turn)
             {
-                this.wheels[i].GO.transform.localEulerAngles = new Vector3(this.wheels[i].GO.transform.localEulerAngles.x, num, this.wheels[i].GO.transform.localEulerAngles.z);
+                this.wheels[i].GO.transform.localEulerAngles = new Vector3(this.wheels[i].GO.transform.localEulerAngles.x, steer, this.wheels[i].GO.transform.localEulerAngles.z);
             }
         }
     }
@@ -1611,16 +1606,16 @@ public class bike : MonoBehaviour
         this.hero_place.transform.position = base.transform.position;
         this.hero_place.transform.eulerAngles = base.transform.eulerAngles;
         this.hero_place.transform.parent = this.root_body.transform;
-        int num = 0;
-        int num2 = this.wheels.Length;
-        while (num < num2)
+        int i = 0;
+        int count = this.wheels.Length;
+        while (i < count)
         {
             // Car wheels are moved under back_side so they tilt with the chassis.
-            if (this.wheels[num].type == bike.wheel_type.avto || this.wheels[num].type == bike.wheel_type.avto_prts || this.wheels[num].type == bike.wheel_type.avto_turn)
+            if (this.wheels[i].type == bike.wheel_type.avto || this.wheels[i].type == bike.wheel_type.avto_prts || this.wheels[i].type == bike.wheel_type.avto_turn)
             {
-                this.wheels[num].GO.transform.parent = this.back_side.transform;
+                this.wheels[i].GO.transform.parent = this.back_side.transform;
             }
-            num++;
+            i++;
         }
     }
 
@@ -1646,9 +1641,9 @@ public class bike : MonoBehaviour
         }
         if (this.Ttype != bike._Ttype.air)
         {
-            GameObject gameObject = UnityEngine.Object.Instantiate(_S.IC.specials.bike_reflect, base.transform.position, Quaternion.identity) as GameObject;
-            gameObject.GetComponent<npc_reflect>().obj = this.bike_body.transform;
-            gameObject.GetComponent<npc_reflect>().scale_source = base.transform;
+            GameObject reflect = UnityEngine.Object.Instantiate(_S.IC.specials.bike_reflect, base.transform.position, Quaternion.identity) as GameObject;
+            reflect.GetComponent<npc_reflect>().obj = this.bike_body.transform;
+            reflect.GetComponent<npc_reflect>().scale_source = base.transform;
         }
     }
 
