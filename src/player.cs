@@ -854,13 +854,13 @@ public class player : MonoBehaviour
 	public void set_AI(GameObject B, bool set_to)
 	{
 		//biker или bike (глупые юниты)
-		foreach (_bikers well in bikers)
+		foreach (_bikers entry in bikers)
 		{
 			// A biker can be found by its own object or by its bike object. The first match wins,
 			// and entries with no biker component will throw.
-			if (well.GO == B || (well.GO.GetComponent<biker>().bike && well.GO.GetComponent<biker>().bike == B))
+			if (entry.GO == B || (entry.GO.GetComponent<biker>().bike && entry.GO.GetComponent<biker>().bike == B))
 			{
-				well.AI = set_to;
+				entry.AI = set_to;
 				break;
 			}
 		}
@@ -868,11 +868,11 @@ public class player : MonoBehaviour
 
 	public bool get_AI(GameObject B)
 	{
-		foreach (_bikers well in bikers)
+		foreach (_bikers entry in bikers)
 		{
-			if (well.GO == B || (well.GO.GetComponent<biker>().bike && well.GO.GetComponent<biker>().bike == B))
+			if (entry.GO == B || (entry.GO.GetComponent<biker>().bike && entry.GO.GetComponent<biker>().bike == B))
 			{
-				return well.AI;
+				return entry.AI;
 			}
 		}
 		return false;
@@ -880,11 +880,11 @@ public class player : MonoBehaviour
 
 	public void switch_biker_AI(GameObject B, bool ai)
 	{
-		foreach (_bikers well in bikers)
+		foreach (_bikers entry in bikers)
 		{
-			if (well.GO == B || (well.GO.GetComponent<biker>().bike && well.GO.GetComponent<biker>().bike == B))
+			if (entry.GO == B || (entry.GO.GetComponent<biker>().bike && entry.GO.GetComponent<biker>().bike == B))
 			{
-				well.AI = ai;
+				entry.AI = ai;
 				break;
 			}
 		}
@@ -933,29 +933,29 @@ public class player : MonoBehaviour
 				i--;
 			}
 		}
-		foreach (_bikers well in bikers)
+		foreach (_bikers entry in bikers)
 		{
-			biker B = well.GO.GetComponent<biker>();
-			if (Hero == well.GO && B.bike)
+			biker B = entry.GO.GetComponent<biker>();
+			if (Hero == entry.GO && B.bike)
 			{
 				bike b = B.bike.GetComponent<bike>();
-				b.god = well.AI;
+				b.god = entry.AI;
 			}
 
 			//таймер падения
-			float last_t = well.crash_timer;
+			float last_t = entry.crash_timer;
 			// crash_timer builds up while the rider is hidden or crashed. Transitions are detected
 			// by comparing the value before and after this frame, so each threshold fires only
 			// once.
-			if (!well.GO.active || !B.bike.gameObject.active || B.biker_do == biker._biker_do.crash)
+			if (!entry.GO.active || !B.bike.gameObject.active || B.biker_do == biker._biker_do.crash)
 			{
-				well.crash_timer += Time.deltaTime;
+				entry.crash_timer += Time.deltaTime;
 			}
-			if (!well.AI && well.GO == Hero)
+			if (!entry.AI && entry.GO == Hero)
 			{
 				// At 1.25 s with no lives left and no shield, the hero is respawned in races or
 				// the tutorial. Otherwise the dead screen opens.
-				if (well.crash_timer > 1.25f && last_t <= 1.25f)
+				if (entry.crash_timer > 1.25f && last_t <= 1.25f)
 				{
 					if ((Hero_shield_active <= 0))
 					{
@@ -974,7 +974,7 @@ public class player : MonoBehaviour
 				}
 				// At 0.75 s, if lives remain, the life screen opens earlier than the dead-screen
 				// check.
-				if (well.crash_timer > 0.75f && last_t <= 0.75f)
+				if (entry.crash_timer > 0.75f && last_t <= 0.75f)
 				{
 					if (hero_lifes.Count > 0)
 					{
@@ -986,24 +986,24 @@ public class player : MonoBehaviour
 					}
 				}
 			}
-			if (well.AI)
+			if (entry.AI)
 			{
 				//ai
 				if (B.biker_do != biker._biker_do.crash)
 				{
 					//move
 					bike b = B.bike.GetComponent<bike>();
-					if (B.bike && b.movement_enable && well.GO.transform.parent == b.hero_place.transform)
+					if (B.bike && b.movement_enable && entry.GO.transform.parent == b.hero_place.transform)
 					{
 						// AI riders steer toward the track point 2.5 units ahead, plus any speed
 						// boost, and use a ±0.25 dead zone on z so they do not flip-flop.
-						Vector3 w_point = quavevan.way_V3_by_X(well.GO.transform.position.x + 2.5f + b.cur_speed_UP);
+						Vector3 w_point = quavevan.way_V3_by_X(entry.GO.transform.position.x + 2.5f + b.cur_speed_UP);
 						float last_MA = b.movement_angle;
-						if (w_point.z - 0.25f > well.GO.transform.position.z)
+						if (w_point.z - 0.25f > entry.GO.transform.position.z)
 						{
 							b.movement_angle = -45;
 						}
-						if (w_point.z + 0.25f < well.GO.transform.position.z)
+						if (w_point.z + 0.25f < entry.GO.transform.position.z)
 						{
 							b.movement_angle = 45;
 						}
@@ -1011,11 +1011,11 @@ public class player : MonoBehaviour
 						// the rider back inside ±(water_border - 1.5).
 						if (_S.LVLS.water_border_phase > 0.1f)
 						{
-							if (well.GO.transform.position.z > _S.LVLS.water_border - 1.5f)
+							if (entry.GO.transform.position.z > _S.LVLS.water_border - 1.5f)
 							{
 								b.movement_angle = 45;
 							}
-							if (well.GO.transform.position.z < -_S.LVLS.water_border + 1.5f)
+							if (entry.GO.transform.position.z < -_S.LVLS.water_border + 1.5f)
 							{
 								b.movement_angle = -45;
 							}
@@ -1034,9 +1034,9 @@ public class player : MonoBehaviour
 					}
 				}
 				//restart
-				if (well.crash_timer > 1.5f)
+				if (entry.crash_timer > 1.5f)
 				{
-					crash_restart(well.GO, false);
+					crash_restart(entry.GO, false);
 				}
 			}
 		}
@@ -1282,11 +1282,11 @@ public class player : MonoBehaviour
 	public void crash_restart(GameObject _biker, bool shield_on)
 	{
 		//reset crash timer in bikers
-		foreach (_bikers well in bikers)
+		foreach (_bikers entry in bikers)
 		{
-			if (well.GO == _biker)
+			if (entry.GO == _biker)
 			{
-				well.crash_timer = 0;
+				entry.crash_timer = 0;
 				break;
 			}
 		}
